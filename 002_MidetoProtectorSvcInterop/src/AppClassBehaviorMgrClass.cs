@@ -1,0 +1,99 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Mideto.ProtectorSvc.Interop {
+	/// <summary>
+	/// A COM import class has no managed bodies. The runtime forwards every extern member to the
+	/// service object named by this GUID, so the GUID must stay as it is. The event interface name
+	/// in ComSourceInterfaces is a list ended by two nulls, and adding a source interface means
+	/// putting it before the final pair.
+	/// </summary>
+	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IAppClassBehaviorMgrEvents\0\0"), Guid("21F8BA6D-9F07-4932-9462-3B12E7279792"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
+	
+	public class AppClassBehaviorMgrClass : IAppClassBehaviorMgr, AppClassBehaviorMgr, _IAppClassBehaviorMgrEvents_Event, IPrivilegeMgr {
+		/// <summary>
+		/// DispIds must match the type library. Late-bound callers pick the member by this number,
+		/// not by name, so renumbering sends their calls to a different method.
+		/// </summary>
+		[DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+
+		/// <summary>
+		/// queryKey names the pending prompt that this response answers. The key comes from the
+		/// service and should be passed back unchanged.
+		/// </summary>
+		[DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+
+		/// <summary>
+		/// The explicit IPrivilegeMgr members reach the same COM object as the public ones. Callers
+		/// holding only the shared interface still work without a cast to this class.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+
+		/// <summary>
+		/// These settings are reachable only through an IPrivilegeMgr reference, because explicit
+		/// implementation keeps them off the class's public surface.
+		/// </summary>
+		extern bool IPrivilegeMgr.AutoHideQuarantinedFiles {
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			[param: In]
+			set;
+		}
+
+		extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			[param: In]
+			set;
+		}
+
+		extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			[param: In]
+			set;
+		}
+
+		extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			[param: In]
+			set;
+		}
+
+		/// <summary>
+		/// Rules here are keyed by both application class and action. Check this before
+		/// SetPrivilege, since a locked rule may be refused by the service.
+		/// </summary>
+		[DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern bool CanChangePrivilege([In] uint appClassID, [In] ActionType action);
+
+		[DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern PrivilegeType GetPrivilege([In] uint appClassID, [In] ActionType action);
+
+		[DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void SetPrivilege([In] uint appClassID, [In] ActionType action, [In] PrivilegeType privilege);
+
+		/// <summary>
+		/// Only one responder is registered at a time, as the unregister call takes no argument.
+		/// Pair each register with an unregister so the service does not keep calling into a
+		/// released object.
+		/// </summary>
+		[DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IAppClassBehaviorResponder responder);
+
+		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void UnregisterForPermissionResponse();
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Mideto.ProtectorSvc.Interop {
+	/// <summary>
+	/// The engine object exposes integrity checks and hooking control. Its DispIds start at 3.
+	/// </summary>
+	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IEngineEvents\0\0"), Guid("09FF0E5C-F6AE-4F6A-B2E3-FFF8F2CC0530"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
+	
+	public class EngineClass : IEngine, Engine, _IEngineEvents_Event {
+		/// <summary>
+		/// The return value is a list of strings reported by the integrity check. An empty array
+		/// means nothing was reported.
+		/// </summary>
+		[DispId(3), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern string[] CheckIntegrity();
+
+		[DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void ForceInjection();
+
+		/// <summary>
+		/// The target file is identified by its size together with its MD5 hash, given as a string.
+		/// Both must describe the same file for the setting to apply.
+		/// </summary>
+		[DispId(5), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		public virtual extern void SetHookingStatus([In] uint fileSize, [In, MarshalAs(UnmanagedType.BStr)] string md5Hash, [In] bool shouldHook);
+	}
+}

@@ -1,0 +1,36 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+namespace Mideto.ProtectorSvc.Interop {
+    /// <summary>
+    /// Coclass for the store of known applications, with events via _IKnownAppStoreEvents.
+    /// </summary>
+    [TypeLibType(2)]
+    [ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IKnownAppStoreEvents\0\0")]
+    [ComImport]
+    [ClassInterface(ClassInterfaceType.None)]
+    [Guid("D54BB7DB-D4E0-461F-B188-D8575201BC93")]
+    public class KnownAppStoreClass : IKnownAppStore, KnownAppStore, _IKnownAppStoreEvents_Event {
+        [DispId(1)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern Component[] GetAppComponents([In] uint appID);
+
+        /// <summary>
+        /// IDs come through an out array rather than a return value.
+        /// </summary>
+        [DispId(2)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void GetApplicationIdentifiers(out uint[] appIDs);
+
+        [DispId(3)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern AppInfo GetAppInfo([In] uint appID);
+
+        /// <summary>
+        /// deleteSharedModules also removes modules other apps use; check rebootRequired
+        /// afterwards.
+        /// </summary>
+        [DispId(4)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void DeleteAppComponents([In] uint appID, [In] bool deleteSharedModules, out bool rebootRequired);
+    }
+}

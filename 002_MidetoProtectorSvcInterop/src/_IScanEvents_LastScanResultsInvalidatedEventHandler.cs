@@ -1,0 +1,12 @@
+namespace Mideto.ProtectorSvc.Interop {
+    using System.Runtime.InteropServices;
+    
+    
+    /// <summary>
+    /// Matches LastScanResultsInvalidated; takes no arguments, so any results the client holds must
+    /// be dropped as a whole.
+    /// </summary>
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public delegate void _IScanEvents_LastScanResultsInvalidatedEventHandler();
+}

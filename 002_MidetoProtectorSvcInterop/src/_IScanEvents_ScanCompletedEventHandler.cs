@@ -1,0 +1,11 @@
+namespace Mideto.ProtectorSvc.Interop {
+    using System.Runtime.InteropServices;
+    
+    
+    /// <summary>
+    /// Matches ScanCompleted; it is raised only on success, while failures come through ScanFailed.
+    /// </summary>
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public delegate void _IScanEvents_ScanCompletedEventHandler();
+}
