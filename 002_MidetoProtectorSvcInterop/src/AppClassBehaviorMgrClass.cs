@@ -95,5 +95,9 @@ namespace Mideto.ProtectorSvc.Interop {
 
 		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void UnregisterForPermissionResponse();
+
+		public virtual extern event _IAppClassBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+
+		public virtual extern event _IAppClassBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

@@ -88,5 +88,11 @@ namespace Mideto.ProtectorSvc.Interop {
 
 		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void UnregisterForPermissionResponse();
+
+		public virtual extern event _IAppClassExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
+
+		public virtual extern event _IAppClassExecuteMgrEvents_CookieBlockedEventHandler CookieBlocked;
+
+		public virtual extern event _IAppClassExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

@@ -104,5 +104,31 @@ namespace Mideto.ProtectorSvc.Interop {
 
 		[DispId(24), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern bool IsFileShared([In, MarshalAs(UnmanagedType.BStr)] string filename);
+
+		public virtual extern bool PackingComponentTrackingDatabase { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+		public virtual extern uint ComponentStoreSize { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+		public virtual extern event _IComponentStoreEvents_UninstallCompleteEventHandler UninstallComplete;
+
+		public virtual extern event _IComponentStoreEvents_UninstallFailedEventHandler UninstallFailed;
+
+		public virtual extern event _IComponentStoreEvents_ComponentTrackingDatabasePackingStateChangedEventHandler ComponentTrackingDatabasePackingStateChanged;
+
+		public virtual extern event _IComponentStoreEvents_ComponentTrackingDatabasePackSucceededEventHandler ComponentTrackingDatabasePackSucceeded;
+
+		public virtual extern event _IComponentStoreEvents_ComponentTrackingDatabasePackFailedEventHandler ComponentTrackingDatabasePackFailed;
+
+		public virtual extern event _IComponentStoreEvents_ComponentTrackingDatabasePackAbortedEventHandler ComponentTrackingDatabasePackAborted;
+
+		public virtual extern event _IComponentStoreEvents_DatabaseValidatingStateChangedEventHandler DatabaseValidatingStateChanged;
+
+		public virtual extern event _IComponentStoreEvents_DatabaseValidationSucceededEventHandler DatabaseValidationSucceeded;
+
+		public virtual extern event _IComponentStoreEvents_DatabaseValidationFailedEventHandler DatabaseValidationFailed;
+
+		public virtual extern event _IComponentStoreEvents_DatabaseValidationAbortedEventHandler DatabaseValidationAborted;
+
+		public virtual extern event _IComponentStoreEvents_DatabaseValidationProgressEventHandler DatabaseValidationProgress;
 	}
 }

@@ -89,5 +89,9 @@ namespace Mideto.ProtectorSvc.Interop {
 
 		[DispId(16), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void UnregisterForPermissionResponse();
+
+		public virtual extern event _IDefaultBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+
+		public virtual extern event _IDefaultBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

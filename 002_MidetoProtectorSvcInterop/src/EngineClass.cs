@@ -25,5 +25,7 @@ namespace Mideto.ProtectorSvc.Interop {
 		/// </summary>
 		[DispId(5), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void SetHookingStatus([In] uint fileSize, [In, MarshalAs(UnmanagedType.BStr)] string md5Hash, [In] bool shouldHook);
+
+		public virtual extern event _IEngineEvents_OnErrorEventHandler OnError;
 	}
 }

@@ -113,5 +113,9 @@ namespace Mideto.ProtectorSvc.Interop {
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
+
+        public virtual extern event _IKnownAppBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+
+        public virtual extern event _IKnownAppBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
     }
 }

@@ -92,5 +92,11 @@ namespace Mideto.ProtectorSvc.Interop {
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
         }
+
+        public virtual extern event _IKnownAppExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
+
+        public virtual extern event _IKnownAppExecuteMgrEvents_CookieBlockedEventHandler CookieBlocked;
+
+        public virtual extern event _IKnownAppExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
     }
 }

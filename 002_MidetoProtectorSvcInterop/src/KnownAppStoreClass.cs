@@ -32,5 +32,13 @@ namespace Mideto.ProtectorSvc.Interop {
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void DeleteAppComponents([In] uint appID, [In] bool deleteSharedModules, out bool rebootRequired);
+
+        public virtual extern event _IKnownAppStoreEvents_KnownAppAddedEventHandler KnownAppAdded;
+
+        public virtual extern event _IKnownAppStoreEvents_KnownAppComponentAddedEventHandler KnownAppComponentAdded;
+
+        public virtual extern event _IKnownAppStoreEvents_KnownAppRemovedEventHandler KnownAppRemoved;
+
+        public virtual extern event _IKnownAppStoreEvents_KnownAppComponentEncounteredEventHandler KnownAppComponentEncountered;
     }
 }

@@ -103,11 +103,9 @@ namespace Mideto.ProtectorSvc.Interop {
     /// managed subscribers. Their parameter lists must match the interface method exactly,
     /// including the marshaling attributes, or a handler cannot be bound to the event.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IAppClassBehaviorMgrEvents_ActionBlockedEventHandler([System.Runtime.InteropServices.In()] uint appClassID, [System.Runtime.InteropServices.In()] ActionType action);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IAppClassBehaviorMgrEvents_PrivilegeChangedEventHandler([System.Runtime.InteropServices.In()] uint appClassID, [System.Runtime.InteropServices.In()] ActionType action, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     
@@ -147,7 +145,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// differs from the behavior manager's three-argument delegate of the same event name, so the
     /// two cannot be swapped.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IAppClassExecuteMgrEvents_PrivilegeChangedEventHandler([System.Runtime.InteropServices.In()] uint appClassID, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     
@@ -215,7 +212,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// The no-argument delegates match the parameterless events one for one, and each pairs with a
     /// DispId in _IComponentStoreEvents.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_ComponentTrackingDatabasePackAbortedEventHandler();
     
@@ -223,27 +219,21 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Keeps the Error and BStr marshaling of the interface method so the HRESULT arrives as an int
     /// and the reason as a string.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_ComponentTrackingDatabasePackFailedEventHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Error)] int errorCode, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string reason);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_ComponentTrackingDatabasePackSucceededEventHandler();
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_ComponentTrackingDatabasePackingStateChangedEventHandler([System.Runtime.InteropServices.In()] bool packing);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_DatabaseValidatingStateChangedEventHandler([System.Runtime.InteropServices.In()] bool validating);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_DatabaseValidationAbortedEventHandler();
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_DatabaseValidationFailedEventHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Error)] int errorCode, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string reason);
     
@@ -251,11 +241,9 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Same zero-total rule as the interface method: guard the division when turning current and
     /// total into a fraction.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_DatabaseValidationProgressEventHandler([System.Runtime.InteropServices.In()] uint current, [System.Runtime.InteropServices.In()] uint total);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IComponentStoreEvents_DatabaseValidationSucceededEventHandler();
     
@@ -278,11 +266,9 @@ namespace Mideto.ProtectorSvc.Interop {
         void PrivilegeChanged([System.Runtime.InteropServices.In()] ActionType action, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     }
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IDefaultBehaviorMgrEvents_ActionBlockedEventHandler([System.Runtime.InteropServices.In()] ActionType action);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IDefaultBehaviorMgrEvents_PrivilegeChangedEventHandler([System.Runtime.InteropServices.In()] ActionType action, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     
@@ -300,7 +286,6 @@ namespace Mideto.ProtectorSvc.Interop {
         void OnError([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Error)] int errorCode, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string description);
     }
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IEngineEvents_OnErrorEventHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Error)] int errorCode, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string description);
     
@@ -340,11 +325,9 @@ namespace Mideto.ProtectorSvc.Interop {
         void EncounteredInvalidUpdateFile([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string errorDescription);
     }
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IFingerprintDatabaseEvents_UpdateAbortedEventHandler();
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IFingerprintDatabaseEvents_UpdateFailedEventHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Error)] int errCode, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string description);
     
@@ -352,15 +335,12 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Parameter order is phase, current, total, matching DispId 5. Swapping the two uints compiles
     /// but reverses the progress values.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IFingerprintDatabaseEvents_UpdateProgressEventHandler([System.Runtime.InteropServices.In()] FingerprintUpdatePhase phase, [System.Runtime.InteropServices.In()] uint current, [System.Runtime.InteropServices.In()] uint total);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IFingerprintDatabaseEvents_UpdateStateChangedEventHandler([System.Runtime.InteropServices.In()] FingerprintState newState);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IFingerprintDatabaseEvents_UpdateSucceededEventHandler();
     
@@ -383,11 +363,9 @@ namespace Mideto.ProtectorSvc.Interop {
         void PrivilegeChanged([System.Runtime.InteropServices.In()] uint appID, [System.Runtime.InteropServices.In()] ActionType action, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     }
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IKnownAppBehaviorMgrEvents_ActionBlockedEventHandler([System.Runtime.InteropServices.In()] uint appID, [System.Runtime.InteropServices.In()] ActionType action);
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IKnownAppBehaviorMgrEvents_PrivilegeChangedEventHandler([System.Runtime.InteropServices.In()] uint appID, [System.Runtime.InteropServices.In()] ActionType action, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     
@@ -414,7 +392,6 @@ namespace Mideto.ProtectorSvc.Interop {
         void PrivilegeChanged([System.Runtime.InteropServices.In()] uint appID, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     }
     
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IKnownAppExecuteMgrEvents_PrivilegeChangedEventHandler([System.Runtime.InteropServices.In()] uint appID, [System.Runtime.InteropServices.In()] PrivilegeType newPrivilege);
     
@@ -448,7 +425,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// <summary>
     /// Matches KnownAppAdded, DispId 1, with a single uint app ID.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IKnownAppStoreEvents_KnownAppAddedEventHandler([System.Runtime.InteropServices.In()] uint appID);
 }

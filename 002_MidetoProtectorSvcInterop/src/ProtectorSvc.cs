@@ -114,6 +114,18 @@ namespace Mideto.ProtectorSvc.Interop {
         
         [System.Runtime.InteropServices.DispIdAttribute(24)]
         bool IsFileShared([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string filename);
+        
+        /// <summary>
+        /// True while PackComponentTrackingDatabase runs.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(25)]
+        bool PackingComponentTrackingDatabase { [System.Runtime.InteropServices.DispIdAttribute(25)] get; }
+        
+        /// <summary>
+        /// Size in bytes of the component tracking database.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(26)]
+        uint ComponentStoreSize { [System.Runtime.InteropServices.DispIdAttribute(26)] get; }
     }
     
     /// <summary>

@@ -514,6 +514,12 @@ namespace Mideto.ProtectorSvc.Interop {
         /// </summary>
         [DispId(4)]
         void StopScan();
+        
+        /// <summary>
+        /// Whether a scan is running now.
+        /// </summary>
+        [DispId(5)]
+        ScanState StateOfScan { [DispId(5)] get; }
     }
     
     /// <summary>

@@ -35,5 +35,27 @@ namespace Mideto.ProtectorSvc.Interop {
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void StopScan();
+
+        public virtual extern ScanState StateOfScan { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern event _IScanEvents_ScanCompletedEventHandler ScanCompleted;
+
+        public virtual extern event _IScanEvents_ScanAbortedEventHandler ScanAborted;
+
+        public virtual extern event _IScanEvents_ScanFailedEventHandler ScanFailed;
+
+        public virtual extern event _IScanEvents_ScanStateChangedEventHandler ScanStateChanged;
+
+        public virtual extern event _IScanEvents_ScanTypeChangedEventHandler ScanTypeChanged;
+
+        public virtual extern event _IScanEvents_ScanProgressEventHandler ScanProgress;
+
+        public virtual extern event _IScanEvents_KnownAppComponentFoundDuringScanEventHandler KnownAppComponentFoundDuringScan;
+
+        public virtual extern event _IScanEvents_VendorFoundDuringScanEventHandler VendorFoundDuringScan;
+
+        public virtual extern event _IScanEvents_ScanErrorEventHandler ScanError;
+
+        public virtual extern event _IScanEvents_LastScanResultsInvalidatedEventHandler LastScanResultsInvalidated;
     }
 }

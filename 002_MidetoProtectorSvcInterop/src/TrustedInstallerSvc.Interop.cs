@@ -260,6 +260,10 @@ namespace Mideto.ProtectorSvc.Interop
         extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
         extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
         extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
+
+        public virtual extern event _IVendorBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+
+        public virtual extern event _IVendorBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
     }
 
     [ComImport]
@@ -309,6 +313,10 @@ namespace Mideto.ProtectorSvc.Interop
         extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
         extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
         extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
+
+        public virtual extern event _IVendorExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+
+        public virtual extern event _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
     }
 
     [ComImport]
@@ -337,6 +345,10 @@ namespace Mideto.ProtectorSvc.Interop
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern string[] GetFilesByVendor([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
+
+        public virtual extern event _IVendorStoreEvents_FileByVendorAddedEventHandler FileByVendorAdded;
+
+        public virtual extern event _IVendorStoreEvents_VendorAddedEventHandler VendorAdded;
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ namespace Mideto.ProtectorSvc.Interop
 						// add calls Init again.
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -101,7 +101,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;

@@ -76,7 +76,7 @@ namespace Mideto.ProtectorSvc.Interop
                                 // With sinks for PrivilegeChanged and CookieBlocked, count is 2
                                 // and the point stays. Removing the last one sees 1, releases it,
                                 // and nulls the list for the next Init.
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -131,7 +131,7 @@ namespace Mideto.ProtectorSvc.Interop
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             if (count == 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -186,7 +186,7 @@ namespace Mideto.ProtectorSvc.Interop
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             if (count == 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -224,7 +224,7 @@ namespace Mideto.ProtectorSvc.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

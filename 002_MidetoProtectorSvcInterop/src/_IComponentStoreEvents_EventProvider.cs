@@ -90,7 +90,7 @@ namespace Mideto.ProtectorSvc.Interop
                      // released and cleared, and the next add calls Init again.
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         // The list is dropped together with the connection point so both are
                         // rebuilt as a pair by Init on the next add.
@@ -150,7 +150,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -208,7 +208,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -267,7 +267,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -326,7 +326,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -385,7 +385,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -444,7 +444,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -503,7 +503,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -562,7 +562,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -619,7 +619,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -677,7 +677,7 @@ namespace Mideto.ProtectorSvc.Interop
                      m_ConnectionPoint.Unadvise(_IComponentStoreEvents_SinkHelper.m_dwCookie);
                      if (count <= 1)
                      {
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
                         m_ConnectionPoint = null;
                         m_aEventSinkHelpers = null;
                      }
@@ -701,9 +701,9 @@ namespace Mideto.ProtectorSvc.Interop
 
       public void Dispose()
       {
-         // Finalize is called directly to run its cleanup on demand. SuppressFinalize then stops
-         // the runtime from calling it again for this object.
-         Finalize();
+         // Cleanup unadvises every sink on demand; SuppressFinalize then stops the runtime from
+         // finalizing this object.
+         this.Cleanup();
          GC.SuppressFinalize(this);
       }
    }

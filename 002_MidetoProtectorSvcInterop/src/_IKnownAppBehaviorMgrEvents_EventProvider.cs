@@ -78,7 +78,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // again.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -129,7 +129,7 @@ namespace Mideto.ProtectorSvc.Interop
                         this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -153,7 +153,7 @@ namespace Mideto.ProtectorSvc.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

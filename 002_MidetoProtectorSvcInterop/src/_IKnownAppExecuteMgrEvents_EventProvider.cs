@@ -55,7 +55,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -103,7 +103,7 @@ namespace Mideto.ProtectorSvc.Interop
 						// remain for any event of this provider.
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -145,7 +145,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;

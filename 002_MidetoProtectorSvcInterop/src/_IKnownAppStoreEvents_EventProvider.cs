@@ -63,7 +63,7 @@ namespace Mideto.ProtectorSvc.Interop
 						{
 							// Once the last sink is gone, the COM connection point is released.
 							// Nulling the fields makes the next add rebuild them through Init.
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -105,7 +105,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -147,7 +147,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
@@ -189,7 +189,7 @@ namespace Mideto.ProtectorSvc.Interop
 						m_ConnectionPoint.Unadvise(tmp.m_dwCookie);
 						if (1 == intEventSinkCounter)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;

@@ -6,7 +6,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Raised when the store removes a known application; appID uses the same unsigned IDs as
     /// KnownAppComponentFoundDuringScan.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IKnownAppStoreEvents_KnownAppRemovedEventHandler([In()] uint appID);
 }

@@ -91,7 +91,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // released.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -148,7 +148,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // any other scan event still has a subscriber.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -199,7 +199,7 @@ namespace Mideto.ProtectorSvc.Interop
                         this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             // The list is dropped rather than cleared, and Init allocates a new
                             // one on the next add.
@@ -252,7 +252,7 @@ namespace Mideto.ProtectorSvc.Interop
                         this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -305,7 +305,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // point held for the other.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -356,7 +356,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // scan event goes through Init.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -408,7 +408,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // one sink.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -462,7 +462,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // check.
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -513,7 +513,7 @@ namespace Mideto.ProtectorSvc.Interop
                         this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -564,7 +564,7 @@ namespace Mideto.ProtectorSvc.Interop
                         this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                         if (count == 1)
                         {
-                            Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                            if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
                             this.m_ConnectionPoint = (UCOMIConnectionPoint) null;
                             this.m_aEventSinkHelpers = (System.Collections.ArrayList) null;
                         }
@@ -589,7 +589,7 @@ namespace Mideto.ProtectorSvc.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

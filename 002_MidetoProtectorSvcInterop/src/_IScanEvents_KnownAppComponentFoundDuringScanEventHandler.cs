@@ -7,7 +7,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// marshalling of componentName. newlyDiscoveredApp is false for repeated hits on the same app
     /// within one scan.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_KnownAppComponentFoundDuringScanEventHandler([In()] uint appID, [In()] bool newlyDiscoveredApp, [In()] uint totalNewlyDiscoveredApps, [In()] ComponentType type, [In()] [MarshalAs(UnmanagedType.BStr)] string componentName);
 }

@@ -6,7 +6,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Matches LastScanResultsInvalidated; takes no arguments, so any results the client holds must
     /// be dropped as a whole.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_LastScanResultsInvalidatedEventHandler();
 }

@@ -5,7 +5,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// <summary>
     /// Matches ScanAborted, which is raised for both client and service shutdown aborts.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_ScanAbortedEventHandler();
 }

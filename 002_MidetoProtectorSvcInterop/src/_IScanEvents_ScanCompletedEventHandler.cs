@@ -5,7 +5,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// <summary>
     /// Matches ScanCompleted; it is raised only on success, while failures come through ScanFailed.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_ScanCompletedEventHandler();
 }

@@ -6,7 +6,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// errorCode is carried as a COM error value, either an HRESULT or a service-specific code, so
     /// it may not map to a known Win32 error.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_ScanFailedEventHandler([In()] [MarshalAs(UnmanagedType.Error)] int errorCode, [In()] [MarshalAs(UnmanagedType.BStr)] string reason);
 }

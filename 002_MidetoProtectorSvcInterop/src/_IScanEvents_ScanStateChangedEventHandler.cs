@@ -5,7 +5,6 @@ namespace Mideto.ProtectorSvc.Interop {
     /// <summary>
     /// Matches ScanStateChanged; newState is the service's activity, not only that of the scan.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _IScanEvents_ScanStateChangedEventHandler([In()] ScanState newState);
 }

@@ -6,6 +6,5 @@ namespace Mideto.ProtectorSvc.Interop {
     /// Matches ScanTypeChanged; ScanProgress also reports the current scan type.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IScanEvents_ScanTypeChangedEventHandler([In()] ScanType curScanType);
 }

@@ -76,7 +76,7 @@ namespace Mideto.ProtectorSvc.Interop
                                 // With two sinks, count is 2 and the point stays held. Removing
                                 // the last sink sees count 1, releases the point and nulls the
                                 // list, so the next add runs Init.
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -129,7 +129,7 @@ namespace Mideto.ProtectorSvc.Interop
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             if (count == 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -164,7 +164,7 @@ namespace Mideto.ProtectorSvc.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             // Suppressing finalization stops the finalizer from running for this instance after
             // Dispose.
             GC.SuppressFinalize(this);

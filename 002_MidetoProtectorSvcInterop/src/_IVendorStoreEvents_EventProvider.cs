@@ -71,7 +71,7 @@ namespace Mideto.ProtectorSvc.Interop
                             {
                                 // When the last sink goes, the point is released and both fields
                                 // are nulled, so the next add calls Init again.
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -124,7 +124,7 @@ namespace Mideto.ProtectorSvc.Interop
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             if (count == 1)
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (Marshal.IsComObject(this.m_ConnectionPoint)) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                             }
@@ -159,7 +159,7 @@ namespace Mideto.ProtectorSvc.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -138,7 +138,7 @@ namespace Mideto.ProtectorSvc.Interop
                             // Releases this provider's hold on the connection point's runtime
                             // callable wrapper. The container in m_ConnectionPointContainer is
                             // kept, so a later add can run Init against it again.
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             // Both fields are cleared together, and a null m_ConnectionPoint is
                             // what sends the next add through Init to rebuild both.
                             m_ConnectionPoint = null;
@@ -215,7 +215,7 @@ namespace Mideto.ProtectorSvc.Interop
                         m_ConnectionPoint.Unadvise(tmpSink.m_dwCookie);
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -281,7 +281,7 @@ namespace Mideto.ProtectorSvc.Interop
                         m_ConnectionPoint.Unadvise(tmpSink.m_dwCookie);
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -347,7 +347,7 @@ namespace Mideto.ProtectorSvc.Interop
                         m_ConnectionPoint.Unadvise(tmpSink.m_dwCookie);
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -413,7 +413,7 @@ namespace Mideto.ProtectorSvc.Interop
                         m_ConnectionPoint.Unadvise(tmpSink.m_dwCookie);
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -479,7 +479,7 @@ namespace Mideto.ProtectorSvc.Interop
                         m_ConnectionPoint.Unadvise(tmpSink.m_dwCookie);
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -515,7 +515,7 @@ namespace Mideto.ProtectorSvc.Interop
             // SuppressFinalize comes after the cleanup, so the finalizer will not repeat that
             // cleanup when the provider is collected. If the cleanup throws, SuppressFinalize is
             // skipped and the finalizer stays registered.
-            Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     } // End of _IFingerprintDatabaseEvents_EventProvider definition
@@ -624,7 +624,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // again.
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -658,7 +658,7 @@ namespace Mideto.ProtectorSvc.Interop
         public void Dispose()
         {
             // Same order as in the other providers: cleanup first, then SuppressFinalize.
-            Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     } // End of _IEngineEvents_EventProvider definition
@@ -769,7 +769,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // the connection point stays.
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -839,7 +839,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // 1 means the list is now empty.
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -872,7 +872,7 @@ namespace Mideto.ProtectorSvc.Interop
         /// </summary>
         public void Dispose()
         {
-            Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     } // End of _IDefaultBehaviorMgrEvents_EventProvider definition
@@ -980,7 +980,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // remains in this provider's list.
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -1050,7 +1050,7 @@ namespace Mideto.ProtectorSvc.Interop
                         // one sink before RemoveAt.
                         if (count == 1)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                            if (System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                             m_ConnectionPoint = null;
                             m_aEventSinkHelpers = null;
                         }
@@ -1085,7 +1085,7 @@ namespace Mideto.ProtectorSvc.Interop
         {
             // Cleanup runs before SuppressFinalize, so the finalizer is only unregistered once the
             // cleanup has finished without throwing.
-            Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     } // End of _IVendorBehaviorMgrEvents_EventProvider definition

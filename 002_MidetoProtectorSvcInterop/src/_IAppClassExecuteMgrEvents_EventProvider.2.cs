@@ -1,0 +1,32 @@
+namespace Mideto.ProtectorSvc.Interop
+{
+    using System.Runtime.InteropServices;
+    using System.Threading;
+
+    internal sealed partial class _IAppClassExecuteMgrEvents_EventProvider
+    {
+        /// <summary>
+        /// Unadvises every sink still connected and lets the connection point go, so that Dispose
+        /// leaves no handler attached to the source.
+        /// </summary>
+        private void Cleanup()
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (this.m_ConnectionPoint == null)
+                    return;
+                foreach (_IAppClassExecuteMgrEvents_SinkHelper sink in this.m_aEventSinkHelpers)
+                    this.m_ConnectionPoint.Unadvise(sink.m_dwCookie);
+                if (Marshal.IsComObject(this.m_ConnectionPoint))
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                this.m_ConnectionPoint = null;
+                this.m_aEventSinkHelpers = null;
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+    }
+}
