@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Mideto.ProtectorSvc.Interop;
+using Component = Mideto.ProtectorSvc.Interop.Component;
 
 namespace SpyCatcher
 {
@@ -368,9 +369,9 @@ namespace SpyCatcher
 
             resultMsg = "SpyCatcher has set the application ";
 
-            // Allow maps to FullPriv and Block to AdminAlways, and the vendor gets the same level
+            // Allow maps to Allow and Block to Deny, and the vendor gets the same level
             // when that option is taken.
-            PrivilegeType desiredLevel = userChoseAllow ? PrivilegeType.FullPriv : PrivilegeType.AdminAlways;
+            PrivilegeType desiredLevel = userChoseAllow ? PrivilegeType.Allow : PrivilegeType.Deny;
             KnownAppExecuteMgrClass appExecPolicy = new KnownAppExecuteMgrClass();
             GuiUtilities.KnownAppExecution_SetPolicyFully(questionedAppId, desiredLevel);
 
@@ -385,7 +386,7 @@ namespace SpyCatcher
              resultMsg += "policy for this program to \"" + (userChoseAllow ? "Allow" : "Block") + "\".";
 
             // The note about modules that stay loaded until restart applies only to a block.
-            if (desiredLevel == PrivilegeType.AdminAlways)
+            if (desiredLevel == PrivilegeType.Deny)
             {
                 string[] offendersInMemory = appExecPolicy.GetUnwantedModulesInMemory(true, !includeVendorCheckBox.Checked);
                 if (offendersInMemory != null && offendersInMemory.Length > 0)
@@ -404,7 +405,7 @@ namespace SpyCatcher
         
         private void CallPermissionDetermined()
         {
-            ResponseType respType = userChoseAllow ? ResponseType.Permit : ResponseType.Deny;
+            ResponseType respType = userChoseAllow ? ResponseType.Permit : ResponseType.Block;
             privilegeMgr.PermissionDetermined(queryKey, respType);
         }
 

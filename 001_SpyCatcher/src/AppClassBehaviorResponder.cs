@@ -68,7 +68,7 @@ namespace SpyCatcher
                 uint appID = 0;
                 Component comp = new Component();
                 comp.name = responsibleModule;
-                comp.type = ComponentType.EXECUTABLE;
+                comp.type = ComponentType.FileComponent;
 
                 FingerprintDatabase db = new FingerprintDatabaseClass();
                 uint[] appIDs = db.GetAppIDs(ref comp);
@@ -105,7 +105,7 @@ namespace SpyCatcher
                 // If appClassIDs is empty, the lookup above throws and the catch answers Block.
                 // UseDefault defers to the per-action default policy, read through a separate
                 // DefaultBehaviorMgr instance.
-                if (privilege == PrivilegeType.UseDefault)
+                if (privilege == PrivilegeType.Base)
                 {
                     DefaultBehaviorMgr mgr = new DefaultBehaviorMgrClass();
                     privilege = mgr.GetPrivilege(action);
@@ -116,14 +116,14 @@ namespace SpyCatcher
                 // default policy.
                 switch (privilege)
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -132,7 +132,7 @@ namespace SpyCatcher
             }
             catch (Exception /*ex*/)
             {
-                appClassBehaviorMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                appClassBehaviorMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 

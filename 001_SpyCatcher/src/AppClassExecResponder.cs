@@ -85,14 +85,14 @@ namespace SpyCatcher
                 // Read through the manager on every query, not cached here.
                 switch (CookiePrivilege)
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -101,7 +101,7 @@ namespace SpyCatcher
             }
             catch (Exception /*ex*/)
             {
-                appClassExecMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                appClassExecMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 
@@ -116,7 +116,7 @@ namespace SpyCatcher
                 Component comp = new Component();
                 // The fingerprint lookup uses the file being launched, not launcherExe.
                 comp.name = filename;
-                comp.type = ComponentType.EXECUTABLE;
+                comp.type = ComponentType.FileComponent;
 
                 FingerprintDatabase db = new FingerprintDatabaseClass();
                 uint[] appIDs = db.GetAppIDs(ref comp);
@@ -155,14 +155,14 @@ namespace SpyCatcher
                 // privileges also block.
                 switch (appClassExecMgr.GetPrivilege(appids[0]))
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -171,7 +171,7 @@ namespace SpyCatcher
             }
             catch (Exception /*ex*/)
             {
-                appClassExecMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                appClassExecMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 

@@ -646,7 +646,7 @@ namespace SpyCatcher
 				PrivilegeType priv = (PrivilegeType) mgr.GetPrivilege(item.AppId);
 
 				// No policy was set for the application, see if there is any policy based on category
-				if (priv == PrivilegeType.NotSpecified) {
+				if (priv == PrivilegeType.Base) {
 					// Only the first listed category is used: "12;40" gives 12.
 					string [] catStrings = item.AppInfo.appClassIDs.Split(new char[] {';'}, StringSplitOptions.RemoveEmptyEntries);
 					AppClassExecuteMgr classMgr = new AppClassExecuteMgrClass();
@@ -656,9 +656,9 @@ namespace SpyCatcher
 				// The prompt defaults to No (Button2). Trusted files warn when the policy is a
 				// notify or block variant; others warn when it is an allow variant.
 				if (trustByDefault) {
-					if (((priv == PrivilegeType.AllowAndNotify) || 
-							(priv == PrivilegeType.Block)  ||
-							(priv == PrivilegeType.BlockAndNotifyHidden)) &&
+					if (((priv == PrivilegeType.PermissiveAsk) || 
+							(priv == PrivilegeType.Deny)  ||
+							(priv == PrivilegeType.Deny)) &&
 						MessageBox.Show(this, "As a result of this operation, the policy of " +
 						item.AppInfo.name + " will be changed to Allow. Do you wish to continue?", "SpyCatcher", MessageBoxButtons.YesNo,
 						MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) 
@@ -667,7 +667,7 @@ namespace SpyCatcher
 					}
 				} else {
 					if (((priv == PrivilegeType.Allow) || 
-						(priv == PrivilegeType.AllowAndNotifyHidden)) &&
+						(priv == PrivilegeType.AllowAndLog)) &&
 						MessageBox.Show(this, "As a result of this operation, the policy of " +
 						item.AppInfo.name + " will be changed to Block. Do you wish to continue?", "SpyCatcher", MessageBoxButtons.YesNo,
 						MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) 
@@ -718,7 +718,7 @@ namespace SpyCatcher
 				// Trusted files add only the file itself; related components are ignored.
 				if (trustByDefault) {
 					Mideto.ProtectorSvc.Interop.Component comp = new Mideto.ProtectorSvc.Interop.Component();
-					comp.type = Mideto.ProtectorSvc.Interop.ComponentType.File;
+					comp.type = Mideto.ProtectorSvc.Interop.ComponentType.FileComponent;
 					comp.name = fullPath;
 					addComponents.Add(comp);
 				} else {
@@ -728,14 +728,14 @@ namespace SpyCatcher
 						if (GuiUtilities.ShouldAddComponent(comp) && compStore.ComponentExists(ref temp)) {
 							// If the component is a shared file
 							// THEN the component is valid only if it equals the file we are trusting
-							if (comp.type == Mideto.ProtectorSvc.Interop.ComponentType.File
+							if (comp.type == Mideto.ProtectorSvc.Interop.ComponentType.FileComponent
 									&& compStore.IsFileShared(comp.name)) {
-								if (comp.type == Mideto.ProtectorSvc.Interop.ComponentType.File
+								if (comp.type == Mideto.ProtectorSvc.Interop.ComponentType.FileComponent
 										&& comp.name.Equals(fullPath, StringComparison.OrdinalIgnoreCase)) {
 									addComponents.Add(comp);
 								}
-							} else if (comp.type != Mideto.ProtectorSvc.Interop.ComponentType.Service
-									&& comp.type != Mideto.ProtectorSvc.Interop.ComponentType.Driver) {
+							} else if (comp.type != Mideto.ProtectorSvc.Interop.ComponentType.ServiceComponent
+									&& comp.type != Mideto.ProtectorSvc.Interop.ComponentType.DriverComponent) {
 								addComponents.Add(comp);
 							}
 						}
@@ -803,7 +803,7 @@ namespace SpyCatcher
 
 		private void helpLink_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			Program.ShowHelp(HelpLocation.AddNewFingerprint);
+			Program.ShowHelp(HelpContextID.CreateSignatureDialog);
 		}
 
 		private void relatedTracesBtn_Click(object sender, System.EventArgs e)

@@ -46,7 +46,7 @@ namespace SpyCatcher
             // If the database is already mid-update, start in UpdatingFingerprints so Update()
             // refuses until a database callback returns to Idle. The field is set directly here,
             // so StateChanged is not raised.
-            if (fDb.StateOfUpdate == FingerprintState.FingerprintStateOK)
+            if (fDb.StateOfUpdate == FingerprintState.NotUpdating)
                 state = UpdateState.Idle;
             else
                 state = UpdateState.UpdatingFingerprints;
@@ -136,7 +136,7 @@ namespace SpyCatcher
         public void Update()
         {
             // Both the database's own update state and this manager's state must be idle.
-            if (fDb.StateOfUpdate != FingerprintState.FingerprintStateOK ||
+            if (fDb.StateOfUpdate != FingerprintState.NotUpdating ||
                 State != UpdateState.Idle)
             {
                 throw new Exception("Signature DB update attempted while update already in progress.");
@@ -284,7 +284,7 @@ namespace SpyCatcher
             // UpdatingFingerprints. Those callbacks return to Idle through CleanupUpdate.
             State = UpdateState.UpdatingFingerprints;
             fDb.UpdateFingerprintsFromFiles(
-                localFiles, TaskPriority.TaskPriorityLow, 100);
+                localFiles, TaskPriority.Low, 100);
         }
 
 

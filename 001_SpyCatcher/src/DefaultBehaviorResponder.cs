@@ -92,14 +92,14 @@ namespace SpyCatcher
                 // Any privilege other than Allow or Block is treated as Block.
                 switch (behaviorMgr.GetPrivilege(action))
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -110,7 +110,7 @@ namespace SpyCatcher
             {
                 // Reached when the policy lookup or the first answer throws. If this call throws
                 // too, the exception leaves the method uncaught.
-                behaviorMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                behaviorMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
     }

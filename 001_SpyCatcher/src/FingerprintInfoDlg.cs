@@ -217,7 +217,7 @@ namespace SpyCatcher
         /// <param name="e">event arguments</param>
         private void helpLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Program.ShowHelp(AppPage.FingerprintInformation);
+            Program.ShowHelp(HelpContextID.SignatureInformationAppsWindow);
         }
 
         /// <summary>

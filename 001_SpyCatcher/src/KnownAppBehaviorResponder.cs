@@ -92,14 +92,14 @@ namespace SpyCatcher
                 // other than Allow or Block also block.
                 switch (knownAppBehaviorMgr.GetPrivilege(appIds[0], action))
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -109,7 +109,7 @@ namespace SpyCatcher
             catch (Exception /*ex*/)
             {
                 // If this final answer throws, nothing here catches it.
-                knownAppBehaviorMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                knownAppBehaviorMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 

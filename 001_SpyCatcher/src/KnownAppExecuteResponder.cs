@@ -105,14 +105,14 @@ namespace SpyCatcher
                 ResponseType response;
                 switch (knownAppExecMgr.GetPrivilege(appids[0]))
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -121,7 +121,7 @@ namespace SpyCatcher
             }
             catch (Exception /*ex*/)
             {
-                knownAppExecMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                knownAppExecMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 
@@ -139,14 +139,14 @@ namespace SpyCatcher
                 // anything but Allow blocks.
                 switch (Program.CookiePolicy)
                 {
-                    case PrivilegeType.Block:
-                        response = ResponseType.BlockSkipFile;
+                    case PrivilegeType.Deny:
+                        response = ResponseType.Block;
                         break;
                     case PrivilegeType.Allow:
-                        response = ResponseType.AllowSkipFile;
+                        response = ResponseType.Permit;
                         break;
                     default:
-                        response = ResponseType.BlockSkipFile;
+                        response = ResponseType.Block;
                         break;
                 }
 
@@ -155,7 +155,7 @@ namespace SpyCatcher
             }
             catch (Exception /*ex*/)
             {
-                knownAppExecMgr.PermissionDetermined(queryKey, ResponseType.BlockSkipFile);
+                knownAppExecMgr.PermissionDetermined(queryKey, ResponseType.Block);
             }
         }
 
@@ -191,7 +191,7 @@ namespace SpyCatcher
                     Program.LogFile.LogKnownAppBlocked(info.name, filename);
 
                     // Notify the user
-                    Program.Inst.NotifyGoAwayManager.Show(NotifyGoaway.BlockNotificationType.File, info.name, "SpyCatcher has blocked the file \"" + filename + "\" from running, because it is a component of \"" + info.name + "\".", 2u, 1u);
+                    Program.Inst.NotifyGoAwayManager.Show(NotifyGoaway.BlockNotificationType.KnownApp, info.name, "SpyCatcher has blocked the file \"" + filename + "\" from running, because it is a component of \"" + info.name + "\".", 2u, 1u);
                 }
                 catch (Exception)
                 {

@@ -212,7 +212,7 @@ namespace SpyCatcher {
 
             // PRIVILEGE_DEFAULT is never displayed. The app's class privilege is shown in its
             // place.
-            if( newPrivilege == PrivilegeType.PRIVILEGE_DEFAULT ) {
+            if( newPrivilege == PrivilegeType.Base ) {
                 // get effective policy instead
                 newPrivilege = KnownAppListView.GetEffectivePolicy(appId);
             }
@@ -296,7 +296,7 @@ namespace SpyCatcher {
             PrivilegeType privilege = ke.GetPrivilege(appId);
 
             // If the class lookup fails, PRIVILEGE_DEFAULT is returned unchanged.
-            if( privilege == PrivilegeType.PRIVILEGE_DEFAULT )
+            if( privilege == PrivilegeType.Base )
             {
                 // get associated App Class Privilege
                 try {
@@ -330,7 +330,7 @@ namespace SpyCatcher {
             PrivilegeType privilege = GetEffectivePolicy(appId);
             // Any other result counts as spyware, including PRIVILEGE_DEFAULT left over when the
             // class lookup failed.
-            if( privilege == PrivilegeType.PRIVILEGE_ALWAYS_ALLOW || privilege == PrivilegeType.PRIVILEGE_ALLOW ) {
+            if( privilege == PrivilegeType.AllowAndLog || privilege == PrivilegeType.Allow ) {
                 return false;
             }
             return true;

@@ -4,7 +4,7 @@ using Mideto.ProtectorSvc.Interop;
 using SpyCatcher.Properties;
 
 namespace SpyCatcher {
-    public class Panel_Scan : SCPanel 
+    public partial class Panel_Scan : SCPanel 
     {
         private Image[] imgList;
         private Image[] scanImgList;
@@ -139,14 +139,14 @@ namespace SpyCatcher {
             ScanState state = scan.StateOfScan;
             switch (state)
             {
-                case ScanState.SCAN_IDLE:
+                case ScanState.Idle:
                     EnableScanOptions(true);
                     UpdateScanInfoDisplay(Program.MySettings.ScanLastScanDate, Program.MySettings.ScanLastScanType, Program.MySettings.ScanCompletionResult, Program.Inst.NextScanDate);
                     scanInfoGroup.Show();
                     scanProgressPanel.Hide();
                     break;
 
-                case ScanState.SCAN_IN_PROGRESS:
+                case ScanState.Active:
                     EnableScanOptions(false);
                     scanInfoGroup.Hide();
                     UpdateScanProgressDisplay(state);
@@ -202,7 +202,7 @@ namespace SpyCatcher {
 
         private void UpdateScanProgressDisplay(ScanState curState)
         {
-            ScanType curType = ScanType.SCAN_TYPE_MEM;
+            ScanType curType = ScanType.Memory;
             UpdateScanProgressDisplay(curState, curType);
         }
 
@@ -213,7 +213,7 @@ namespace SpyCatcher {
 
         private void UpdateScanProgressDisplay(ScanState curState, ScanType curType)
         {
-            if (curState == ScanState.SCAN_IN_PROGRESS)
+            if (curState == ScanState.Active)
             {
                 UpdateScanProgressDisplay(curType);
             }
@@ -225,19 +225,19 @@ namespace SpyCatcher {
 
             switch (curType)
             {
-                case ScanType.SCAN_TYPE_MEM:
+                case ScanType.Memory:
                     scanProgressImg.Image = scanImgList[0];
                     break;
 
-                case ScanType.SCAN_TYPE_REG:
+                case ScanType.Registry:
                     scanProgressImg.Image = scanImgList[1];
                     break;
 
-                case ScanType.SCAN_TYPE_FILE:
+                case ScanType.Folders:
                     scanProgressImg.Image = scanImgList[2];
                     break;
 
-                case ScanType.SCAN_TYPE_2ND_PASS:
+                case ScanType.SecondPass:
                     scanProgressImg.Image = scanImgList[2];
                     scanProgressNumItems.Text = "";
                     break;
@@ -250,15 +250,15 @@ namespace SpyCatcher {
 
             switch (scanType)
             {
-                case ScanType.SCAN_TYPE_MEM:
+                case ScanType.Memory:
                     scanProgressNumItems.Text = string.Format("Scanned {0} Items", memCount);
                     break;
 
-                case ScanType.SCAN_TYPE_REG:
+                case ScanType.Registry:
                     scanProgressNumItems.Text = string.Format("Scanned {0} Entries", regCount);
                     break;
 
-                case ScanType.SCAN_TYPE_FILE:
+                case ScanType.Folders:
                     scanProgressNumItems.Text = string.Format("Scanned {0} Files", fileCount);
                     break;
                 default:

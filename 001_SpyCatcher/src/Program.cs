@@ -299,9 +299,9 @@ namespace SpyCatcher
 			lock (this.appContext)
 			{
 				text = "SpyCatcher";
-				if (this.scan != null && this.scan.StateOfScan != ScanState.scanIdle)
+				if (this.scan != null && this.scan.StateOfScan != ScanState.Idle)
 					text += ": Scanning";
-				if (dbUpdateMgr != null && dbUpdateMgr.State != DBUpdateMgr.UpdateState.Ready)
+				if (dbUpdateMgr != null && dbUpdateMgr.State != DBUpdateMgr.UpdateState.Idle)
 					text += ": Updating DB";
 				if (dbCompactMgr != null && dbCompactMgr.IsPacking)
 					text += ": Packing DB";
@@ -1582,7 +1582,7 @@ namespace SpyCatcher
 
 					if (theTimeIsRight)
 					{
-						if (scan.StateOfScan == ScanState.scanScanning)
+						if (scan.StateOfScan == ScanState.Active)
 						{	// Give user some time to make up their mind what they want to do
 							nextDbCompactDate += TimeSpan.FromMinutes(5d);
 						}
@@ -1689,7 +1689,7 @@ namespace SpyCatcher
 		{
 			try
 			{
-				if (dbUpdateMgr == null || dbUpdateMgr.State != DBUpdateMgr.UpdateState.Ready) return;
+				if (dbUpdateMgr == null || dbUpdateMgr.State != DBUpdateMgr.UpdateState.Idle) return;
 				MySettings.DbUpdateLastAttempt = DateTime.Now;
 				MySettings.Save();
 				dbUpdateMgr.Update();
@@ -1707,7 +1707,7 @@ namespace SpyCatcher
 				return;
 			}
 
-			if (newState == DBUpdateMgr.UpdateState.Ready)
+			if (newState == DBUpdateMgr.UpdateState.Idle)
 			{
 				// Time to schedule next update
 				Scheduler_CalcNextDbUpdateDate(DateTime.Now);
@@ -1725,14 +1725,14 @@ namespace SpyCatcher
 			{
 				MySettings.ScanLastScanAttempt = DateTime.Now;
 				MySettings.Save();
-				if (this.scan.StateOfScan != ScanState.scanIdle)
+				if (this.scan.StateOfScan != ScanState.Idle)
 					return;
 
-				TaskPriority pri = TaskPriority.taskPriorityNormal;
+				TaskPriority pri = TaskPriority.Normal;
 				uint delay = 100;
 				if (MySettings.ScanSchedPriority == "High")
 				{
-					pri = TaskPriority.taskPriorityHigh;
+					pri = TaskPriority.High;
 				}
 				else if (MySettings.ScanSchedPriority == "Low")
 				{
@@ -1911,7 +1911,7 @@ namespace SpyCatcher
 		
 		private void scan_ScanStateChanged(ScanState newState)
 		{
-			if (newState == ScanState.scanIdle)
+			if (newState == ScanState.Idle)
 			{
 				lock (Program.MySettings)
 				{	// clear so we don't keep trying if we crash

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Resources;
 using Mideto.ProtectorSvc.Interop;
-using SpyCatcher.Utility;
 using System.Drawing;
 
 enum AssocStr
@@ -29,6 +28,7 @@ enum AssocStr
 [Flags]
 enum AssocF
 {
+    None = 0x0,
     /// <summary>
     /// Init_ByExeName and Open_ByExeName share 0x2, so testing for one also matches the other.
     /// </summary>

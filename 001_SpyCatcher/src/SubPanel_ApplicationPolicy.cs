@@ -274,7 +274,7 @@ namespace SpyCatcher
 
                     // Only a switch to blocked triggers a memory scan, to confirm no module of the
                     // app is still loaded.
-                    if (changePolicyDlg.SelectedPolicy == PrivilegeType.PrivilegedDenied)
+                    if (changePolicyDlg.SelectedPolicy == PrivilegeType.Deny)
                     {
                         progDlg.SetLine(1, "Scanning memory for newly blocked application", false, 0);
 
@@ -356,7 +356,7 @@ namespace SpyCatcher
 
                 // Removing an app that is not blocked needs an explicit Yes. No is the default
                 // button.
-                if (KnownAppListView.GetEffectivePolicy(appID) != Mideto.ProtectorSvc.Interop.PrivilegeType.PrivilegedDenied)
+                if (KnownAppListView.GetEffectivePolicy(appID) != Mideto.ProtectorSvc.Interop.PrivilegeType.Deny)
                 {
                     if (MessageBox.Show(this.ParentForm,
                         "The application you are about to remove does not have a policy of Block. Are you sure you want to remove it?", "SpyCatcher", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)

@@ -8,7 +8,7 @@ using SpyCatcher.Properties;
 
 namespace SpyCatcher
 {
-    public class SubPanel_BehaviorPolicy : SCSubPanel
+    public partial class SubPanel_BehaviorPolicy : SCSubPanel
     {
         private Mideto.ProtectorSvc.Interop.TypeDescriptorClass typeDescriptor;
         private Mideto.ProtectorSvc.Interop.DefaultBehaviorMgr behaviorMgr;
@@ -165,10 +165,10 @@ namespace SpyCatcher
                 switch (behaviorPolicyMenu.SelectedIndex)
                 {
                     case (0):
-                        args.privilege = Mideto.ProtectorSvc.Interop.PrivilegeType.PrivilegeNone;
+                        args.privilege = Mideto.ProtectorSvc.Interop.PrivilegeType.Allow;
                         break;
                     default:
-                        args.privilege = Mideto.ProtectorSvc.Interop.PrivilegeType.PrivilegeWarn;
+                        args.privilege = Mideto.ProtectorSvc.Interop.PrivilegeType.PermissiveAsk;
                         break;
                 }
 

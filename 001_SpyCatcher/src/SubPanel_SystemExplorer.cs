@@ -444,7 +444,7 @@ namespace SpyCatcher
 				if (fpDlg.ShowDialog(this.ParentForm) == DialogResult.OK) {
 					// The Block policy is stored before the process is ended or memory is
 					// rescanned, so a failure there leaves the policy in place.
-					GuiUtilities.KnownAppExecution_SetPolicyFully(fpDlg.ResultingAppID, PrivilegeType.PrivBlock);
+					GuiUtilities.KnownAppExecution_SetPolicyFully(fpDlg.ResultingAppID, PrivilegeType.Deny);
 
 					SystemExplorerProcNode procNode = selNode as SystemExplorerProcNode;
 					// Non-process nodes are handled by scanning memory for unwanted modules.

@@ -233,7 +233,7 @@ namespace SpyCatcher
 
                 // Only the Abusive policy checks what is still running. A non-empty list means
                 // some of the vendor's programs are still in memory.
-                if (parms.privilege == PrivilegeType.Privilege_Abusive)
+                if (parms.privilege == PrivilegeType.Deny)
                 {
                     string[] programs = vendorExecMgr.GetUnwantedModulesInMemory(true, false);
                     if (programs != null && programs.Length > 0)

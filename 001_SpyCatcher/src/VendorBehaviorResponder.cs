@@ -76,7 +76,7 @@ namespace SpyCatcher
 			{
 				Component comp = new Component();
 				comp.name = filename;
-				comp.type = ComponentType.COMPONENT_TYPE_FILE;
+				comp.type = ComponentType.FileComponent;
 
 				FingerprintDatabase fpDb = new FingerprintDatabaseClass();
 				uint[] results = fpDb.GetAppIDs(ref comp);
@@ -128,21 +128,21 @@ namespace SpyCatcher
 			{
 				Mideto.ProtectorSvc.Interop.ResponseType _enumval;
 				PrivilegeType vendorPrivilege = vendorBehaviorMgr.GetPrivilege(certificates[0].vendorName, action);
-				if (vendorPrivilege == PrivilegeType.PRIVILEGE_DEFAULT)
+				if (vendorPrivilege == PrivilegeType.Base)
 				{
 					DefaultBehaviorMgr defaultMgr = new DefaultBehaviorMgrClass();
 					vendorPrivilege = defaultMgr.GetPrivilege(action);
 				}
 				switch (vendorPrivilege)
 				{
-					case PrivilegeType.PRIVILEGE_BLOCKED:
-						_enumval = ResponseType.RESPONSE_TYPE_BLOCK;
+					case PrivilegeType.Deny:
+						_enumval = ResponseType.Block;
 						break;
-					case PrivilegeType.PRIVILEGE_ALLOWED:
-						_enumval = ResponseType.RESPONSE_TYPE_ALLOW;
+					case PrivilegeType.Allow:
+						_enumval = ResponseType.Permit;
 						break;
 					default:
-						_enumval = ResponseType.RESPONSE_TYPE_BLOCK;
+						_enumval = ResponseType.Block;
 						break;
 				}
 
@@ -150,7 +150,7 @@ namespace SpyCatcher
 			}
 			catch (Exception ex)
 			{
-				vendorBehaviorMgr.PermissionDetermined(queryKey, ResponseType.RESPONSE_TYPE_BLOCK);
+				vendorBehaviorMgr.PermissionDetermined(queryKey, ResponseType.Block);
 			}
 		}
 

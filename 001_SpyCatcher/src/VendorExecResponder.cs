@@ -61,7 +61,7 @@ namespace SpyCatcher
 			{
 				Component comp = new Component();
 				comp.name = filename;
-				comp.type = ComponentType.COMPONENT_TYPE_FILE;
+				comp.type = ComponentType.FileComponent;
 
 				FingerprintDatabase fpDb = new FingerprintDatabaseClass();
 				uint[] results = fpDb.GetAppIDs(ref comp);
@@ -115,15 +115,15 @@ namespace SpyCatcher
 				PrivilegeType vendorPrivilege = vendorExecMgr.GetPrivilege(certificates[0].vendorName);
 				switch (vendorPrivilege)
 				{
-					case PrivilegeType.PRIVILEGE_BLOCKED:
-						_enumval = ResponseType.RESPONSE_TYPE_BLOCK;
+					case PrivilegeType.Deny:
+						_enumval = ResponseType.Block;
 						break;
-					case PrivilegeType.PRIVILEGE_ALLOWED:
-						_enumval = ResponseType.RESPONSE_TYPE_ALLOW;
+					case PrivilegeType.Allow:
+						_enumval = ResponseType.Permit;
 						break;
 					default:
 						// Privilege values other than allowed or blocked are answered with block.
-						_enumval = ResponseType.RESPONSE_TYPE_BLOCK;
+						_enumval = ResponseType.Block;
 						break;
 				}
 
@@ -131,7 +131,7 @@ namespace SpyCatcher
 			}
 			catch (Exception ex2)
 			{
-				vendorExecMgr.PermissionDetermined(queryKey, ResponseType.RESPONSE_TYPE_BLOCK);
+				vendorExecMgr.PermissionDetermined(queryKey, ResponseType.Block);
 			}
 		}
 
@@ -173,7 +173,7 @@ namespace SpyCatcher
 				try
 				{
 					Program.Inst.NotifyGoAwayManager.Show(
-						NotifyGoaway.BlockNotificationType.BNT_APPLICATION_BLOCKED,
+						NotifyGoaway.BlockNotificationType.Vendor,
 						vendorName,
 						"SpyCatcher has blocked the file \"" + filename + "\" from running, because it is digitally signed by \"" + vendorName + "\".",
 						2,

@@ -12,6 +12,8 @@ namespace Mideto.ProtectorSvc.Interop {
 		FolderComponent = 1,
 		RegistryKeyComponent = 2,
 		RegistryValueComponent = 3,
-		CookieComponent = 4
+		CookieComponent = 4,
+		ServiceComponent = 5,
+		DriverComponent = 6
 	}
 }

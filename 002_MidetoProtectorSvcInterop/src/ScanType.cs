@@ -11,5 +11,6 @@ namespace Mideto.ProtectorSvc.Interop {
         Registry = 2,
         Folders = 4,
         Cookies = 8,
+        SecondPass = 16,
     }
 }

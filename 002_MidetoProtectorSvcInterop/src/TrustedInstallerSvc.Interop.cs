@@ -68,6 +68,7 @@ namespace Mideto.ProtectorSvc.Interop
         VeryLow,
         Low,
         Normal,
+        High,
     }
 
     /// <summary>
