@@ -20,11 +20,22 @@ namespace SpyCatcher
             // can fill at most 1024 characters.
             uint cchOut = 1024;
             StringBuilder pszOut = new StringBuilder((int)cchOut);
+            string browser = null;
 
             // Asks the shell which executable handles the "open" verb for the http scheme.
-            AssocQueryString(AssocF.None, AssocStr.Executable, "http", "open", pszOut, ref cchOut);
+            try
+            {
+                if (AssocQueryString(AssocF.None, AssocStr.Executable, "http", "open", pszOut, ref cchOut) == 0)
+                    browser = pszOut.ToString();
+            }
+            catch (DllNotFoundException) {}
+            catch (EntryPointNotFoundException) {}
 
-            System.Diagnostics.Process.Start(pszOut.ToString(), arg);
+            // No shell association to ask (not Windows): the desktop's opener launches the browser.
+            if (String.IsNullOrEmpty(browser))
+                browser = "xdg-open";
+
+            System.Diagnostics.Process.Start(browser, arg);
         }
     }
 }

@@ -153,6 +153,24 @@ namespace SpyCatcher
 		}
 		#endregion Last Pack Size
 
+		#region ComponentStore Event Registration
+		private void RegisterForEvents()
+		{
+			this.compStore.ComponentTrackingDatabasePackAborted += new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackAbortedEventHandler(compStore_ComponentTrackingDatabasePackAborted);
+			this.compStore.ComponentTrackingDatabasePackFailed += new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackFailedEventHandler(compStore_ComponentTrackingDatabasePackFailed);
+			this.compStore.ComponentTrackingDatabasePackSucceeded += new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackSucceededEventHandler(compStore_ComponentTrackingDatabasePackSucceeded);
+			this.compStore.ComponentTrackingDatabasePackingStateChanged += new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackingStateChangedEventHandler(compStore_ComponentTrackingDatabasePackingStateChanged);
+		}
+
+		private void UnregisterForEvents()
+		{
+			this.compStore.ComponentTrackingDatabasePackAborted -= new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackAbortedEventHandler(compStore_ComponentTrackingDatabasePackAborted);
+			this.compStore.ComponentTrackingDatabasePackFailed -= new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackFailedEventHandler(compStore_ComponentTrackingDatabasePackFailed);
+			this.compStore.ComponentTrackingDatabasePackSucceeded -= new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackSucceededEventHandler(compStore_ComponentTrackingDatabasePackSucceeded);
+			this.compStore.ComponentTrackingDatabasePackingStateChanged -= new Mideto.ProtectorSvc.Interop._IComponentStoreEvents_ComponentTrackingDatabasePackingStateChangedEventHandler(compStore_ComponentTrackingDatabasePackingStateChanged);
+		}
+		#endregion ComponentStore Event Registration
+
 		#region ComponentStore Event Handlers
 		private void compStore_ComponentTrackingDatabasePackAborted()
 		{

@@ -68,6 +68,26 @@ namespace SpyCatcher
             UnregisterForEvents();
         }
 
+        #region FingerprintDB Event Registration
+
+        private void RegisterForEvents()
+        {
+            fDb.EncounteredInvalidUpdateFile += new _IFingerprintDatabaseEvents_EncounteredInvalidUpdateFileEventHandler(fDb_EncounteredInvalidUpdateFile);
+            fDb.UpdateFailed += new _IFingerprintDatabaseEvents_UpdateFailedEventHandler(fDb_UpdateFailed);
+            fDb.UpdateAborted += new _IFingerprintDatabaseEvents_UpdateAbortedEventHandler(fDb_UpdateAborted);
+            fDb.UpdateSucceeded += new _IFingerprintDatabaseEvents_UpdateSucceededEventHandler(fDb_UpdateSucceeded);
+            fDb.UpdateProgress += new _IFingerprintDatabaseEvents_UpdateProgressEventHandler(fDb_UpdateProgress);
+        }
+        private void UnregisterForEvents()
+        {
+            fDb.EncounteredInvalidUpdateFile -= new _IFingerprintDatabaseEvents_EncounteredInvalidUpdateFileEventHandler(fDb_EncounteredInvalidUpdateFile);
+            fDb.UpdateFailed -= new _IFingerprintDatabaseEvents_UpdateFailedEventHandler(fDb_UpdateFailed);
+            fDb.UpdateAborted -= new _IFingerprintDatabaseEvents_UpdateAbortedEventHandler(fDb_UpdateAborted);
+            fDb.UpdateSucceeded -= new _IFingerprintDatabaseEvents_UpdateSucceededEventHandler(fDb_UpdateSucceeded);
+            fDb.UpdateProgress -= new _IFingerprintDatabaseEvents_UpdateProgressEventHandler(fDb_UpdateProgress);
+        }
+
+        #endregion
         #region FingerprintDB Event Callbacks
 
         /// <summary>

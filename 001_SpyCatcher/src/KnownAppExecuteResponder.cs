@@ -18,11 +18,40 @@ namespace SpyCatcher
         /// use the default string comparer, so paths that differ only in case are separate entries.
         /// </summary>
         DateTime lastBlockedFilesReset = DateTime.Now;
+        // The event provider throws when a handler is removed that is not there, and the session
+        // handlers and Cleanup may unregister twice.
+        private bool eventsHooked;
+
         public KnownAppExecuteResponder()
         {
             knownAppExecMgr = new KnownAppExecuteMgrClass();
 
             RegisterWithEngine();
+        }
+
+        public void RegisterWithEngine()
+        {
+            // Register to listen for events
+            knownAppExecMgr.RegisterForPermissionResponse(this);
+
+            if (!eventsHooked)
+            {
+                knownAppExecMgr.ExecutionBlocked += new _IKnownAppExecuteMgrEvents_ExecutionBlockedEventHandler(execMgr_ExecutionBlocked);
+                knownAppExecMgr.CookieBlocked += new _IKnownAppExecuteMgrEvents_CookieBlockedEventHandler(execMgr_CookieBlocked);
+                eventsHooked = true;
+            }
+        }
+
+        public void UnregisterWithEngine()
+        {
+            if (eventsHooked)
+            {
+                knownAppExecMgr.ExecutionBlocked -= new _IKnownAppExecuteMgrEvents_ExecutionBlockedEventHandler(execMgr_ExecutionBlocked);
+                knownAppExecMgr.CookieBlocked -= new _IKnownAppExecuteMgrEvents_CookieBlockedEventHandler(execMgr_CookieBlocked);
+                eventsHooked = false;
+            }
+
+            knownAppExecMgr.UnregisterForPermissionResponse();
         }
 
         public void Cleanup()

@@ -96,6 +96,8 @@ namespace SpyCatcher
 		private KnownAppExecuteResponder knownAppExecResponder;
 		private AppClassExecResponder appClassExecResponder;
 		private AppClassBehaviorResponder appClassBehaviorResponder;
+		private KnownAppBehaviorResponder knownAppBehaviorResponder;
+		private VendorBehaviorResponder vendorBehaviorResponder;
 
 		#endregion
 		
@@ -1717,6 +1719,110 @@ namespace SpyCatcher
 		}
 		#endregion
 		
+		#region Protector engine init
+
+		// Creates the engine objects and the responders that answer its queries. False if the
+		// engine cannot be reached.
+		private bool InitProtector()
+		{
+			try
+			{
+				this.engine = new EngineClass();
+				this.engine.OnError += new _IEngineEvents_OnErrorEventHandler(engine_OnError);
+
+				this.scan = new ScanClass();
+				this.scan.ScanFailed += new _IScanEvents_ScanFailedEventHandler(scan_ScanFailed);
+				this.scan.ScanAborted += new _IScanEvents_ScanAbortedEventHandler(scan_ScanAborted);
+				this.scan.ScanCompleted += new _IScanEvents_ScanCompletedEventHandler(scan_ScanCompleted);
+				this.scan.ScanStateChanged += new _IScanEvents_ScanStateChangedEventHandler(scan_ScanStateChanged);
+
+				this.dbCompactMgr = new DBCompactMgr();
+				this.dbCompactMgr.PackStateChanged += new DBCompactMgr.PackStateChangedEventHandler(dbCompactMgr_PackStateChanged);
+				this.dbCompactMgr.PackCompleted += new DBCompactMgr.PackCompletedEventHandler(dbCompactMgr_PackCompleted);
+
+				this.dbUpdateMgr = new DBUpdateMgr();
+				this.dbUpdateMgr.StateChanged += new DBUpdateMgr.StateChangedEventHandler(dbUpdateMgr_StateChanged);
+
+				// Each responder registers with its manager as it is created
+				this.behaviorResponder = new DefaultBehaviorResponder();
+				this.vendorExecResponder = new VendorExecResponder();
+				this.knownAppExecResponder = new KnownAppExecuteResponder();
+				this.appClassExecResponder = new AppClassExecResponder();
+				this.appClassBehaviorResponder = new AppClassBehaviorResponder();
+				this.knownAppBehaviorResponder = new KnownAppBehaviorResponder();
+				this.vendorBehaviorResponder = new VendorBehaviorResponder();
+
+				// Engine settings
+				this.knownAppExecResponder.BadVerdictTranslation = Properties.Settings.Default.engineBadVerdictTranslation;
+				this.knownAppExecResponder.SuspectVerdictTranslation = Properties.Settings.Default.engineSuspectVerdictTranslation;
+				this.knownAppExecResponder.AutoHideQuarantinedFiles = Properties.Settings.Default.engineAutoHideFiles;
+			}
+			catch (System.Exception e)
+			{
+				if (LogFile != null)
+					LogFile.LogException(new SCException("Could not start the Protector engine: " + e.Message));
+				return false;
+			}
+
+			return true;
+		}
+		private void DeInitProtector()
+		{
+			try
+			{
+				// The scheduler drives scans, updates and packing; stop it before they go
+				this.DeinitScheduler();
+
+				if (this.engine != null)
+					this.engine.OnError -= new _IEngineEvents_OnErrorEventHandler(engine_OnError);
+
+				if (this.scan != null)
+				{
+					this.scan.ScanFailed -= new _IScanEvents_ScanFailedEventHandler(scan_ScanFailed);
+					this.scan.ScanAborted -= new _IScanEvents_ScanAbortedEventHandler(scan_ScanAborted);
+					this.scan.ScanCompleted -= new _IScanEvents_ScanCompletedEventHandler(scan_ScanCompleted);
+					this.scan.ScanStateChanged -= new _IScanEvents_ScanStateChangedEventHandler(scan_ScanStateChanged);
+				}
+
+				if (this.behaviorResponder != null)
+					this.behaviorResponder.Cleanup();
+				if (this.vendorExecResponder != null)
+					this.vendorExecResponder.Cleanup();
+				if (this.knownAppExecResponder != null)
+					this.knownAppExecResponder.Cleanup();
+				if (this.appClassExecResponder != null)
+					this.appClassExecResponder.Cleanup();
+				if (this.appClassBehaviorResponder != null)
+					this.appClassBehaviorResponder.Cleanup();
+				if (this.knownAppBehaviorResponder != null)
+					this.knownAppBehaviorResponder.Cleanup();
+				if (this.vendorBehaviorResponder != null)
+					this.vendorBehaviorResponder.Cleanup();
+
+				// Disposed here, so Dispose() has nothing left to do with them
+				if (this.dbCompactMgr != null)
+				{
+					this.dbCompactMgr.PackStateChanged -= new DBCompactMgr.PackStateChangedEventHandler(dbCompactMgr_PackStateChanged);
+					this.dbCompactMgr.PackCompleted -= new DBCompactMgr.PackCompletedEventHandler(dbCompactMgr_PackCompleted);
+					this.dbCompactMgr.Dispose();
+					this.dbCompactMgr = null;
+				}
+				if (this.dbUpdateMgr != null)
+				{
+					this.dbUpdateMgr.StateChanged -= new DBUpdateMgr.StateChangedEventHandler(dbUpdateMgr_StateChanged);
+					this.dbUpdateMgr.Dispose();
+					this.dbUpdateMgr = null;
+				}
+			}
+			catch (System.Exception e)
+			{
+				if (LogFile != null)
+					LogFile.LogException(e);
+			}
+		}
+
+		#endregion
+
 		#region Protector engine functions
 
 		public void KickoffScan()
@@ -1989,6 +2095,14 @@ namespace SpyCatcher
 				{
 					this.appClassBehaviorResponder.UnregisterWithEngine();
 				}
+				if (this.knownAppBehaviorResponder != null)
+				{
+					this.knownAppBehaviorResponder.UnregisterWithEngine();
+				}
+				if (this.vendorBehaviorResponder != null)
+				{
+					this.vendorBehaviorResponder.UnregisterWithEngine();
+				}
 
 				this.DeinitScheduler();
 				MySettings.Save();
@@ -2022,6 +2136,14 @@ namespace SpyCatcher
 				if (this.appClassBehaviorResponder != null)
 				{
 					this.appClassBehaviorResponder.RegisterWithEngine();
+				}
+				if (this.knownAppBehaviorResponder != null)
+				{
+					this.knownAppBehaviorResponder.RegisterWithEngine();
+				}
+				if (this.vendorBehaviorResponder != null)
+				{
+					this.vendorBehaviorResponder.RegisterWithEngine();
 				}
 				this.InitScheduler();
 				this.isActiveUser = true;

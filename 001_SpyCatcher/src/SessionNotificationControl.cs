@@ -59,8 +59,9 @@ namespace SpyCatcher
 			// fails, registered stays false and WndProc ignores session messages. A recreated
 			// handle comes through here again and registers anew.
 			base.OnHandleCreated(e);
-			// Do not register for these event notifications on Win2k.
-			if(!OSUtils.IsWin2000())
+			// Do not register for these event notifications on Win2k, nor where wtsapi32 does
+			// not exist (anything but Windows NT).
+			if(!OSUtils.IsWin2000() && Environment.OSVersion.Platform == PlatformID.Win32NT)
 				this.registered = WTSRegisterSessionNotification(this.Handle, NOTIFY_FOR_THIS_SESSION);
 		}
 

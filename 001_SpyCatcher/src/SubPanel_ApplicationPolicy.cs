@@ -30,6 +30,20 @@ namespace SpyCatcher
             FillKnownAppList();
         }
 
+        private void CreateProtectorElements()
+        {
+            knownAppStore = new KnownAppStoreClass();
+            componentStore = new ComponentStoreClass();
+            knownAppExecMgr = new KnownAppExecuteMgrClass();
+
+            // Rows follow the engine: policy changes, new apps, components seen, uninstalls.
+            knownAppExecMgr.PrivilegeChanged += new _IKnownAppExecuteMgrEvents_PrivilegeChangedEventHandler(KnownAppExecMgr_PrivilegeChanged);
+            knownAppStore.KnownAppAdded += new _IKnownAppStoreEvents_KnownAppAddedEventHandler(KnownAppStore_KnownAppAdded);
+            knownAppStore.KnownAppComponentEncountered += new _IKnownAppStoreEvents_KnownAppComponentEncounteredEventHandler(KnownAppStore_KnownAppComponentEncountered);
+            componentStore.UninstallComplete += new _IComponentStoreEvents_UninstallCompleteEventHandler(componentStore_UninstallComplete);
+            componentStore.UninstallFailed += new _IComponentStoreEvents_UninstallFailedEventHandler(componentStore_UninstallFailed);
+        }
+
         public override void SetupPanel()
         {
             base.SetupPanel();

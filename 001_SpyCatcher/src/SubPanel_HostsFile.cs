@@ -423,6 +423,10 @@ namespace SpyCatcher
 
                 hostsFilePath = "c:\\windows\\system32\\drivers\\etc\\hosts";
             }
+
+            // No Windows hosts file here (not Windows): use the system's own.
+            if (!System.IO.File.Exists(hostsFilePath) && System.IO.File.Exists("/etc/hosts"))
+                hostsFilePath = "/etc/hosts";
         }
 
     }

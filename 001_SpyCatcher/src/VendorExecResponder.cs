@@ -19,11 +19,36 @@ namespace SpyCatcher
 		private VendorExecuteMgr vendorExecMgr;
 		private SortedDictionary<string, string> blockedFiles = new SortedDictionary<string, string>();
 		private DateTime lastBlockedFilesReset = DateTime.Now;
+		// The event provider throws when a handler is removed that is not there, and the session
+		// handlers and Cleanup may unregister twice.
+		private bool eventsHooked;
 
 		public VendorExecResponder()
 		{
 			vendorExecMgr = new VendorExecuteMgrClass();
 			RegisterWithEngine();
+		}
+
+		public void RegisterWithEngine()
+		{
+			vendorExecMgr.RegisterForPermissionResponse(this);
+
+			if (!eventsHooked)
+			{
+				vendorExecMgr.ExecutionBlocked += new _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler(execMgr_ExecutionBlocked);
+				eventsHooked = true;
+			}
+		}
+
+		public void UnregisterWithEngine()
+		{
+			if (eventsHooked)
+			{
+				vendorExecMgr.ExecutionBlocked -= new _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler(execMgr_ExecutionBlocked);
+				eventsHooked = false;
+			}
+
+			vendorExecMgr.UnregisterForPermissionResponse();
 		}
 
 		public void Cleanup()

@@ -9,95 +9,85 @@ namespace Mideto.ProtectorSvc.Interop {
 	/// in ComSourceInterfaces is a list ended by two nulls, and adding a source interface means
 	/// putting it before the final pair.
 	/// </summary>
-	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IAppClassBehaviorMgrEvents\0\0"), Guid("21F8BA6D-9F07-4932-9462-3B12E7279792"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
+	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IAppClassBehaviorMgrEvents\0\0"), Guid("21F8BA6D-9F07-4932-9462-3B12E7279792"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	
-	public class AppClassBehaviorMgrClass : IAppClassBehaviorMgr, AppClassBehaviorMgr, _IAppClassBehaviorMgrEvents_Event, IPrivilegeMgr {
+	public partial class AppClassBehaviorMgrClass : IAppClassBehaviorMgr, AppClassBehaviorMgr, _IAppClassBehaviorMgrEvents_Event, IPrivilegeMgr {
 		/// <summary>
 		/// DispIds must match the type library. Late-bound callers pick the member by this number,
 		/// not by name, so renumbering sends their calls to a different method.
 		/// </summary>
-		[DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		[DispId(2)]
+		public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
 
 		/// <summary>
 		/// queryKey names the pending prompt that this response answers. The key comes from the
 		/// service and should be passed back unchanged.
 		/// </summary>
-		[DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		[DispId(1)]
+		public virtual partial void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
 
 		/// <summary>
 		/// The explicit IPrivilegeMgr members reach the same COM object as the public ones. Callers
 		/// holding only the shared interface still work without a cast to this class.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response) { PermissionDetermined(queryKey, response); }
 
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true) { return GetUnwantedModulesInMemory(remediate, considerAppsOnly); }
 
 		/// <summary>
 		/// These settings are reachable only through an IPrivilegeMgr reference, because explicit
 		/// implementation keeps them off the class's public surface.
 		/// </summary>
-		extern bool IPrivilegeMgr.AutoHideQuarantinedFiles {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedFiles {
+			get { return AutoHideQuarantinedFiles; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedFiles = value; }
 		}
 
-		extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
+			get { return AutoHideQuarantinedRegistryEntries; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedRegistryEntries = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
+			get { return SuspectVerdictTranslation; }
 			[param: In]
-			set;
+			set { SuspectVerdictTranslation = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
+			get { return BadVerdictTranslation; }
 			[param: In]
-			set;
+			set { BadVerdictTranslation = value; }
 		}
 
 		/// <summary>
 		/// Rules here are keyed by both application class and action. Check this before
 		/// SetPrivilege, since a locked rule may be refused by the service.
 		/// </summary>
-		[DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern bool CanChangePrivilege([In] uint appClassID, [In] ActionType action);
+		[DispId(11)]
+		public virtual partial bool CanChangePrivilege([In] uint appClassID, [In] ActionType action);
 
-		[DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern PrivilegeType GetPrivilege([In] uint appClassID, [In] ActionType action);
+		[DispId(12)]
+		public virtual partial PrivilegeType GetPrivilege([In] uint appClassID, [In] ActionType action);
 
-		[DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void SetPrivilege([In] uint appClassID, [In] ActionType action, [In] PrivilegeType privilege);
+		[DispId(13)]
+		public virtual partial void SetPrivilege([In] uint appClassID, [In] ActionType action, [In] PrivilegeType privilege);
 
 		/// <summary>
 		/// Only one responder is registered at a time, as the unregister call takes no argument.
 		/// Pair each register with an unregister so the service does not keep calling into a
 		/// released object.
 		/// </summary>
-		[DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IAppClassBehaviorResponder responder);
+		[DispId(14)]
+		public virtual partial void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IAppClassBehaviorResponder responder);
 
-		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void UnregisterForPermissionResponse();
+		[DispId(15)]
+		public virtual partial void UnregisterForPermissionResponse();
 
-		public virtual extern event _IAppClassBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+		public virtual partial event _IAppClassBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
 
-		public virtual extern event _IAppClassBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+		public virtual partial event _IAppClassBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

@@ -8,91 +8,81 @@ namespace Mideto.ProtectorSvc.Interop {
 	/// application class alone, with no ActionType. DispIds 11 to 15 therefore take different
 	/// argument lists here.
 	/// </summary>
-	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IAppClassExecuteMgrEvents\0\0"), Guid("9FF3DB64-15A9-4324-A33A-0EFFD245EC41"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
+	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IAppClassExecuteMgrEvents\0\0"), Guid("9FF3DB64-15A9-4324-A33A-0EFFD245EC41"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	
-	public class AppClassExecuteMgrClass : IAppClassExecuteMgr, AppClassExecuteMgr, _IAppClassExecuteMgrEvents_Event, IPrivilegeMgr {
+	public partial class AppClassExecuteMgrClass : IAppClassExecuteMgr, AppClassExecuteMgr, _IAppClassExecuteMgrEvents_Event, IPrivilegeMgr {
 		/// <summary>
 		/// Both flags default to true, so leaving them out asks the service to remediate as well as
 		/// report.
 		/// </summary>
-		[DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		[DispId(2)]
+		public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
 
 		/// <summary>
 		/// Pass back the queryKey exactly as received with the prompt.
 		/// </summary>
-		[DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		[DispId(1)]
+		public virtual partial void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
 
 		/// <summary>
 		/// These forward to the same COM object as the public members.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response) { PermissionDetermined(queryKey, response); }
 
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true) { return GetUnwantedModulesInMemory(remediate, considerAppsOnly); }
 
 		/// <summary>
 		/// Reachable only through an IPrivilegeMgr reference.
 		/// </summary>
-		extern bool IPrivilegeMgr.AutoHideQuarantinedFiles {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedFiles {
+			get { return AutoHideQuarantinedFiles; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedFiles = value; }
 		}
 
-		extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
+			get { return AutoHideQuarantinedRegistryEntries; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedRegistryEntries = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
+			get { return SuspectVerdictTranslation; }
 			[param: In]
-			set;
+			set { SuspectVerdictTranslation = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
+			get { return BadVerdictTranslation; }
 			[param: In]
-			set;
+			set { BadVerdictTranslation = value; }
 		}
 
 		/// <summary>
 		/// Without an action argument, one rule covers every action for the application class.
 		/// </summary>
-		[DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern bool CanChangePrivilege([In] uint appClassID);
+		[DispId(11)]
+		public virtual partial bool CanChangePrivilege([In] uint appClassID);
 
-		[DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern PrivilegeType GetPrivilege([In] uint appClassID);
+		[DispId(12)]
+		public virtual partial PrivilegeType GetPrivilege([In] uint appClassID);
 
-		[DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void SetPrivilege([In] uint appClassID, [In] PrivilegeType privilege);
+		[DispId(13)]
+		public virtual partial void SetPrivilege([In] uint appClassID, [In] PrivilegeType privilege);
 
 		/// <summary>
 		/// One responder at a time. Unregister it before releasing it.
 		/// </summary>
-		[DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IAppClassExecuteResponder responder);
+		[DispId(14)]
+		public virtual partial void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IAppClassExecuteResponder responder);
 
-		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void UnregisterForPermissionResponse();
+		[DispId(15)]
+		public virtual partial void UnregisterForPermissionResponse();
 
-		public virtual extern event _IAppClassExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
+		public virtual partial event _IAppClassExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
 
-		public virtual extern event _IAppClassExecuteMgrEvents_CookieBlockedEventHandler CookieBlocked;
+		public virtual partial event _IAppClassExecuteMgrEvents_CookieBlockedEventHandler CookieBlocked;
 
-		public virtual extern event _IAppClassExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+		public virtual partial event _IAppClassExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

@@ -7,91 +7,81 @@ namespace Mideto.ProtectorSvc.Interop {
 	/// Default rules are keyed by action alone, with no application class. DispId 13 here is
 	/// GetPolicies, and SetPrivilege moves to 14.
 	/// </summary>
-	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IDefaultBehaviorMgrEvents\0\0"), Guid("52B28236-A47C-4DFC-901B-1BFA845C3643"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
+	[ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IDefaultBehaviorMgrEvents\0\0"), Guid("52B28236-A47C-4DFC-901B-1BFA845C3643"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	
-	public class DefaultBehaviorMgrClass : IDefaultBehaviorMgr, DefaultBehaviorMgr, _IDefaultBehaviorMgrEvents_Event, IPrivilegeMgr {
+	public partial class DefaultBehaviorMgrClass : IDefaultBehaviorMgr, DefaultBehaviorMgr, _IDefaultBehaviorMgrEvents_Event, IPrivilegeMgr {
 		/// <summary>
 		/// Both flags default to true, which also triggers remediation.
 		/// </summary>
-		[DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		[DispId(2)]
+		public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
 
 		/// <summary>
 		/// Echo back the queryKey from the prompt being answered.
 		/// </summary>
-		[DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		[DispId(1)]
+		public virtual partial void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
 
 		/// <summary>
 		/// This forwards to the same COM object as the public members.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+		void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response) { PermissionDetermined(queryKey, response); }
 
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+		string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true) { return GetUnwantedModulesInMemory(remediate, considerAppsOnly); }
 
 		/// <summary>
 		/// Reachable only through an IPrivilegeMgr reference.
 		/// </summary>
-		extern bool IPrivilegeMgr.AutoHideQuarantinedFiles {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedFiles {
+			get { return AutoHideQuarantinedFiles; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedFiles = value; }
 		}
 
-		extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries {
+			get { return AutoHideQuarantinedRegistryEntries; }
 			[param: In]
-			set;
+			set { AutoHideQuarantinedRegistryEntries = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation {
+			get { return SuspectVerdictTranslation; }
 			[param: In]
-			set;
+			set { SuspectVerdictTranslation = value; }
 		}
 
-		extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+		PrivilegeType IPrivilegeMgr.BadVerdictTranslation {
+			get { return BadVerdictTranslation; }
 			[param: In]
-			set;
+			set { BadVerdictTranslation = value; }
 		}
 
-		[DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern bool CanChangePrivilege([In] ActionType action);
+		[DispId(11)]
+		public virtual partial bool CanChangePrivilege([In] ActionType action);
 
-		[DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern PrivilegeType GetPrivilege([In] ActionType action);
+		[DispId(12)]
+		public virtual partial PrivilegeType GetPrivilege([In] ActionType action);
 
 		/// <summary>
 		/// The service returns an array of Policy values, which may be empty.
 		/// </summary>
-		[DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern Policy[] GetPolicies();
+		[DispId(13)]
+		public virtual partial Policy[] GetPolicies();
 
-		[DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void SetPrivilege([In] ActionType action, [In] PrivilegeType privilege);
+		[DispId(14)]
+		public virtual partial void SetPrivilege([In] ActionType action, [In] PrivilegeType privilege);
 
 		/// <summary>
 		/// Register one responder and release it only after UnregisterForPermissionResponse.
 		/// </summary>
-		[DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IDefaultBehaviorResponder responder);
+		[DispId(15)]
+		public virtual partial void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IDefaultBehaviorResponder responder);
 
-		[DispId(16), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void UnregisterForPermissionResponse();
+		[DispId(16)]
+		public virtual partial void UnregisterForPermissionResponse();
 
-		public virtual extern event _IDefaultBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+		public virtual partial event _IDefaultBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
 
-		public virtual extern event _IDefaultBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+		public virtual partial event _IDefaultBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 	}
 }

@@ -6,39 +6,34 @@ namespace Mideto.ProtectorSvc.Interop {
     /// </summary>
     [TypeLibType(2)]
     [ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IKnownAppStoreEvents\0\0")]
-    [ComImport]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("D54BB7DB-D4E0-461F-B188-D8575201BC93")]
-    public class KnownAppStoreClass : IKnownAppStore, KnownAppStore, _IKnownAppStoreEvents_Event {
+    public partial class KnownAppStoreClass : IKnownAppStore, KnownAppStore, _IKnownAppStoreEvents_Event {
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern Component[] GetAppComponents([In] uint appID);
+        public virtual partial Component[] GetAppComponents([In] uint appID);
 
         /// <summary>
         /// IDs come through an out array rather than a return value.
         /// </summary>
         [DispId(2)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void GetApplicationIdentifiers(out uint[] appIDs);
+        public virtual partial void GetApplicationIdentifiers(out uint[] appIDs);
 
         [DispId(3)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern AppInfo GetAppInfo([In] uint appID);
+        public virtual partial AppInfo GetAppInfo([In] uint appID);
 
         /// <summary>
         /// deleteSharedModules also removes modules other apps use; check rebootRequired
         /// afterwards.
         /// </summary>
         [DispId(4)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void DeleteAppComponents([In] uint appID, [In] bool deleteSharedModules, out bool rebootRequired);
+        public virtual partial void DeleteAppComponents([In] uint appID, [In] bool deleteSharedModules, out bool rebootRequired);
 
-        public virtual extern event _IKnownAppStoreEvents_KnownAppAddedEventHandler KnownAppAdded;
+        public virtual partial event _IKnownAppStoreEvents_KnownAppAddedEventHandler KnownAppAdded;
 
-        public virtual extern event _IKnownAppStoreEvents_KnownAppComponentAddedEventHandler KnownAppComponentAdded;
+        public virtual partial event _IKnownAppStoreEvents_KnownAppComponentAddedEventHandler KnownAppComponentAdded;
 
-        public virtual extern event _IKnownAppStoreEvents_KnownAppRemovedEventHandler KnownAppRemoved;
+        public virtual partial event _IKnownAppStoreEvents_KnownAppRemovedEventHandler KnownAppRemoved;
 
-        public virtual extern event _IKnownAppStoreEvents_KnownAppComponentEncounteredEventHandler KnownAppComponentEncountered;
+        public virtual partial event _IKnownAppStoreEvents_KnownAppComponentEncounteredEventHandler KnownAppComponentEncountered;
     }
 }

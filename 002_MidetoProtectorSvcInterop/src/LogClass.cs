@@ -7,15 +7,13 @@ namespace Mideto.ProtectorSvc.Interop {
     /// </summary>
     [TypeLibType(2)]
     [ClassInterface(ClassInterfaceType.None)]
-    [ComImport]
     [Guid("31293933-4956-4AA7-9524-B134AA18617E")]
-    public class LogClass : ILog, Log {
+    public partial class LogClass : ILog, Log {
         /// <summary>
         /// Masks are ORed LogEntryCategory and LogEntrySeverity bits, for example 64|128 = 192 for
         /// scan entries.
         /// </summary>
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern LogEntry[] GetEntries([In] DateTime from, [In] DateTime to, [In] uint categoryMask, [In] uint severityMask);
+        public virtual partial LogEntry[] GetEntries([In] DateTime from, [In] DateTime to, [In] uint categoryMask, [In] uint severityMask);
     }
 }

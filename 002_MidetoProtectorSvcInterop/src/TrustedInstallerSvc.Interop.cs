@@ -10,52 +10,39 @@ namespace Mideto.ProtectorSvc.Interop
     /// class has no managed bodies. Each method's DispId must match the native type library,
     /// because late-bound callers dispatch by that number rather than by name.
     /// </summary>
-    [ComImport]
     [Guid("80E84455-2704-46AB-8203-503D8BF81BBF")]
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class SystemExplorerClass : ISystemExplorer, SystemExplorer
+    public partial class SystemExplorerClass : ISystemExplorer, SystemExplorer
     {
         /// <summary>
         /// Each array comes back as a COM safe array that the marshaller copies into a new managed
         /// array per call, so repeated calls return separate snapshots.
         /// </summary>
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ProcessAndModules[] GetProcessesInMemory();
+        public virtual partial ProcessAndModules[] GetProcessesInMemory();
         [DispId(2)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetAppsInStartupMenu();
+        public virtual partial string[] GetAppsInStartupMenu();
         [DispId(3)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetAppsInRegistryStart();
+        public virtual partial string[] GetAppsInRegistryStart();
         [DispId(4)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetExplorerBands();
+        public virtual partial string[] GetExplorerBands();
         [DispId(5)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetBHOs();
+        public virtual partial string[] GetBHOs();
         [DispId(6)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetLSPs();
+        public virtual partial string[] GetLSPs();
         [DispId(7)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetActiveXControls();
+        public virtual partial string[] GetActiveXControls();
         [DispId(8)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ProcessInfo[] GetHostProcesses([In, MarshalAs(UnmanagedType.BStr)] string filename);
+        public virtual partial ProcessInfo[] GetHostProcesses([In, MarshalAs(UnmanagedType.BStr)] string filename);
         [DispId(9)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void EndProcess([In] uint processID);
+        public virtual partial void EndProcess([In] uint processID);
         [DispId(10)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
         [DispId(11)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] EndProcesses([In] string[] unwantedModules);
+        public virtual partial string[] EndProcesses([In] string[] unwantedModules);
         [DispId(12)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern bool IsFileProtected([In, MarshalAs(UnmanagedType.BStr)] string filename);
+        public virtual partial bool IsFileProtected([In, MarshalAs(UnmanagedType.BStr)] string filename);
     }
 
     /// <summary>
@@ -75,111 +62,85 @@ namespace Mideto.ProtectorSvc.Interop
     /// The DispIds skip 2, 10 and 12. Each method must keep its own number, so renumbering to close
     /// the gaps would send calls to the wrong native member.
     /// </summary>
-    [ComImport]
     [Guid("6251ACD2-E439-4CB6-9A9F-39A6222B0701")]
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class TypeDescriptorClass : ITypeDescriptor, TypeDescriptor
+    public partial class TypeDescriptorClass : ITypeDescriptor, TypeDescriptor
     {
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern uint[] GetAllActionCategories();
+        public virtual partial uint[] GetAllActionCategories();
         /// <summary>
         /// This returns a single uint while GetAllActionCategories returns an array, so the value
         /// may combine several categories.
         /// </summary>
         [DispId(3)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern uint GetActionCategories([In] ActionType action);
+        public virtual partial uint GetActionCategories([In] ActionType action);
         [DispId(4)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern uint[] GetActionTypes([In] bool monitoredTypesOnly);
+        public virtual partial uint[] GetActionTypes([In] bool monitoredTypesOnly);
         [DispId(5)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern bool IsActionTypeMonitored([In] ActionType action);
+        public virtual partial bool IsActionTypeMonitored([In] ActionType action);
         /// <summary>
         /// The get_ prefix mirrors a COM property getter exposed as a plain method. The BStr return
         /// means the marshaller frees the native string after copying it.
         /// </summary>
         [DispId(6)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ActionTypeDescription([In] ActionType action);
+        public virtual partial string get_ActionTypeDescription([In] ActionType action);
         [DispId(7)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ActionTypeDetailedDescription([In] ActionType action);
+        public virtual partial string get_ActionTypeDetailedDescription([In] ActionType action);
         [DispId(8)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_PrivilegeTypeDescription([In] PrivilegeType privilege);
+        public virtual partial string get_PrivilegeTypeDescription([In] PrivilegeType privilege);
         [DispId(9)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ResponseTypeDescription([In] ResponseType response);
+        public virtual partial string get_ResponseTypeDescription([In] ResponseType response);
         [DispId(11)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_LogEntryCategoryDescription([In] LogEntryCategory category);
+        public virtual partial string get_LogEntryCategoryDescription([In] LogEntryCategory category);
         [DispId(13)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_LogEntrySeverityDescription([In] LogEntrySeverity severity);
+        public virtual partial string get_LogEntrySeverityDescription([In] LogEntrySeverity severity);
         [DispId(14)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ScanStateDescription([In] ScanState state);
+        public virtual partial string get_ScanStateDescription([In] ScanState state);
         [DispId(15)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ScanTypeDescription([In] ScanType type);
+        public virtual partial string get_ScanTypeDescription([In] ScanType type);
         [DispId(16)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_TaskPriorityDescription([In] TaskPriority priority);
+        public virtual partial string get_TaskPriorityDescription([In] TaskPriority priority);
         [DispId(17)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_FingerprintStateDescription([In] FingerprintState state);
+        public virtual partial string get_FingerprintStateDescription([In] FingerprintState state);
         [DispId(18)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ComponentTypeDescription([In] ComponentType type);
+        public virtual partial string get_ComponentTypeDescription([In] ComponentType type);
         /// <summary>
         /// Each FromText method is the reverse of a matching get_...Description call. A text
         /// round-trip holds only for strings the service itself produced.
         /// </summary>
         [DispId(19)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern PrivilegeType PrivilegeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial PrivilegeType PrivilegeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(20)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ComponentType ComponentTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial ComponentType ComponentTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(21)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ActionType ActionTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial ActionType ActionTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(22)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ActionCategory ActionCategoryFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial ActionCategory ActionCategoryFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(23)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ResponseType ResponseTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial ResponseType ResponseTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(24)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern LogEntryCategory LogEntryCategoryFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial LogEntryCategory LogEntryCategoryFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(25)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern LogEntrySeverity LogEntrySeverityFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial LogEntrySeverity LogEntrySeverityFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(26)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern ScanType ScanTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial ScanType ScanTypeFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(27)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern TaskPriority TaskPriorityFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
+        public virtual partial TaskPriority TaskPriorityFromText([In, MarshalAs(UnmanagedType.BStr)] string description);
         [DispId(28)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_FingerprintUpdatePhaseDescription([In] FingerprintUpdatePhase phase);
+        public virtual partial string get_FingerprintUpdatePhaseDescription([In] FingerprintUpdatePhase phase);
     }
 
     /// <summary>
@@ -203,153 +164,125 @@ namespace Mideto.ProtectorSvc.Interop
     /// ComSourceInterfaces takes a list of event interface names separated by nulls and ended by a
     /// double null. The trailing "\0\0" is needed for the runtime to find the end of the list.
     /// </summary>
-    [ComImport]
     [Guid("BA5CC7AC-5B18-43E7-820F-B475238E8A07")]
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IVendorBehaviorMgrEvents\0\0")]
-    public class VendorBehaviorMgrClass : IVendorBehaviorMgr, VendorBehaviorMgr, _IVendorBehaviorMgrEvents_Event, IPrivilegeMgr
+    public partial class VendorBehaviorMgrClass : IVendorBehaviorMgr, VendorBehaviorMgr, _IVendorBehaviorMgrEvents_Event, IPrivilegeMgr
     {
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+        public virtual partial void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
         [DispId(2)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
         [DispId(11)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetVendorNames();
+        public virtual partial string[] GetVendorNames();
         /// <summary>
         /// Behaviour privileges are kept per vendor and per action type. The execute manager below
         /// keys them by vendor only.
         /// </summary>
         [DispId(12)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern bool CanChangePrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action);
+        public virtual partial bool CanChangePrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action);
         [DispId(13)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern PrivilegeType GetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action);
+        public virtual partial PrivilegeType GetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action);
         [DispId(14)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern Policy[] GetPolicies([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
+        public virtual partial Policy[] GetPolicies([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
         [DispId(15)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void SetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action, [In] PrivilegeType privilege);
+        public virtual partial void SetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] ActionType action, [In] PrivilegeType privilege);
         /// <summary>
         /// A responder registered here receives permission queries. UnregisterForPermissionResponse
         /// takes no argument, so it removes the current registration and not a specific one.
         /// </summary>
         [DispId(16)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IVendorBehaviorResponder responder);
+        public virtual partial void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IVendorBehaviorResponder responder);
         [DispId(17)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void UnregisterForPermissionResponse();
+        public virtual partial void UnregisterForPermissionResponse();
         /// <summary>
         /// These explicit implementations have no DispId. They are reached through the
         /// IPrivilegeMgr vtable, so their order in that interface matters, not their order here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response) { PermissionDetermined(queryKey, response); }
+        string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true) { return GetUnwantedModulesInMemory(remediate, considerAppsOnly); }
         /// <summary>
         /// The IPrivilegeMgr settings are reachable only through an IPrivilegeMgr reference,
         /// because they are implemented explicitly.
         /// </summary>
-        extern bool IPrivilegeMgr.AutoHideQuarantinedFiles { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
+        bool IPrivilegeMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+        bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+        PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+        PrivilegeType IPrivilegeMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
 
-        public virtual extern event _IVendorBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+        public virtual partial event _IVendorBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 
-        public virtual extern event _IVendorBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
+        public virtual partial event _IVendorBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
     }
 
-    [ComImport]
     [Guid("7B7D83AF-A5F8-4212-BB18-B80B57FAF375")]
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IVendorExecuteMgrEvents\0\0")]
-    public class VendorExecuteMgrClass : IVendorExecuteMgr, VendorExecuteMgr, _IVendorExecuteMgrEvents_Event, IPrivilegeMgr
+    public partial class VendorExecuteMgrClass : IVendorExecuteMgr, VendorExecuteMgr, _IVendorExecuteMgrEvents_Event, IPrivilegeMgr
     {
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
+        public virtual partial void PermissionDetermined([In] uint queryKey, [In] ResponseType response);
         [DispId(2)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        public virtual partial string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
         [DispId(11)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetVendorNames();
+        public virtual partial string[] GetVendorNames();
         /// <summary>
         /// The execute privilege has no action argument, so one value covers everything the vendor
         /// runs.
         /// </summary>
         [DispId(12)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern bool CanChangePrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
+        public virtual partial bool CanChangePrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
         [DispId(13)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern PrivilegeType GetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
+        public virtual partial PrivilegeType GetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
         [DispId(14)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void SetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] PrivilegeType privilege);
+        public virtual partial void SetPrivilege([In, MarshalAs(UnmanagedType.BStr)] string vendorName, [In] PrivilegeType privilege);
         /// <summary>
         /// The DispIds here are one lower than in the behaviour manager from SetPrivilege onward.
         /// The two classes cannot share dispatch tables.
         /// </summary>
         [DispId(15)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IVendorExecuteResponder responder);
+        public virtual partial void RegisterForPermissionResponse([In, MarshalAs(UnmanagedType.Interface)] IVendorExecuteResponder responder);
         [DispId(16)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void UnregisterForPermissionResponse();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        extern void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        extern string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
-        extern bool IPrivilegeMgr.AutoHideQuarantinedFiles { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
-        extern PrivilegeType IPrivilegeMgr.BadVerdictTranslation { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: In] set; }
+        public virtual partial void UnregisterForPermissionResponse();
+        void IPrivilegeMgr.PermissionDetermined([In] uint queryKey, [In] ResponseType response) { PermissionDetermined(queryKey, response); }
+        string[] IPrivilegeMgr.GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true) { return GetUnwantedModulesInMemory(remediate, considerAppsOnly); }
+        bool IPrivilegeMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+        bool IPrivilegeMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+        PrivilegeType IPrivilegeMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+        PrivilegeType IPrivilegeMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
 
-        public virtual extern event _IVendorExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
+        public virtual partial event _IVendorExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;
 
-        public virtual extern event _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
+        public virtual partial event _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
     }
 
-    [ComImport]
     [Guid("40EABE06-54CC-41AB-B40B-CB98E0DD26AF")]
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("Mideto.ProtectorSvc.Interop._IVendorStoreEvents\0\0")]
-    public class VendorStoreClass : IVendorStore, VendorStore, _IVendorStoreEvents_Event
+    public partial class VendorStoreClass : IVendorStore, VendorStore, _IVendorStoreEvents_Event
     {
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetVendorNames();
+        public virtual partial string[] GetVendorNames();
         /// <summary>
         /// Both results come back through out parameters. fileBitsUnaltered reports separately from
         /// the certificate list whether the file content is intact.
         /// </summary>
         [DispId(2)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void GetCertificateInfo([In, MarshalAs(UnmanagedType.BStr)] string filename, out CertificateInfo[] certificates, out bool fileBitsUnaltered);
+        public virtual partial void GetCertificateInfo([In, MarshalAs(UnmanagedType.BStr)] string filename, out CertificateInfo[] certificates, out bool fileBitsUnaltered);
         /// <summary>
         /// The bool result should be checked before reading verInfo.
         /// </summary>
         [DispId(3)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern bool GetVersionInfo([In, MarshalAs(UnmanagedType.BStr)] string filename, out VersionInfo verInfo);
+        public virtual partial bool GetVersionInfo([In, MarshalAs(UnmanagedType.BStr)] string filename, out VersionInfo verInfo);
         [DispId(4)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern string[] GetFilesByVendor([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
+        public virtual partial string[] GetFilesByVendor([In, MarshalAs(UnmanagedType.BStr)] string vendorName);
 
-        public virtual extern event _IVendorStoreEvents_FileByVendorAddedEventHandler FileByVendorAdded;
+        public virtual partial event _IVendorStoreEvents_FileByVendorAddedEventHandler FileByVendorAdded;
 
-        public virtual extern event _IVendorStoreEvents_VendorAddedEventHandler VendorAdded;
+        public virtual partial event _IVendorStoreEvents_VendorAddedEventHandler VendorAdded;
     }
 
     /// <summary>

@@ -1,0 +1,167 @@
+// Stand-in for the Protector service: the execute policy of each vendor (for the files it signs),
+// the registered vendor execute responder and the queries it answers. All instances share the
+// service's state.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Mideto.ProtectorSvc.Interop
+{
+    public partial class VendorExecuteMgrClass : UCOMIConnectionPointContainer
+    {
+        private static IVendorExecuteResponder responder;
+        private _IVendorExecuteMgrEvents_EventProvider eventProvider;
+
+        #region Queries from the service's monitors
+
+        /// <summary>
+        /// Asks whether a file these certificates sign may run: the registered responder answers
+        /// (up to two minutes); with none, or no answer in time, the policy of the first vendor
+        /// decides (Deny blocks).
+        /// </summary>
+        internal static ResponseType Query(CertificateInfo[] certificates, string file, string launcher)
+        {
+            IVendorExecuteResponder asked = responder;
+            ResponseType response;
+            if (asked != null && Service.AskResponder(delegate(uint key) { asked.QueryForPermission(certificates, file, launcher, key); }, out response))
+            {
+                Service.Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
+                return response;
+            }
+            response = certificates.Length > 0 && Service.VendorPrivilege(certificates[0].vendorName) == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
+            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
+            return response;
+        }
+
+        internal static void RaiseExecutionBlocked(string file, string vendor)
+        {
+            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + " (" + vendor + ") blocked.");
+            Service.Fire<_IVendorExecuteMgrEvents>(sink => sink.ExecutionBlocked(file, vendor));
+        }
+
+        #endregion
+
+        #region IVendorExecuteMgr
+
+        public virtual partial void PermissionDetermined(uint queryKey, ResponseType response)
+        {
+            Service.Answer(queryKey, response);
+        }
+
+        public virtual partial string[] GetUnwantedModulesInMemory(bool remediate, bool considerAppsOnly)
+        {
+            return Service.UnwantedModulesInMemory(remediate, considerAppsOnly);
+        }
+
+        public virtual partial string[] GetVendorNames()
+        {
+            return Service.VendorNames();
+        }
+
+        public virtual partial bool CanChangePrivilege(string vendorName)
+        {
+            return !string.IsNullOrEmpty(vendorName);
+        }
+
+        /// <summary>
+        /// The vendor's policy as set, else Allow.
+        /// </summary>
+        public virtual partial PrivilegeType GetPrivilege(string vendorName)
+        {
+            return Service.VendorPrivilege(vendorName);
+        }
+
+        public virtual partial void SetPrivilege(string vendorName, PrivilegeType privilege)
+        {
+            lock (Service.Lock)
+            {
+                if (privilege == PrivilegeType.Base)
+                    Service.VendorExecutePolicies.Remove(vendorName);
+                else
+                    Service.VendorExecutePolicies[vendorName] = privilege;
+                Service.Save();
+            }
+            Service.Log(LogEntryCategory.ExecutePrivilegeChangeCat, LogEntrySeverity.Sev_Notification, "Execute privilege of vendor " + vendorName + " set to " + privilege + ".");
+            Service.Fire<_IVendorExecuteMgrEvents>(sink => sink.PrivilegeChanged(vendorName, privilege));
+        }
+
+        public virtual partial void RegisterForPermissionResponse(IVendorExecuteResponder responder)
+        {
+            VendorExecuteMgrClass.responder = responder;
+        }
+
+        public virtual partial void UnregisterForPermissionResponse()
+        {
+            responder = null;
+        }
+
+        #endregion
+
+        #region IPrivilegeMgr settings
+
+        private bool AutoHideQuarantinedFiles
+        {
+            get { return Service.GetSetting("VendorExecuteMgr.AutoHideQuarantinedFiles", false); }
+            set { Service.SetSetting("VendorExecuteMgr.AutoHideQuarantinedFiles", value); }
+        }
+
+        private bool AutoHideQuarantinedRegistryEntries
+        {
+            get { return Service.GetSetting("VendorExecuteMgr.AutoHideQuarantinedRegistryEntries", false); }
+            set { Service.SetSetting("VendorExecuteMgr.AutoHideQuarantinedRegistryEntries", value); }
+        }
+
+        private PrivilegeType SuspectVerdictTranslation
+        {
+            get { return Service.GetSetting("VendorExecuteMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
+            set { Service.SetSetting("VendorExecuteMgr.SuspectVerdictTranslation", value); }
+        }
+
+        private PrivilegeType BadVerdictTranslation
+        {
+            get { return Service.GetSetting("VendorExecuteMgr.BadVerdictTranslation", PrivilegeType.Deny); }
+            set { Service.SetSetting("VendorExecuteMgr.BadVerdictTranslation", value); }
+        }
+
+        #endregion
+
+        #region Events
+
+        private _IVendorExecuteMgrEvents_Event Events
+        {
+            get
+            {
+                lock (this)
+                {
+                    if (eventProvider == null)
+                        eventProvider = new _IVendorExecuteMgrEvents_EventProvider(this);
+                    return eventProvider;
+                }
+            }
+        }
+
+        public virtual partial event _IVendorExecuteMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged
+        {
+            add { Events.PrivilegeChanged += value; }
+            remove { Events.PrivilegeChanged -= value; }
+        }
+
+        public virtual partial event _IVendorExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked
+        {
+            add { Events.ExecutionBlocked += value; }
+            remove { Events.ExecutionBlocked -= value; }
+        }
+
+        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
+        {
+            Service.EnumConnectionPoints(out ppEnum);
+        }
+
+        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
+        {
+            Service.FindConnectionPoint(ref riid, out ppCP);
+        }
+
+        #endregion
+    }
+}
