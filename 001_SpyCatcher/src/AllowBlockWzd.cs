@@ -94,7 +94,7 @@ namespace SpyCatcher
                 AppInfo appInfo = fDb.GetAppInfo(appId);
                 appName = appInfo.name;
 
-                string[] classIds = appInfo.appClassIDs.Split(new char[] { ';' }, 1);
+                string[] classIds = appInfo.appClassIDs.Split(new char[] { ';' });
                 // Any exception in this block is swallowed. Because the category lookup runs
                 // before the vendor lookup, a failure here also leaves the vendor empty, and an
                 // empty category or vendor shows as "(unknown)".
@@ -222,7 +222,7 @@ namespace SpyCatcher
                 appName = appInfo.name;
 
                 // Same lookups and vendor order as KnownAppExecutionDlg.
-                string[] classIds = appInfo.appClassIDs.Split(new char[] { ';' }, 1);
+                string[] classIds = appInfo.appClassIDs.Split(new char[] { ';' });
                 AppClass ac = fDb.get_AppClassification(uint.Parse(classIds[0]));
                 catName = ac.name;
 

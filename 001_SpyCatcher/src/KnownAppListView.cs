@@ -84,12 +84,13 @@ namespace SpyCatcher {
         public void FillWithApps(ArrayList appList)
         {
             // ShowPolicy and ShowStatus take effect only here, so they must be set before filling.
-            // Column 3 is the Policy column as built in InitializeComponent.
+            // Column 3 is the Policy column as built in InitializeComponent; a status column is
+            // one the host adds after those four, and a list without one keeps its Category.
+            if(!showStatus && Columns.Count > 4) {
+                Columns.RemoveAt(4);
+            }
             if(!showPolicy) {
                 Columns.RemoveAt(3);
-            }
-            if(!showStatus) {
-                Columns.RemoveAt(Columns.Count-1);
             }
             try {
                 foreach( uint appId in appList ) {

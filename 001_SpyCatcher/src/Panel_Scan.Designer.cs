@@ -40,6 +40,7 @@ namespace SpyCatcher {
             scan = new ScanClass(); 
 
             InitializeComponent();
+            InitScanPanel();
         }
 
         private void scanNowButton_MouseEnter(object sender, System.EventArgs e)
@@ -342,6 +343,10 @@ namespace SpyCatcher {
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                DeInitScanPanel();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -809,7 +809,7 @@ namespace SpyCatcher
 		public bool CheckLicenseRetail(String orderNum, String email, String optIn)
 		{
 			regModeAttempted = "3";
-			return CheckLicense(orderNum, email, "");
+			return CheckLicense(orderNum, email, optIn);
 		}
 		private bool CheckLicense(String orderNum, String email, String optIn)
 		{
@@ -1431,7 +1431,7 @@ namespace SpyCatcher
 			}
 			else
 			{	// Last run date string in first of next month, use given time
-				next = lastScan.Date.AddMonths(1);
+				next = lastScan.Date.AddDays(-(lastScan.Day-1)).AddMonths(1);
 				next = next + timeOfDay.TimeOfDay;
 			}
 			return next;

@@ -23,13 +23,13 @@ namespace SpyCatcher
             // existence checks run inside the lock.
             lock (Program.MySettings.ScanCustomFolders)
             {
-                foreach (string path in Program.MySettings.ScanCustomFolders)
+                foreach (Mideto.ProtectorSvc.Interop.ScanFolder folder in Program.MySettings.ScanCustomFolders)
                 {
                     // Folders that were deleted or are unreachable since they were chosen are
                     // dropped.
-                    if (Directory.Exists(path))
+                    if (Directory.Exists(folder.path))
                     {
-                        validPaths.Add(path);
+                        validPaths.Add(folder.path);
                     }
                 }
             }

@@ -11,6 +11,11 @@ namespace SpyCatcher
 	{
 		int numCookies = 0;
 		readonly ArrayList appsFound = null;
+		// The header's format template and the form's full height, for AddResults to show the
+		// counts again; whether Load has filled the list
+		readonly string headerFormat;
+		readonly int fullHeight;
+		bool listFilled = false;
 
 		#region Designer generated stuff
 
@@ -49,7 +54,14 @@ namespace SpyCatcher
 
 			appsFound = appsFoundList;
 			numCookies = cookies;
+			headerFormat = headerText.Text;
+			fullHeight = this.Height;
 
+			ShowCounts();
+		}
+
+		private void ShowCounts()
+		{
 			if ( numSpywares == 0 && numCookies == 0 )
 			{
 				scanCompleteIcon.Image = Properties.Resources.status_ok;
@@ -69,9 +81,8 @@ namespace SpyCatcher
 					scanCompleteIcon.Image = Properties.Resources.status_ok;
 
 					// The designer text is a format template ({0} apps, {1} plural suffix, {2}
-					// cookies, {3} suffix). It is formatted in place, so it can be filled only
-					// once per dialog.
-					string s = headerText.Text;
+					// cookies, {3} suffix), kept in headerFormat.
+					string s = headerFormat;
 					headerText.Text = string.Format(
 						s,
 						numSpywares, "s",
@@ -88,7 +99,7 @@ namespace SpyCatcher
 					{
 						scanCompleteIcon.Image = Properties.Resources.status_excl;
 
-						string s = headerText.Text;
+						string s = headerFormat;
 						headerText.Text = string.Format(
 							s,
 							numSpywares, ( numSpywares == 1 ) ? "" : "s" ,
@@ -100,7 +111,7 @@ namespace SpyCatcher
 					{
 						scanCompleteIcon.Image = Properties.Resources.status_excl;
 
-						string s = headerText.Text;
+						string s = headerFormat;
 						headerText.Text = string.Format(
 							s,
 							numSpywares, ( numSpywares == 1 ) ? "" : "s" , 
@@ -110,8 +121,40 @@ namespace SpyCatcher
 			}
 		}
 
+		/// <summary>
+		/// Adds a later scan's results to the open dialog: applications not listed yet join the
+		/// list, the cookies add up, and the header and controls show the new counts.
+		/// </summary>
 		public void AddResults(ArrayList addlAppsFound, int addlCookies)
 		{
+			ArrayList newApps = new ArrayList();
+			foreach ( uint appId in addlAppsFound )
+			{
+				if ( !appsFound.Contains(appId) )
+				{
+					appsFound.Add(appId);
+					newApps.Add(appId);
+				}
+			}
+			numCookies += addlCookies;
+
+			// Everything shown as designed, then hidden again as the counts say
+			infoText.Show();
+			knownAppListView.Show();
+			gotoPolicyButton.Show();
+			cookieMgrLink.Show();
+			this.Height = fullHeight;
+			ShowCounts();
+
+			if ( listFilled )
+			{
+				foreach ( uint appId in newApps )
+					knownAppListView.AddAppToListView(appId);
+			}
+			else
+			{
+				ScanResultsDlg_Load(this, EventArgs.Empty);
+			}
 		}
 
 		#endregion
@@ -121,10 +164,11 @@ namespace SpyCatcher
 		private void ScanResultsDlg_Load(object sender, System.EventArgs e)
 		{
 			// The list stays empty when nothing was found, because it is hidden then.
-			if ( numSpywares == 0 )
+			if ( numSpywares == 0 || listFilled )
 				return;
 
 			knownAppListView.FillWithApps(appsFound);
+			listFilled = true;
 		}
 
 		private void doneButton_Click(object sender, System.EventArgs e)

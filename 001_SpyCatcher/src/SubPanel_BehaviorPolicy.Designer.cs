@@ -31,6 +31,8 @@ namespace SpyCatcher
             this.InitializeComponent();
             subPanelHdr.SetLinkText("Protection", "Behavior Policy");
             subPanelHdr.ImgLeft = Resources.subhdr_protect2;
+
+            CreateProtectorElements();
         }
 
         private void InitChangePolicyThread()

@@ -157,6 +157,7 @@ namespace SpyCatcher
             base.SetupPanel();
 
             SetHostsFilePath();
+            entriesListView.Items.Clear();
             System.IO.StreamReader file = null;
 
             try 
@@ -174,8 +175,11 @@ namespace SpyCatcher
                         continue;
 
                     // Tokens split on spaces and tabs: the first is the IP, the second the first
-                    // host name. Further aliases on the line are not shown.
+                    // host name. Further aliases on the line are not shown; a line with no host
+                    // name is skipped.
                     string[] parts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length < 2)
+                        continue;
                     string ipInHosts = parts[0];
                     int pos = parts[1].IndexOf('\n');
                     if (pos == -1)
@@ -308,8 +312,7 @@ namespace SpyCatcher
 
         private void entriesListView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (entriesListView.SelectedItems.Count > 0)
-                removeButton.Enabled = true;
+            removeButton.Enabled = entriesListView.SelectedItems.Count > 0;
         }
 
         private void removeButton_Click(object sender, EventArgs e)
@@ -367,7 +370,7 @@ namespace SpyCatcher
                 }
 
                 string[] parts = strippedLine.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                if (parts[0] != ip)
+                if (parts[0] != ip || parts.Length < 2)
                 {
                     lines.Add(line);
                     continue;
@@ -402,7 +405,7 @@ namespace SpyCatcher
             System.IO.File.Copy(tmpFilePath, hostsFilePath, true);
             System.IO.File.Delete(tmpFilePath);
 
-            return true;
+            return removedIt;
         }
 
         /// <summary>

@@ -258,6 +258,28 @@ namespace SpyCatcher
 
             subPanelHdr.SetLinkText("Protection", "Vendor Policy");
             subPanelHdr.ImgLeft = Properties.Resources.subhdr_protect;
+
+            vendorListView.SmallImageList = GuiUtilities.PolicyIconList;
+            InitChangePolicyThread();
+
+            // A failing store is logged; vendorExecMgr then stays null and no row can be chosen.
+            try
+            {
+                vendorStore = new VendorStoreClass();
+                vendorExecMgr = new VendorExecuteMgrClass();
+
+                // Rows follow the engine: new vendors and policy changes.
+                vendorStore.VendorAdded += new _IVendorStoreEvents_VendorAddedEventHandler(VendorStore_VendorAdded);
+                vendorExecMgr.PrivilegeChanged += new _IVendorExecuteMgrEvents_PrivilegeChangedEventHandler(vendorExecMgr_PrivilegeChanged);
+
+                foreach (string vendorName in vendorStore.GetVendorNames())
+                    AddVendorToListView(vendorName);
+            }
+            catch (Exception ex)
+            {
+                LogEntry entry = new LogEntry(LogEntry.EntryType.Error, "Vendor Policy Panel failure: " + ex.Message);
+                Program.LogFile.Write(entry);
+            }
         }
 
         protected override void HdrLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -1,0 +1,324 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SpyCatcher
+{
+    /// <summary>
+    /// The main window: the navigation tabs on the left and one page at a time on the right.
+    /// Every page is created once, with the window. A page's SetupPanel runs the first time the
+    /// page is shown (System Explorer needs it before use, and the Hosts File page appends its rows
+    /// there), and UnSetupPanel runs each time another page takes its place.
+    /// </summary>
+    public class MainForm : Form
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        private NavigationPanel navigationPanel;
+        private Panel_Status statusPanel;
+        private Panel_Scan scanPanel;
+        private Panel_Protection protectionPanel;
+        private Panel_Advanced advancedPanel;
+        private Panel_Tools toolsPanel;
+        private Panel_About aboutPanel;
+        private SubPanel_ApplicationPolicy applicationPolicyPanel;
+        private SubPanel_VendorPolicy vendorPolicyPanel;
+        private SubPanel_BehaviorPolicy behaviorPolicyPanel;
+        private SubPanel_SystemExplorer systemExplorerPanel;
+        private SubPanel_HostsFile hostsFilePanel;
+        private SubPanel_LogViewer logViewerPanel;
+        private SubPanel_CookieManager cookieManagerPanel;
+
+        // The page on view, and the pages whose SetupPanel has already run
+        private SCPanel curPanel = null;
+        private List<SCPanel> setupPanels = new List<SCPanel>();
+
+        public MainForm()
+        {
+            InitializeComponent();
+
+            GotoPage_Status();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.navigationPanel = new NavigationPanel();
+            this.statusPanel = new Panel_Status();
+            this.scanPanel = new Panel_Scan();
+            this.protectionPanel = new Panel_Protection();
+            this.advancedPanel = new Panel_Advanced();
+            this.toolsPanel = new Panel_Tools();
+            this.aboutPanel = new Panel_About();
+            this.applicationPolicyPanel = new SubPanel_ApplicationPolicy();
+            this.vendorPolicyPanel = new SubPanel_VendorPolicy();
+            this.behaviorPolicyPanel = new SubPanel_BehaviorPolicy();
+            this.systemExplorerPanel = new SubPanel_SystemExplorer();
+            this.hostsFilePanel = new SubPanel_HostsFile();
+            this.logViewerPanel = new SubPanel_LogViewer();
+            this.cookieManagerPanel = new SubPanel_CookieManager();
+            this.SuspendLayout();
+            // 
+            // navigationPanel
+            // 
+            this.navigationPanel.Location = new System.Drawing.Point(0, 0);
+            this.navigationPanel.Margin = new System.Windows.Forms.Padding(0);
+            this.navigationPanel.Name = "navigationPanel";
+            this.navigationPanel.TabIndex = 0;
+            // 
+            // the pages, all in the same place to the right of the navigation tabs
+            // 
+            AddPanel(this.statusPanel, "statusPanel");
+            AddPanel(this.scanPanel, "scanPanel");
+            AddPanel(this.protectionPanel, "protectionPanel");
+            AddPanel(this.advancedPanel, "advancedPanel");
+            AddPanel(this.toolsPanel, "toolsPanel");
+            AddPanel(this.aboutPanel, "aboutPanel");
+            AddPanel(this.applicationPolicyPanel, "applicationPolicyPanel");
+            AddPanel(this.vendorPolicyPanel, "vendorPolicyPanel");
+            AddPanel(this.behaviorPolicyPanel, "behaviorPolicyPanel");
+            AddPanel(this.systemExplorerPanel, "systemExplorerPanel");
+            AddPanel(this.hostsFilePanel, "hostsFilePanel");
+            AddPanel(this.logViewerPanel, "logViewerPanel");
+            AddPanel(this.cookieManagerPanel, "cookieManagerPanel");
+            // 
+            // MainForm
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(this.navigationPanel.Width + 438, PageHeight);
+            this.Controls.Add(this.navigationPanel);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Icon = global::SpyCatcher.Properties.Resources.appIcon;
+            this.MaximizeBox = false;
+            this.Name = "MainForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "SpyCatcher";
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The pages are as tall as the navigation tabs, and at least the 452 they are laid out
+        /// for. The navigation panel keeps the size it builds itself at, which font scaling may
+        /// have changed from its 157x452.
+        /// </summary>
+        private int PageHeight
+        {
+            get { return Math.Max(this.navigationPanel.Height, 452); }
+        }
+
+        /// <summary>
+        /// Places a page at the right of the navigation tabs, hidden until it is gone to. A page
+        /// whose designer code gives it no size is built at a UserControl's default size, smaller
+        /// than the 438x452 its controls are laid out for, and its anchored controls measure their
+        /// distances from that size. Such a page first gets 438x452 with its layout suspended, so
+        /// its controls stay where they are and measure again from there when layout resumes.
+        /// </summary>
+        private void AddPanel(SCPanel panel, string name)
+        {
+            if (panel.Width < 438)
+            {
+                panel.SuspendLayout();
+                panel.Size = new System.Drawing.Size(438, 452);
+                panel.ResumeLayout(false);
+            }
+
+            panel.Location = new System.Drawing.Point(this.navigationPanel.Width, 0);
+            panel.Margin = new System.Windows.Forms.Padding(0);
+            panel.Name = name;
+            panel.Size = new System.Drawing.Size(438, PageHeight);
+            panel.Visible = false;
+            this.Controls.Add(panel);
+        }
+
+        /// <summary>
+        /// Hides the page on view and shows the given one, then highlights its tab. The tab stays
+        /// clickable (back to the tab's own page) while a sub-page is on view.
+        /// </summary>
+        private void ShowPanel(SCPanel panel, uint nav, bool subPanel)
+        {
+            if (panel != curPanel)
+            {
+                if (curPanel != null)
+                {
+                    curPanel.UnSetupPanel();
+                    curPanel.Hide();
+                }
+
+                if (!setupPanels.Contains(panel))
+                {
+                    setupPanels.Add(panel);
+                    panel.SetupPanel();
+                }
+
+                panel.Show();
+                curPanel = panel;
+            }
+
+            navigationPanel.GotoNav(nav, subPanel);
+        }
+
+        #region Pages
+
+        public void GotoPage_Status()
+        {
+            ShowPanel(statusPanel, 0, false);
+        }
+
+        public void GotoPage_Scan()
+        {
+            ShowPanel(scanPanel, 1, false);
+        }
+
+        public void GotoPage_Protect()
+        {
+            ShowPanel(protectionPanel, 2, false);
+        }
+
+        public void GotoPage_ApplicationPolicy()
+        {
+            ShowPanel(applicationPolicyPanel, 2, true);
+        }
+
+        public void GotoPage_VendorPolicy()
+        {
+            ShowPanel(vendorPolicyPanel, 2, true);
+        }
+
+        public void GotoPage_BehaviorPolicy()
+        {
+            ShowPanel(behaviorPolicyPanel, 2, true);
+        }
+
+        public void GotoPage_Advanced()
+        {
+            ShowPanel(advancedPanel, 3, false);
+        }
+
+        public void GotoPage_SystemExplorer()
+        {
+            ShowPanel(systemExplorerPanel, 3, true);
+        }
+
+        public void GotoPage_HostsFile()
+        {
+            ShowPanel(hostsFilePanel, 3, true);
+        }
+
+        public void GotoPage_Tools()
+        {
+            ShowPanel(toolsPanel, 4, false);
+        }
+
+        public void GotoPage_CookieManager()
+        {
+            ShowPanel(cookieManagerPanel, 4, true);
+        }
+
+        public void GotoPage_LogViewer()
+        {
+            ShowPanel(logViewerPanel, 4, true);
+        }
+
+        public void GotoPage_About()
+        {
+            ShowPanel(aboutPanel, 5, false);
+        }
+
+        /// <summary>
+        /// Goes to a tab (0 Status, 1 Scan, 2 Protect, 3 Advanced, 4 Tools, 5 About) and, with sub
+        /// above 0, to one of its sub-pages in the order its page lists them: Protect 1
+        /// Application, 2 Vendor, 3 Behavior Policy; Advanced 1 System Explorer, 2 Hosts File;
+        /// Tools 1 Cookie Manager, 2 Log Viewer. An unknown sub goes to the tab's own page, an
+        /// unknown page nowhere.
+        /// </summary>
+        public void GotoPage(uint page, uint sub)
+        {
+            switch (page)
+            {
+                case 0:
+                    GotoPage_Status();
+                    break;
+
+                case 1:
+                    GotoPage_Scan();
+                    break;
+
+                case 2:
+                    switch (sub)
+                    {
+                        case 1:
+                            GotoPage_ApplicationPolicy();
+                            break;
+                        case 2:
+                            GotoPage_VendorPolicy();
+                            break;
+                        case 3:
+                            GotoPage_BehaviorPolicy();
+                            break;
+                        default:
+                            GotoPage_Protect();
+                            break;
+                    }
+                    break;
+
+                case 3:
+                    switch (sub)
+                    {
+                        case 1:
+                            GotoPage_SystemExplorer();
+                            break;
+                        case 2:
+                            GotoPage_HostsFile();
+                            break;
+                        default:
+                            GotoPage_Advanced();
+                            break;
+                    }
+                    break;
+
+                case 4:
+                    switch (sub)
+                    {
+                        case 1:
+                            GotoPage_CookieManager();
+                            break;
+                        case 2:
+                            GotoPage_LogViewer();
+                            break;
+                        default:
+                            GotoPage_Tools();
+                            break;
+                    }
+                    break;
+
+                case 5:
+                    GotoPage_About();
+                    break;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The number of applications the Application Policy page lists.
+        /// </summary>
+        public int NumRecognizedAppsFound
+        {
+            get { return applicationPolicyPanel.NumKnownAppsFound; }
+        }
+    }
+}
