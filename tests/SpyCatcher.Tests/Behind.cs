@@ -59,6 +59,8 @@ namespace SpyCatcher.Tests
                     if (!(bool)Call("InitProtector"))
                         throw new Exception("InitProtector failed");
                     Call("InitScheduler");
+                    context.CreateIcon();
+                    context.CreateMenu();
                     ready.Set();
                     Application.Run(context);
                 }
