@@ -1609,8 +1609,8 @@ namespace SpyCatcher
 			}
 
 			if (nextUpgradeCheckEnabled && now >= nextUpgradeCheck)
-			{
-				CheckForUpgrade(false);
+			{	// On the UI thread, where its message box belongs
+				BeginInvoke(new Action<bool>(CheckForUpgrade), new object[] { false });
 				nextUpgradeCheck = now.AddDays(1d);
 			}
 			return;
@@ -2260,6 +2260,7 @@ namespace SpyCatcher
 				MySettings.DbUpdateAuto = value;
 				MySettings.Save();
 
+				Inst.nextDbUpdateEnabled = value;
 				if (value)
 				{
 					Inst.Scheduler_CalcNextDbUpdateDate(MySettings.DbUpdateLastAttempt);

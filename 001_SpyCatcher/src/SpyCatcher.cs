@@ -41,9 +41,8 @@ namespace SpyCatcher
                 base.Uninstall(savedState);
                 // Delete the user application folder.
                 string dataPath = Context.Parameters["DataFolder"];
-                Version theVersion = Assembly.GetExecutingAssembly().GetName().Version;
-                string versionPart = string.Format("{0}.{1}", theVersion.Major, theVersion.Minor);
-                string appDataPath = Path.Combine(dataPath, versionPart);
+                // The program keeps its files in the data folder itself (Program.AppDataFolder).
+                string appDataPath = dataPath;
                 string relPath = Properties.Settings.Default.logFileRelativePath;
                 string fileName = Path.Combine(appDataPath, relPath);
                 // Each deletion has its own catch, so a failure on one does not stop the others.

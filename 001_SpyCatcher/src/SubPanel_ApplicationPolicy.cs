@@ -454,10 +454,9 @@ namespace SpyCatcher
             // If user navigates away, close the dialog.
             if (helpDlg != null)
             {
-                // Close raises FormClosed, which already nulls the field. Dispose and null here
-                // keep it consistent in any case.
+                // Close disposes the modeless dialog and raises FormClosed, which already nulls
+                // the field; the null here keeps it consistent in any case.
                 helpDlg.Close();
-                helpDlg.Dispose();
                 helpDlg = null;
             }
         }

@@ -398,8 +398,9 @@ namespace SpyCatcher
             {
                 if (helpDlg != null)
                 {
+                    // Close disposes the modeless dialog and raises FormClosed, which nulls
+                    // the field.
                     helpDlg.Close();
-                    helpDlg.Dispose();
                     helpDlg = null;
                 }
             }
