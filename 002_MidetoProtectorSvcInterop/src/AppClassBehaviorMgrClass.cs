@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop {
 	/// <summary>
-	/// A COM import class has no managed bodies. The runtime forwards every extern member to the
-	/// service object named by this GUID, so the GUID must stay as it is. The event interface name
+	/// The members' bodies are the Protector service's (the stand-in in stubs/ProtectorSvc). The
+	/// GUID names the service object, so it must stay as it is. The event interface name
 	/// in ComSourceInterfaces is a list ended by two nulls, and adding a source interface means
 	/// putting it before the final pair.
 	/// </summary>

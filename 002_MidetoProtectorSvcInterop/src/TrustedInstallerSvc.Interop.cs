@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 namespace Mideto.ProtectorSvc.Interop
 {
     /// <summary>
-    /// The runtime routes every call on this class to the registered coclass with this GUID, so the
-    /// class has no managed bodies. Each method's DispId must match the native type library,
+    /// The members' bodies are the Protector service's (the stand-in in stubs/ProtectorSvc). Each
+    /// method's DispId must match the native type library,
     /// because late-bound callers dispatch by that number rather than by name.
     /// </summary>
     [Guid("80E84455-2704-46AB-8203-503D8BF81BBF")]
