@@ -432,7 +432,7 @@ namespace SpyCatcher
             // FingerprintInfoDlg
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(645, 342);
             this.Controls.Add(this.classLabel);

@@ -121,14 +121,29 @@ namespace SpyCatcher
         }
 
         /// <summary>
-        /// Places a page at the right of the navigation tabs, hidden until it is gone to. A page
+        /// Places a page at the right of the navigation tabs, hidden until it is gone to, at the
+        /// 438 width of the window's page area or at its own width where it is laid out wider
+        /// (the Application Policy page is 517 wide; ShowPanel widens the window for it). A page
         /// whose designer code gives it no size is built at a UserControl's default size, smaller
         /// than the 438x452 its controls are laid out for, and its anchored controls measure their
         /// distances from that size. Such a page first gets 438x452 with its layout suspended, so
         /// its controls stay where they are and measure again from there when layout resumes.
+        /// The pages laid out for a 7x16 font (AutoScaleMode.Font) scale themselves, when built,
+        /// by the font they measure then, and keep that measure as their AutoScaleDimensions;
+        /// under Mono it is smaller (7x14), so they are squeezed and their links overlap. A page
+        /// scales by its font's measure over its AutoScaleDimensions whenever these change, so
+        /// dimensions in the proportion of its measure to 7x16 scale it back to its layout. A
+        /// sub-page is never scaled: its base class sets AutoScaleMode first, and setting it
+        /// again drops the dimensions its own code gives.
         /// </summary>
         private void AddPanel(SCPanel panel, string name)
         {
+            if (panel.AutoScaleMode == AutoScaleMode.Font && !(panel is SCSubPanel))
+            {
+                SizeF built = panel.AutoScaleDimensions;
+                panel.AutoScaleDimensions = new SizeF(built.Width * built.Width / 7F, built.Height * built.Height / 16F);
+            }
+
             if (panel.Width < 438)
             {
                 panel.SuspendLayout();
@@ -139,14 +154,15 @@ namespace SpyCatcher
             panel.Location = new System.Drawing.Point(this.navigationPanel.Width, 0);
             panel.Margin = new System.Windows.Forms.Padding(0);
             panel.Name = name;
-            panel.Size = new System.Drawing.Size(438, PageHeight);
+            panel.Size = new System.Drawing.Size(Math.Max(panel.Width, 438), PageHeight);
             panel.Visible = false;
             this.Controls.Add(panel);
         }
 
         /// <summary>
-        /// Hides the page on view and shows the given one, then highlights its tab. The tab stays
-        /// clickable (back to the tab's own page) while a sub-page is on view.
+        /// Hides the page on view and shows the given one, with the window as wide as the page,
+        /// then highlights its tab. The tab stays clickable (back to the tab's own page) while a
+        /// sub-page is on view.
         /// </summary>
         private void ShowPanel(SCPanel panel, uint nav, bool subPanel)
         {
@@ -164,6 +180,7 @@ namespace SpyCatcher
                     panel.SetupPanel();
                 }
 
+                this.ClientSize = new System.Drawing.Size(this.navigationPanel.Width + panel.Width, PageHeight);
                 panel.Show();
                 curPanel = panel;
             }

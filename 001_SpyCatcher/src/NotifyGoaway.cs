@@ -134,7 +134,7 @@ namespace SpyCatcher
             this.policyPageLink.TabIndex = 0;
             this.policyPageLink.TabStop = true;
             this.policyPageLink.Text = "View details or set policy for this item >>";
-            this.policyPageLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.policyPageLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.policyPageLink.Click += new System.EventHandler(this.NotifyGoaway_Click);
             this.policyPageLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.policyPageLink_LinkClicked);
             // 

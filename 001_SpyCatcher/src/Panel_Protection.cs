@@ -173,7 +173,7 @@ namespace SpyCatcher
 			this.applicationPolicyLink.TabIndex = 5;
 			this.applicationPolicyLink.TabStop = true;
 			this.applicationPolicyLink.Text = "Show Application Policy >>";
-			this.applicationPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.applicationPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
 			this.applicationPolicyLink.VisitedLinkColor = System.Drawing.Color.Blue;
 			this.applicationPolicyLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.applicationPolicyLink_LinkClicked);
 			// 
@@ -233,7 +233,7 @@ namespace SpyCatcher
 			this.behaviorPolicyLink.TabIndex = 13;
 			this.behaviorPolicyLink.TabStop = true;
 			this.behaviorPolicyLink.Text = "Show Behavior Policy >>";
-			this.behaviorPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.behaviorPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
 			this.behaviorPolicyLink.VisitedLinkColor = System.Drawing.Color.Blue;
 			this.behaviorPolicyLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.behavioralPolicyLink_LinkClicked);
 			// 
@@ -277,7 +277,7 @@ namespace SpyCatcher
 			this.vendorPolicyLink.TabIndex = 9;
 			this.vendorPolicyLink.TabStop = true;
 			this.vendorPolicyLink.Text = "Show Vendor Policy >>";
-			this.vendorPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.vendorPolicyLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
 			this.vendorPolicyLink.VisitedLinkColor = System.Drawing.Color.Blue;
 			this.vendorPolicyLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.vendorPolicyLink_LinkClicked);
 			// 

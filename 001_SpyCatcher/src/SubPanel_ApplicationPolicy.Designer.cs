@@ -74,7 +74,7 @@ namespace SpyCatcher
             this.policyHelpLink.TabIndex = 2;
             this.policyHelpLink.TabStop = true;
             this.policyHelpLink.Text = "What does each \"policy\" mean?";
-            this.policyHelpLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.policyHelpLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.policyHelpLink.VisitedLinkColor = System.Drawing.Color.Blue;
             this.policyHelpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.policyHelpLink_LinkClicked);
             // 
@@ -159,7 +159,7 @@ namespace SpyCatcher
             this.statusHelpLink.TabIndex = 16;
             this.statusHelpLink.TabStop = true;
             this.statusHelpLink.Text = "What does \"present\" mean?";
-            this.statusHelpLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.statusHelpLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.statusHelpLink.UseCompatibleTextRendering = true;
             this.statusHelpLink.VisitedLinkColor = System.Drawing.Color.Blue;
             this.statusHelpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.statusHelpLink_LinkClicked);

@@ -148,7 +148,7 @@ namespace SpyCatcher
             this.policyHelpLink.TabIndex = 2;
             this.policyHelpLink.TabStop = true;
             this.policyHelpLink.Text = "What does each \"policy\" mean?";
-            this.policyHelpLink.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            this.policyHelpLink.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.policyHelpLink.VisitedLinkColor = System.Drawing.Color.Blue;
             this.policyHelpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.policyHelpLink_LinkClicked);
             // 
