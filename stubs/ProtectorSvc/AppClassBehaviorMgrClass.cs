@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class AppClassBehaviorMgrClass : UCOMIConnectionPointContainer
+    public partial class AppClassBehaviorMgrClass : PrivilegeMgrObject
     {
         private static IAppClassBehaviorResponder responder;
         private _IAppClassBehaviorMgrEvents_EventProvider eventProvider;
@@ -62,34 +62,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("AppClassBehaviorMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("AppClassBehaviorMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("AppClassBehaviorMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("AppClassBehaviorMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("AppClassBehaviorMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("AppClassBehaviorMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("AppClassBehaviorMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("AppClassBehaviorMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IAppClassBehaviorMgrEvents_Event Events
@@ -115,16 +87,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.PrivilegeChanged += value; }
             remove { Events.PrivilegeChanged -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

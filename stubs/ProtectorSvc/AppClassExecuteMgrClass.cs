@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class AppClassExecuteMgrClass : UCOMIConnectionPointContainer
+    public partial class AppClassExecuteMgrClass : PrivilegeMgrObject
     {
         private static IAppClassExecuteResponder responder;
         private _IAppClassExecuteMgrEvents_EventProvider eventProvider;
@@ -63,34 +63,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("AppClassExecuteMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("AppClassExecuteMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("AppClassExecuteMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("AppClassExecuteMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("AppClassExecuteMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("AppClassExecuteMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("AppClassExecuteMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("AppClassExecuteMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IAppClassExecuteMgrEvents_Event Events
@@ -122,16 +94,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.PrivilegeChanged += value; }
             remove { Events.PrivilegeChanged -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

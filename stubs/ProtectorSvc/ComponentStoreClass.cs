@@ -12,7 +12,7 @@ using System.Threading;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class ComponentStoreClass : UCOMIConnectionPointContainer
+    public partial class ComponentStoreClass : ServiceObject
     {
         private const int E_ABORT = unchecked((int) 0x80004004);
         private const int E_FAIL = unchecked((int) 0x80004005);
@@ -326,16 +326,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.DatabaseValidationProgress += value; }
             remove { Events.DatabaseValidationProgress -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class DefaultBehaviorMgrClass : UCOMIConnectionPointContainer
+    public partial class DefaultBehaviorMgrClass : PrivilegeMgrObject
     {
         /// <summary>
         /// The policy of an action that has none set: ask the user, who may allow.
@@ -126,34 +126,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("DefaultBehaviorMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("DefaultBehaviorMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("DefaultBehaviorMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("DefaultBehaviorMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("DefaultBehaviorMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("DefaultBehaviorMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("DefaultBehaviorMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("DefaultBehaviorMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IDefaultBehaviorMgrEvents_Event Events
@@ -179,16 +151,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.PrivilegeChanged += value; }
             remove { Events.PrivilegeChanged -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

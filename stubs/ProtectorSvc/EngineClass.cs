@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class EngineClass : UCOMIConnectionPointContainer
+    public partial class EngineClass : ServiceObject
     {
         private _IEngineEvents_EventProvider eventProvider;
 
@@ -52,16 +52,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.OnError += value; }
             remove { Events.OnError -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -23,7 +23,7 @@ using System.Threading;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class FingerprintDatabaseClass : UCOMIConnectionPointContainer
+    public partial class FingerprintDatabaseClass : ServiceObject
     {
         private const int E_FAIL = unchecked((int) 0x80004005);
         // The IDs of applications the user adds start here.
@@ -385,16 +385,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.EncounteredInvalidUpdateFile += value; }
             remove { Events.EncounteredInvalidUpdateFile -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

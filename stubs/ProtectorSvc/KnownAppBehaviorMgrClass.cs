@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class KnownAppBehaviorMgrClass : UCOMIConnectionPointContainer
+    public partial class KnownAppBehaviorMgrClass : PrivilegeMgrObject
     {
         private static IKnownAppBehaviorResponder responder;
         private _IKnownAppBehaviorMgrEvents_EventProvider eventProvider;
@@ -78,34 +78,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("KnownAppBehaviorMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("KnownAppBehaviorMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("KnownAppBehaviorMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("KnownAppBehaviorMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("KnownAppBehaviorMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("KnownAppBehaviorMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("KnownAppBehaviorMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("KnownAppBehaviorMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IKnownAppBehaviorMgrEvents_Event Events
@@ -131,16 +103,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.PrivilegeChanged += value; }
             remove { Events.PrivilegeChanged -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

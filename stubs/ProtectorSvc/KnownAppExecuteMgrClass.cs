@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class KnownAppExecuteMgrClass : UCOMIConnectionPointContainer
+    public partial class KnownAppExecuteMgrClass : PrivilegeMgrObject
     {
         private static IKnownAppExecuteResponder responder;
         private _IKnownAppExecuteMgrEvents_EventProvider eventProvider;
@@ -106,34 +106,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("KnownAppExecuteMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("KnownAppExecuteMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("KnownAppExecuteMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("KnownAppExecuteMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("KnownAppExecuteMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("KnownAppExecuteMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("KnownAppExecuteMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("KnownAppExecuteMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IKnownAppExecuteMgrEvents_Event Events
@@ -165,16 +137,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.PrivilegeChanged += value; }
             remove { Events.PrivilegeChanged -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class KnownAppStoreClass : UCOMIConnectionPointContainer
+    public partial class KnownAppStoreClass : ServiceObject
     {
         private _IKnownAppStoreEvents_EventProvider eventProvider;
 
@@ -164,16 +164,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.KnownAppComponentEncountered += value; }
             remove { Events.KnownAppComponentEncountered -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -18,7 +18,7 @@ using System.Threading;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class ScanClass : UCOMIConnectionPointContainer
+    public partial class ScanClass : ServiceObject
     {
         private _IScanEvents_EventProvider eventProvider;
 
@@ -144,16 +144,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.LastScanResultsInvalidated += value; }
             remove { Events.LastScanResultsInvalidated -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class VendorBehaviorMgrClass : UCOMIConnectionPointContainer
+    public partial class VendorBehaviorMgrClass : PrivilegeMgrObject
     {
         private static IVendorBehaviorResponder responder;
         private _IVendorBehaviorMgrEvents_EventProvider eventProvider;
@@ -72,34 +72,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("VendorBehaviorMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("VendorBehaviorMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("VendorBehaviorMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("VendorBehaviorMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("VendorBehaviorMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("VendorBehaviorMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("VendorBehaviorMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("VendorBehaviorMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IVendorBehaviorMgrEvents_Event Events
@@ -125,16 +97,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.ActionBlocked += value; }
             remove { Events.ActionBlocked -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class VendorExecuteMgrClass : UCOMIConnectionPointContainer
+    public partial class VendorExecuteMgrClass : PrivilegeMgrObject
     {
         private static IVendorExecuteResponder responder;
         private _IVendorExecuteMgrEvents_EventProvider eventProvider;
@@ -97,34 +97,6 @@ namespace Mideto.ProtectorSvc.Interop
 
         #endregion
 
-        #region IPrivilegeMgr settings
-
-        private bool AutoHideQuarantinedFiles
-        {
-            get { return Service.GetSetting("VendorExecuteMgr.AutoHideQuarantinedFiles", false); }
-            set { Service.SetSetting("VendorExecuteMgr.AutoHideQuarantinedFiles", value); }
-        }
-
-        private bool AutoHideQuarantinedRegistryEntries
-        {
-            get { return Service.GetSetting("VendorExecuteMgr.AutoHideQuarantinedRegistryEntries", false); }
-            set { Service.SetSetting("VendorExecuteMgr.AutoHideQuarantinedRegistryEntries", value); }
-        }
-
-        private PrivilegeType SuspectVerdictTranslation
-        {
-            get { return Service.GetSetting("VendorExecuteMgr.SuspectVerdictTranslation", PrivilegeType.PermissiveAsk); }
-            set { Service.SetSetting("VendorExecuteMgr.SuspectVerdictTranslation", value); }
-        }
-
-        private PrivilegeType BadVerdictTranslation
-        {
-            get { return Service.GetSetting("VendorExecuteMgr.BadVerdictTranslation", PrivilegeType.Deny); }
-            set { Service.SetSetting("VendorExecuteMgr.BadVerdictTranslation", value); }
-        }
-
-        #endregion
-
         #region Events
 
         private _IVendorExecuteMgrEvents_Event Events
@@ -150,16 +122,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.ExecutionBlocked += value; }
             remove { Events.ExecutionBlocked -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion

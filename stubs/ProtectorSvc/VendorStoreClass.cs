@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 namespace Mideto.ProtectorSvc.Interop
 {
-    public partial class VendorStoreClass : UCOMIConnectionPointContainer
+    public partial class VendorStoreClass : ServiceObject
     {
         private _IVendorStoreEvents_EventProvider eventProvider;
 
@@ -82,16 +82,6 @@ namespace Mideto.ProtectorSvc.Interop
         {
             add { Events.VendorAdded += value; }
             remove { Events.VendorAdded -= value; }
-        }
-
-        void UCOMIConnectionPointContainer.EnumConnectionPoints(out UCOMIEnumConnectionPoints ppEnum)
-        {
-            Service.EnumConnectionPoints(out ppEnum);
-        }
-
-        void UCOMIConnectionPointContainer.FindConnectionPoint(ref Guid riid, out UCOMIConnectionPoint ppCP)
-        {
-            Service.FindConnectionPoint(ref riid, out ppCP);
         }
 
         #endregion
