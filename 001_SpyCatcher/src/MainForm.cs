@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -7,9 +6,9 @@ namespace SpyCatcher
 {
     /// <summary>
     /// The main window: the navigation tabs on the left and one page at a time on the right.
-    /// Every page is created once, with the window. A page's SetupPanel runs the first time the
-    /// page is shown (System Explorer needs it before use, and the Hosts File page appends its rows
-    /// there), and UnSetupPanel runs each time another page takes its place.
+    /// Every page is created once, with the window. A page's SetupPanel runs each time the page is
+    /// shown (System Explorer needs it before use), and UnSetupPanel each time another page takes
+    /// its place.
     /// </summary>
     public class MainForm : Form
     {
@@ -30,9 +29,8 @@ namespace SpyCatcher
         private SubPanel_LogViewer logViewerPanel;
         private SubPanel_CookieManager cookieManagerPanel;
 
-        // The page on view, and the pages whose SetupPanel has already run
+        // The page on view
         private SCPanel curPanel = null;
-        private List<SCPanel> setupPanels = new List<SCPanel>();
 
         public MainForm()
         {
@@ -174,11 +172,7 @@ namespace SpyCatcher
                     curPanel.Hide();
                 }
 
-                if (!setupPanels.Contains(panel))
-                {
-                    setupPanels.Add(panel);
-                    panel.SetupPanel();
-                }
+                panel.SetupPanel();
 
                 this.ClientSize = new System.Drawing.Size(this.navigationPanel.Width + panel.Width, PageHeight);
                 panel.Show();
