@@ -85,7 +85,7 @@ namespace SpyCatcher.Tests
                 // program sends the running program's product version)
                 string installed = Application.ProductVersion.Remove(Application.ProductVersion.LastIndexOf('.'));
                 File.WriteAllText(latest, installed + "\nhttp://www.brightwave.example/download/spycatcher/\n");
-                Button check = Behind.OnUi(() => Field<Button>(Field<Panel_About>(form, "aboutPanel"), "checkForUpdatesButton"));
+                Button check = Behind.OnUi(() => Behind.Field<Button>(Behind.Field<Panel_About>(form, "aboutPanel"), "checkForUpdatesButton"));
                 Behind.Post(() => check.PerformClick());
                 Assert.Equal("There are no updates to SpyCatcher at this time.", Behind.AnswerMessageBox());
             }
@@ -317,11 +317,6 @@ namespace SpyCatcher.Tests
         private static string TrayText()
         {
             return ((BackgroundAppContext)Behind.GetField("appContext")).StatusText;
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
         private static T Field<T>(string name)

@@ -126,6 +126,21 @@ namespace SpyCatcher.Tests
         }
 
         /// <summary>
+        /// A field of the object or of its base classes, public or not, as the tests read the
+        /// controls and state of the program's pages and dialogs.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>
         /// Runs a on the UI thread without waiting, for actions that open a modal dialog.
         /// </summary>
         public static void Post(Action a)

@@ -24,7 +24,7 @@ namespace SpyCatcher.Tests
         public void J4_TheSummaryCountsRecognizedApplicationsVendorsAndBehaviors()
         {
             MainForm form = Behind.MainForm;
-            Panel_Protection panel = Field<Panel_Protection>(form, "protectionPanel");
+            Panel_Protection panel = Behind.Field<Panel_Protection>(form, "protectionPanel");
             string vendor = AddVendor("J4 Vendor " + Guid.NewGuid().ToString("N"));
             Behind.OnUi(() => form.GotoPage_Protect());
             int before = Behind.OnUi(() => form.NumRecognizedAppsFound);
@@ -35,10 +35,10 @@ namespace SpyCatcher.Tests
             int vendors = new VendorStoreClass().GetVendorNames().Length;
             int behaviors = new TypeDescriptorClass().GetActionTypes(true).Length;
             Assert.Equal(before + 1, Behind.OnUi(() => form.NumRecognizedAppsFound));
-            Assert.Equal("SpyCatcher has found " + (before + 1) + " recognized application" + (before + 1 == 1 ? "." : "s."), Behind.OnUi(() => Field<Label>(panel, "appPolicySummary").Text));
+            Assert.Equal("SpyCatcher has found " + (before + 1) + " recognized application" + (before + 1 == 1 ? "." : "s."), Behind.OnUi(() => Behind.Field<Label>(panel, "appPolicySummary").Text));
             Assert.Contains(vendor, new VendorStoreClass().GetVendorNames());
-            Assert.Equal(vendors == 1 ? "There is 1 Certified Vendor found." : "There are " + vendors + " Certified Vendors found.", Behind.OnUi(() => Field<Label>(panel, "vendorPolicySummary").Text));
-            Assert.Equal("Currently, " + behaviors + " Behaviors are being monitored.", Behind.OnUi(() => Field<Label>(panel, "behaviorPolicySummary").Text));
+            Assert.Equal(vendors == 1 ? "There is 1 Certified Vendor found." : "There are " + vendors + " Certified Vendors found.", Behind.OnUi(() => Behind.Field<Label>(panel, "vendorPolicySummary").Text));
+            Assert.Equal("Currently, " + behaviors + " Behaviors are being monitored.", Behind.OnUi(() => Behind.Field<Label>(panel, "behaviorPolicySummary").Text));
         }
 
         [Fact]
@@ -46,13 +46,13 @@ namespace SpyCatcher.Tests
         {
             uint id = AddApp("J5 App " + Guid.NewGuid().ToString("N"), 98, WriteFile(Behind.NewFolder(), "j5.exe"));
             SubPanel_ApplicationPolicy page = ApplicationPolicyPage();
-            KnownAppListView list = Field<KnownAppListView>(page, "knownAppListView");
+            KnownAppListView list = Behind.Field<KnownAppListView>(page, "knownAppListView");
             Assert.Equal("Allow", SelectApp(list, id).SubItems[3].Text);
 
-            ClickForDialog<ChangePolicyDlg>(Field<Button>(page, "changeActionButton"), () =>
+            ClickForDialog<ChangePolicyDlg>(Behind.Field<Button>(page, "changeActionButton"), () =>
             {
-                Field<RadioButton>(dlg0, "blockRadioBtn").Checked = true;
-                Field<Button>(dlg0, "okBtn").PerformClick();
+                Behind.Field<RadioButton>(dlg0, "blockRadioBtn").Checked = true;
+                Behind.Field<Button>(dlg0, "okBtn").PerformClick();
             });
 
             Assert.Equal(PrivilegeType.Deny, new KnownAppExecuteMgrClass().GetPrivilege(id));
@@ -69,23 +69,23 @@ namespace SpyCatcher.Tests
             string name = "J6 App " + Guid.NewGuid().ToString("N");
             uint id = AddApp("*" + name, 47, trace);
             SubPanel_ApplicationPolicy page = ApplicationPolicyPage();
-            SelectApp(Field<KnownAppListView>(page, "knownAppListView"), id);
+            SelectApp(Behind.Field<KnownAppListView>(page, "knownAppListView"), id);
 
-            ManualResetEvent clicked = Click(Field<Button>(page, "infoButton"));
+            ManualResetEvent clicked = Click(Behind.Field<Button>(page, "infoButton"));
             FingerprintInfoDlg info = WaitForForm<FingerprintInfoDlg>();
             string fields = Behind.OnUi(() =>
             {
-                ListView traces = Field<ListView>(info, "componentsListView");
-                return string.Join("|", Field<LinkLabel>(info, "appNameLink").Text, Field<LinkLabel>(info, "vendorLink").Text,
-                    Field<Label>(info, "classLabel").Text, traces.Items.Count, traces.Items[0].SubItems[1].Text);
+                ListView traces = Behind.Field<ListView>(info, "componentsListView");
+                return string.Join("|", Behind.Field<LinkLabel>(info, "appNameLink").Text, Behind.Field<LinkLabel>(info, "vendorLink").Text,
+                    Behind.Field<Label>(info, "classLabel").Text, traces.Items.Count, traces.Items[0].SubItems[1].Text);
             });
             // The name link opens the application's information from the database.
             Behind.Post(() => Invoke(info, "appNameLink_LinkClicked", null, null));
             AppInfoDlg more = WaitForForm<AppInfoDlg>();
             string appInfo = Behind.OnUi(() =>
             {
-                string shown = string.Join("|", Field<Label>(more, "appNameField").Text, Field<Label>(more, "authorField").Text,
-                    Field<Label>(more, "categoryField").Text, Field<Label>(more, "sourceField").Text);
+                string shown = string.Join("|", Behind.Field<Label>(more, "appNameField").Text, Behind.Field<Label>(more, "authorField").Text,
+                    Behind.Field<Label>(more, "categoryField").Text, Behind.Field<Label>(more, "sourceField").Text);
                 more.Close();
                 return shown;
             });
@@ -107,15 +107,15 @@ namespace SpyCatcher.Tests
             // As a new signature's policy is set once its files are in, which refreshes the row.
             Behind.OnUi(() => GuiUtilities.KnownAppExecution_SetPolicyFully(id, PrivilegeType.Allow));
             SubPanel_ApplicationPolicy page = ApplicationPolicyPage();
-            KnownAppListView list = Field<KnownAppListView>(page, "knownAppListView");
+            KnownAppListView list = Behind.Field<KnownAppListView>(page, "knownAppListView");
             Assert.Equal("Yes", SelectApp(list, id).SubItems[4].Text);
 
-            ManualResetEvent clicked = Click(Field<Button>(page, "deleteButton"));
+            ManualResetEvent clicked = Click(Behind.Field<Button>(page, "deleteButton"));
             // An application that is not blocked is removed only once the user says Yes.
             Assert.StartsWith("The application you are about to remove does not have a policy of Block.", Behind.AnswerMessageBox("Yes"));
             DeleteTracesDlg dlg = WaitForForm<DeleteTracesDlg>();
-            int listed = Behind.OnUi(() => Field<ListView>(dlg, "tracesListView").Items.Count);
-            Behind.OnUi(() => Field<Button>(dlg, "deleteBtn").PerformClick());
+            int listed = Behind.OnUi(() => Behind.Field<ListView>(dlg, "tracesListView").Items.Count);
+            Behind.OnUi(() => Behind.Field<Button>(dlg, "deleteBtn").PerformClick());
             Assert.True(Behind.WaitFor(() => clicked.WaitOne(0)), "Delete did not return.");
 
             Assert.Equal(2, listed);
@@ -129,25 +129,25 @@ namespace SpyCatcher.Tests
         {
             string vendor = AddVendor("J8 Vendor " + Guid.NewGuid().ToString("N"));
             MainForm form = Behind.MainForm;
-            SubPanel_VendorPolicy page = Field<SubPanel_VendorPolicy>(form, "vendorPolicyPanel");
-            ListView list = Field<ListView>(page, "vendorListView");
+            SubPanel_VendorPolicy page = Behind.Field<SubPanel_VendorPolicy>(form, "vendorPolicyPanel");
+            ListView list = Behind.Field<ListView>(page, "vendorListView");
             Behind.OnUi(() => form.GotoPage_VendorPolicy());
             Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor) != null)));
             Assert.Equal("Allow", Behind.OnUi(() => { ListViewItem row = Row(list, vendor); row.Selected = true; return row.SubItems[1].Text; }));
 
-            ClickForDialog<ChangePolicyDlg>(Field<Button>(page, "changePolicyButton"), () =>
+            ClickForDialog<ChangePolicyDlg>(Behind.Field<Button>(page, "changePolicyButton"), () =>
             {
-                Field<RadioButton>(dlg0, "blockRadioBtn").Checked = true;
-                Field<Button>(dlg0, "okBtn").PerformClick();
+                Behind.Field<RadioButton>(dlg0, "blockRadioBtn").Checked = true;
+                Behind.Field<Button>(dlg0, "okBtn").PerformClick();
             });
             Assert.True(Behind.WaitFor(() => new VendorExecuteMgrClass().GetPrivilege(vendor) == PrivilegeType.Deny));
             Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor).SubItems[1].Text) == "Block"));
 
             string shown = null;
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Field<Button>(page, "changePolicyButton").Text) == "Change Policy..."));
-            ClickForDialog<VendorInfoDlg>(Field<Button>(page, "infoButton"), () =>
+            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Button>(page, "changePolicyButton").Text) == "Change Policy..."));
+            ClickForDialog<VendorInfoDlg>(Behind.Field<Button>(page, "infoButton"), () =>
             {
-                shown = Field<Label>(dlg0, "vendorNameLabel").Text + "|" + Field<Label>(dlg0, "policyNameLabel").Text;
+                shown = Behind.Field<Label>(dlg0, "vendorNameLabel").Text + "|" + Behind.Field<Label>(dlg0, "policyNameLabel").Text;
                 dlg0.Close();
             });
             Assert.Equal(vendor + "|Block", shown);
@@ -160,9 +160,9 @@ namespace SpyCatcher.Tests
             ActionType action = (ActionType)new TypeDescriptorClass().GetActionTypes(true)[0];
             PrivilegeType original = mgr.GetPrivilege(action);
             MainForm form = Behind.MainForm;
-            SubPanel_BehaviorPolicy page = Field<SubPanel_BehaviorPolicy>(form, "behaviorPolicyPanel");
-            ListView list = Field<ListView>(page, "behaviorsListView");
-            ComboBox menu = Field<ComboBox>(page, "behaviorPolicyMenu");
+            SubPanel_BehaviorPolicy page = Behind.Field<SubPanel_BehaviorPolicy>(form, "behaviorPolicyPanel");
+            ListView list = Behind.Field<ListView>(page, "behaviorsListView");
+            ComboBox menu = Behind.Field<ComboBox>(page, "behaviorPolicyMenu");
             try
             {
                 Behind.OnUi(() => { form.GotoPage_BehaviorPolicy(); mgr.SetPrivilege(action, PrivilegeType.PermissiveAsk); list.Items[action.ToString()].Selected = true; });
@@ -233,9 +233,9 @@ namespace SpyCatcher.Tests
             Behind.OnUi(() =>
             {
                 form.GotoPage_ApplicationPolicy();
-                Invoke(Field<SubPanel_ApplicationPolicy>(form, "applicationPolicyPanel"), "policyHelpLink_LinkClicked", null, null);
+                Invoke(Behind.Field<SubPanel_ApplicationPolicy>(form, "applicationPolicyPanel"), "policyHelpLink_LinkClicked", null, null);
                 form.GotoPage_VendorPolicy();
-                Invoke(Field<SubPanel_VendorPolicy>(form, "vendorPolicyPanel"), "policyHelpLink_LinkClicked", null, null);
+                Invoke(Behind.Field<SubPanel_VendorPolicy>(form, "vendorPolicyPanel"), "policyHelpLink_LinkClicked", null, null);
                 form.GotoPage_Protect();
             });
             Assert.Empty(OpenForms().OfType<PolicyHelpDlg>());
@@ -264,11 +264,6 @@ namespace SpyCatcher.Tests
         /// </summary>
         [ThreadStatic]
         private static Form dlg0;
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
 
         private static object Invoke(object owner, string method, params object[] args)
         {
@@ -369,7 +364,7 @@ namespace SpyCatcher.Tests
         {
             MainForm form = Behind.MainForm;
             Behind.OnUi(() => form.GotoPage_ApplicationPolicy());
-            return Field<SubPanel_ApplicationPolicy>(form, "applicationPolicyPanel");
+            return Behind.Field<SubPanel_ApplicationPolicy>(form, "applicationPolicyPanel");
         }
 
         /// <summary>

@@ -17,11 +17,6 @@ namespace SpyCatcher.Tests
     {
         #region Helpers
 
-        private static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         /// <summary>
         /// Waits for a window of type T to be open and returns it.
         /// </summary>
@@ -45,7 +40,7 @@ namespace SpyCatcher.Tests
         /// </summary>
         private static void Click(Control c, string button)
         {
-            Button b = Get<Button>(c, button);
+            Button b = Behind.Field<Button>(c, button);
             Behind.Post(() => b.PerformClick());
         }
 
@@ -89,7 +84,7 @@ namespace SpyCatcher.Tests
             return Behind.OnUi(() =>
             {
                 List<string> names = new List<string>();
-                foreach (ListViewItem item in Get<KnownAppListView>(dlg, "knownAppListView").Items)
+                foreach (ListViewItem item in Behind.Field<KnownAppListView>(dlg, "knownAppListView").Items)
                     names.Add(item.Text);
                 return names;
             });
@@ -101,7 +96,7 @@ namespace SpyCatcher.Tests
         private static Panel_Scan ScanPage()
         {
             MainForm form = Behind.MainForm;
-            return Behind.OnUi(() => { form.GotoPage_Scan(); return Get<Panel_Scan>(form, "scanPanel"); });
+            return Behind.OnUi(() => { form.GotoPage_Scan(); return Behind.Field<Panel_Scan>(form, "scanPanel"); });
         }
 
         /// <summary>
@@ -110,9 +105,9 @@ namespace SpyCatcher.Tests
         private static void ScanAndWait(string folder)
         {
             Scan scan = (Scan)Behind.GetField("scan");
-            string before = Behind.OnUi(() => ResultsDlg == null ? null : Get<Label>(ResultsDlg, "headerText").Text);
+            string before = Behind.OnUi(() => ResultsDlg == null ? null : Behind.Field<Label>(ResultsDlg, "headerText").Text);
             scan.StartScan((uint)ScanType.Folders, TaskPriority.Normal, false, Folder(folder), 0);
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => ResultsDlg != null && ResultsDlg.Visible && Get<Label>(ResultsDlg, "headerText").Text != before)));
+            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => ResultsDlg != null && ResultsDlg.Visible && Behind.Field<Label>(ResultsDlg, "headerText").Text != before)));
         }
 
         #endregion
@@ -134,27 +129,27 @@ namespace SpyCatcher.Tests
             {
                 MethodInfo enter = typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic);
                 foreach (string button in new string[] { "scanNowButton", "cancelScanButton", "scheduleButton" })
-                    enter.Invoke(Get<Button>(panel, button), new object[] { EventArgs.Empty });
+                    enter.Invoke(Behind.Field<Button>(panel, button), new object[] { EventArgs.Empty });
             });
 
             // Scan Now -> Custom Scan -> the saved folder, files only
             Click(panel, "scanNowButton");
             ScanOptionsDlg options = OpenForm<ScanOptionsDlg>();
-            Behind.OnUi(() => Get<RadioButton>(options, "scanOpt_Custom").Checked = true);
+            Behind.OnUi(() => Behind.Field<RadioButton>(options, "scanOpt_Custom").Checked = true);
             Click(options, "okBtn");
             CustomScanDlg custom = OpenForm<CustomScanDlg>();
             Behind.OnUi(() =>
             {
-                Get<CheckBox>(custom, "memoryCheckBox").Checked = false;
-                Get<CheckBox>(custom, "registryCheckBox").Checked = false;
+                Behind.Field<CheckBox>(custom, "memoryCheckBox").Checked = false;
+                Behind.Field<CheckBox>(custom, "registryCheckBox").Checked = false;
             });
             Click(custom, "okBtn");
 
             Assert.True(Behind.WaitFor(() => Behind.OnUi(() => ResultsDlg != null && ResultsDlg.Visible)));
             Assert.Contains(name, ListedApps(ResultsDlg));
             Assert.Equal(1, Behind.OnUi(() => { int n = 0; foreach (Form f in Application.OpenForms) if (f is ScanResultsDlg) n++; return n; }));
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Get<Label>(panel, "scanProgressAppsFound").Text == "1" && Get<Label>(panel, "lastScanTypeField").Text == "Custom")));
-            Assert.Equal("Completed", Behind.OnUi(() => Get<Label>(panel, "scanCompletionResult").Text));
+            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Label>(panel, "scanProgressAppsFound").Text == "1" && Behind.Field<Label>(panel, "lastScanTypeField").Text == "Custom")));
+            Assert.Equal("Completed", Behind.OnUi(() => Behind.Field<Label>(panel, "scanCompletionResult").Text));
             // The folders the dialog saved, as ScanMgr reads them back
             Assert.Equal(scanned, ScanMgr.GetCustomScanFolders()[0].path);
             CloseResults();
@@ -169,13 +164,13 @@ namespace SpyCatcher.Tests
             Panel_Scan panel = ScanPage();
 
             // The StartScan call the panel makes for a custom scan of the folder
-            Get<Scan>(panel, "scan").StartScan((uint)ScanType.Folders, TaskPriority.Normal, false, Folder(folder), 100);
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Get<Button>(panel, "cancelScanButton").Visible)));
+            Behind.Field<Scan>(panel, "scan").StartScan((uint)ScanType.Folders, TaskPriority.Normal, false, Folder(folder), 100);
+            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Button>(panel, "cancelScanButton").Visible)));
             Click(panel, "cancelScanButton");
 
             Assert.Equal("Scan cancelled. Results will be incomplete.", Behind.AnswerMessageBox());
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Get<Button>(panel, "scanNowButton").Visible && Get<Label>(panel, "scanCompletionResult").Text == "Cancelled")));
-            Assert.Equal(ScanState.Idle, Get<Scan>(panel, "scan").StateOfScan);
+            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Button>(panel, "scanNowButton").Visible && Behind.Field<Label>(panel, "scanCompletionResult").Text == "Cancelled")));
+            Assert.Equal(ScanState.Idle, Behind.Field<Scan>(panel, "scan").StateOfScan);
             CloseResults();
         }
 
@@ -193,20 +188,20 @@ namespace SpyCatcher.Tests
                 s.ScanLastScanAttempt = DateTime.Now;
                 Program.Scheduler_CalcNextScanDate();
                 Behind.OnUi(() => panel.SetupPanel());
-                Assert.Equal("no scan scheduled", Behind.OnUi(() => Get<Label>(panel, "nextScanTime").Text));
+                Assert.Equal("no scan scheduled", Behind.OnUi(() => Behind.Field<Label>(panel, "nextScanTime").Text));
                 Click(panel, "scheduleButton");
                 ScanScheduleDlg dlg = OpenForm<ScanScheduleDlg>();
                 Behind.OnUi(() =>
                 {
-                    Get<ComboBox>(dlg, "frequencyComboBox").SelectedItem = "Daily";
-                    Get<DateTimePicker>(dlg, "timePicker").Value = DateTime.Today.AddHours(3.5);
-                    Get<RadioButton>(dlg, "highPriorityRadioBtn").Checked = true;
+                    Behind.Field<ComboBox>(dlg, "frequencyComboBox").SelectedItem = "Daily";
+                    Behind.Field<DateTimePicker>(dlg, "timePicker").Value = DateTime.Today.AddHours(3.5);
+                    Behind.Field<RadioButton>(dlg, "highPriorityRadioBtn").Checked = true;
                 });
                 Click(dlg, "okBtn");
 
                 // The page shows the next scan once the dialog has returned
                 DateTime next = DateTime.Today.AddDays(1).AddHours(3.5);
-                Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Get<Label>(panel, "nextScanTime").Text == next.ToString("d MMM yyyy, h:mm tt"))));
+                Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Label>(panel, "nextScanTime").Text == next.ToString("d MMM yyyy, h:mm tt"))));
                 Assert.Equal(next, Program.Inst.NextScanDate);
                 Assert.Equal("Daily", s.ScanScheduleFrequency);
                 Assert.Equal(TimeSpan.FromHours(3.5), s.ScanSchedTime.TimeOfDay);
@@ -258,8 +253,8 @@ namespace SpyCatcher.Tests
             // Nothing found
             ScanAndWait(Behind.NewFolder());
             ScanResultsDlg dlg = ResultsDlg;
-            Assert.Equal("No new spyware applications or recognized cookies found.", Behind.OnUi(() => Get<Label>(dlg, "headerText").Text));
-            Assert.False(Behind.OnUi(() => Get<KnownAppListView>(dlg, "knownAppListView").Visible));
+            Assert.Equal("No new spyware applications or recognized cookies found.", Behind.OnUi(() => Behind.Field<Label>(dlg, "headerText").Text));
+            Assert.False(Behind.OnUi(() => Behind.Field<KnownAppListView>(dlg, "knownAppListView").Visible));
 
             // A spyware app, a cookie and a trusted app: the trusted one is neither
             string first = Behind.NewFolder();
@@ -269,7 +264,7 @@ namespace SpyCatcher.Tests
             AddAppWithFile(first, "ScanJob Trusted " + tag, 98);
             ScanAndWait(first);
             Assert.Same(dlg, ResultsDlg);
-            Assert.Equal("SpyCatcher has found 1 previously-undiscovered spyware application and 1 recognized cookie during this scan.", Behind.OnUi(() => Get<Label>(dlg, "headerText").Text));
+            Assert.Equal("SpyCatcher has found 1 previously-undiscovered spyware application and 1 recognized cookie during this scan.", Behind.OnUi(() => Behind.Field<Label>(dlg, "headerText").Text));
             Assert.Equal(new List<string> { spyware }, ListedApps(dlg));
 
             // Another spyware app and the same cookie again, added to the open dialog
@@ -278,11 +273,11 @@ namespace SpyCatcher.Tests
             AddAppWithFile(second, spyware2, 47);
             File.Copy(cookieFile, Path.Combine(second, "cookie.bin"));
             ScanAndWait(second);
-            Assert.Equal("SpyCatcher has found 2 previously-undiscovered spyware applications and 2 recognized cookies during this scan.", Behind.OnUi(() => Get<Label>(dlg, "headerText").Text));
+            Assert.Equal("SpyCatcher has found 2 previously-undiscovered spyware applications and 2 recognized cookies during this scan.", Behind.OnUi(() => Behind.Field<Label>(dlg, "headerText").Text));
             List<string> listed = ListedApps(dlg);
             listed.Sort(StringComparer.Ordinal);
             Assert.Equal(new List<string> { spyware, spyware2 }, listed);
-            Assert.True(Behind.OnUi(() => Get<KnownAppListView>(dlg, "knownAppListView").Visible && Get<LinkLabel>(dlg, "cookieMgrLink").Visible));
+            Assert.True(Behind.OnUi(() => Behind.Field<KnownAppListView>(dlg, "knownAppListView").Visible && Behind.Field<LinkLabel>(dlg, "cookieMgrLink").Visible));
             CloseResults();
         }
     }

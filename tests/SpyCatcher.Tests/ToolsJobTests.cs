@@ -30,14 +30,14 @@ namespace SpyCatcher.Tests
                     SubPanel_SystemExplorer page = OpenSystemExplorer();
                     SystemExplorerProcNode node = Behind.OnUi(() => ListedProcess(page, sleeper.Id));
                     Assert.Equal(exe, node.FilePath);
-                    Behind.OnUi(() => Field<TreeView>(page, "systemExplorerView").SelectedNode = node);
+                    Behind.OnUi(() => Behind.Field<TreeView>(page, "systemExplorerView").SelectedNode = node);
 
                     // Info... shows the file and its relatives.
-                    Pending info = Click(Field<Button>(page, "infoButton"));
+                    Pending info = Click(Behind.Field<Button>(page, "infoButton"));
                     FileInfoDlg infoDlg = WaitForForm<FileInfoDlg>(info);
-                    Assert.Equal(exe, Behind.OnUi(() => Field<Label>(infoDlg, "fileText").Text));
-                    Assert.Contains(exe, Behind.OnUi(() => Field<ListView>(infoDlg, "componentsListView").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList()));
-                    Behind.OnUi(() => Field<Button>(infoDlg, "okButton").PerformClick());
+                    Assert.Equal(exe, Behind.OnUi(() => Behind.Field<Label>(infoDlg, "fileText").Text));
+                    Assert.Contains(exe, Behind.OnUi(() => Behind.Field<ListView>(infoDlg, "componentsListView").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList()));
+                    Behind.OnUi(() => Behind.Field<Button>(infoDlg, "okButton").PerformClick());
                     info.Wait();
 
                     // Block... asks for the new application's name, then blocks and ends it.
@@ -72,7 +72,7 @@ namespace SpyCatcher.Tests
                     {
                         TreeNode module = ListedProcess(page, sleeper.Id).Nodes.Cast<TreeNode>().First(n => ((SystemExplorerNode)n).FilePath == exe);
                         Assert.IsNotType<SystemExplorerProcNode>(module);
-                        Field<TreeView>(page, "systemExplorerView").SelectedNode = module;
+                        Behind.Field<TreeView>(page, "systemExplorerView").SelectedNode = module;
                     });
 
                     string name = "My file " + Guid.NewGuid().ToString("N");
@@ -101,8 +101,8 @@ namespace SpyCatcher.Tests
             string keep = "10.0.0.1 keep-" + Guid.NewGuid().ToString("N") + ".example";
             string hosts = OwnHostsFile(page, "# own hosts", entry[1] + " " + entry[0], keep);
 
-            Button remove = Field<Button>(page, "removeButton");
-            Behind.OnUi(() => Field<ListView>(page, "entriesListView").Items[0].Selected = true);
+            Button remove = Behind.Field<Button>(page, "removeButton");
+            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
             Assert.True(Behind.OnUi(() => remove.Enabled));
             Click(remove).Wait();
 
@@ -126,8 +126,8 @@ namespace SpyCatcher.Tests
             MainForm form = Behind.MainForm;
             Behind.OnUi(() => form.GotoPage_Status());
             Behind.OnUi(() => form.GotoPage_Tools());
-            ClickTool(Field<Panel_Tools>(form, "toolsPanel"), "logViewer");
-            SubPanel_LogViewer page = Field<SubPanel_LogViewer>(form, "logViewerPanel");
+            ClickTool(Behind.Field<Panel_Tools>(form, "toolsPanel"), "logViewer");
+            SubPanel_LogViewer page = Behind.Field<SubPanel_LogViewer>(form, "logViewerPanel");
             Assert.True(Behind.OnUi(() => page.Visible));
 
             try
@@ -136,14 +136,14 @@ namespace SpyCatcher.Tests
                 Assert.Equal(new[] { "app", "policy", "error", "misc" }, Behind.OnUi(() => Entries(page, tag)));
 
                 // Without errors and policy actions; Misc is always shown.
-                Behind.OnUi(() => Field<CheckBox>(page, "typeSelect_Errors").Checked = false);
-                Behind.OnUi(() => Field<CheckBox>(page, "typeSelect_Policy").Checked = false);
+                Behind.OnUi(() => Behind.Field<CheckBox>(page, "typeSelect_Errors").Checked = false);
+                Behind.OnUi(() => Behind.Field<CheckBox>(page, "typeSelect_Policy").Checked = false);
                 Assert.Equal(new[] { "app", "misc" }, Behind.OnUi(() => Entries(page, tag)));
 
                 // The last week, as the user picks it.
                 Behind.OnUi(() =>
                 {
-                    ComboBox range = Field<ComboBox>(page, "dateRangePopup");
+                    ComboBox range = Behind.Field<ComboBox>(page, "dateRangePopup");
                     range.SelectedItem = "week";
                     typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(range, new object[] { EventArgs.Empty });
                 });
@@ -153,9 +153,9 @@ namespace SpyCatcher.Tests
             {
                 Behind.OnUi(() =>
                 {
-                    Field<CheckBox>(page, "typeSelect_Errors").Checked = true;
-                    Field<CheckBox>(page, "typeSelect_Policy").Checked = true;
-                    Field<ComboBox>(page, "dateRangePopup").SelectedItem = "day";
+                    Behind.Field<CheckBox>(page, "typeSelect_Errors").Checked = true;
+                    Behind.Field<CheckBox>(page, "typeSelect_Policy").Checked = true;
+                    Behind.Field<ComboBox>(page, "dateRangePopup").SelectedItem = "day";
                 });
             }
         }
@@ -171,14 +171,14 @@ namespace SpyCatcher.Tests
                 MainForm form = Behind.MainForm;
                 Behind.OnUi(() => form.GotoPage_Status());
                 Behind.OnUi(() => form.GotoPage_Tools());
-                ClickTool(Field<Panel_Tools>(form, "toolsPanel"), "cookieManager");
-                SubPanel_CookieManager page = Field<SubPanel_CookieManager>(form, "cookieManagerPanel");
-                Assert.True(Behind.OnUi(() => page.Visible && Field<RadioButton>(page, "allowRadio").Checked));
+                ClickTool(Behind.Field<Panel_Tools>(form, "toolsPanel"), "cookieManager");
+                SubPanel_CookieManager page = Behind.Field<SubPanel_CookieManager>(form, "cookieManagerPanel");
+                Assert.True(Behind.OnUi(() => page.Visible && Behind.Field<RadioButton>(page, "allowRadio").Checked));
 
-                Behind.OnUi(() => Field<RadioButton>(page, "blockRadio").PerformClick());
+                Behind.OnUi(() => Behind.Field<RadioButton>(page, "blockRadio").PerformClick());
                 Assert.Equal(PrivilegeType.Deny, engine.GetPrivilege(42));
 
-                Behind.OnUi(() => Field<RadioButton>(page, "allowRadio").PerformClick());
+                Behind.OnUi(() => Behind.Field<RadioButton>(page, "allowRadio").PerformClick());
                 Assert.Equal(PrivilegeType.Allow, engine.GetPrivilege(42));
             }
             finally
@@ -250,15 +250,15 @@ namespace SpyCatcher.Tests
             string other = entry[1] + "\tother-" + Guid.NewGuid().ToString("N") + ".example";
             string[] lines = { "# own hosts", "", entry[1], other, "  " + entry[1] + "\t" + entry[0] + " alias # comment", entry[1] + " " + entry[0] };
             string hosts = OwnHostsFile(page, lines);
-            Button remove = Field<Button>(page, "removeButton");
-            Behind.OnUi(() => Field<ListView>(page, "entriesListView").Items[0].Selected = true);
+            Button remove = Behind.Field<Button>(page, "removeButton");
+            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
             Click(remove).Wait();
             Assert.Equal(lines.Where((line, i) => i != 4), File.ReadAllLines(hosts));
 
             // An entry no longer in the file is reported, and stays listed.
             Behind.OnUi(() => page.SetupPanel());
             hosts = OwnHostsFile(page, "# own hosts", other);
-            Behind.OnUi(() => Field<ListView>(page, "entriesListView").Items[0].Selected = true);
+            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
             Pending removing = Click(remove);
             Form message = WaitForForm<Form>(removing, f => f.Modal && f.Text == "SpyCatcher");
             Behind.OnUi(() => message.Close());
@@ -403,17 +403,6 @@ namespace SpyCatcher.Tests
             return form;
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
         /// <summary>
         /// Clicks the link of one of a page's tools, as the user does.
         /// </summary>
@@ -421,7 +410,7 @@ namespace SpyCatcher.Tests
         {
             Behind.OnUi(() =>
             {
-                LinkLabel link = Field<LinkLabel>(Field<SCToolPanel>(panel, tool), "toolLink");
+                LinkLabel link = Behind.Field<LinkLabel>(Behind.Field<SCToolPanel>(panel, tool), "toolLink");
                 typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
             });
         }
@@ -446,16 +435,16 @@ namespace SpyCatcher.Tests
         {
             MainForm form = Behind.MainForm;
             Behind.OnUi(() => form.GotoPage_Advanced());
-            ClickTool(Field<Panel_Advanced>(form, "advancedPanel"), "systemExplorer");
-            SubPanel_SystemExplorer page = Field<SubPanel_SystemExplorer>(form, "systemExplorerPanel");
+            ClickTool(Behind.Field<Panel_Advanced>(form, "advancedPanel"), "systemExplorer");
+            SubPanel_SystemExplorer page = Behind.Field<SubPanel_SystemExplorer>(form, "systemExplorerPanel");
             Assert.True(Behind.OnUi(() => page.Visible));
-            Behind.OnUi(() => Field<Button>(page, "RefreshButton").PerformClick());
+            Behind.OnUi(() => Behind.Field<Button>(page, "RefreshButton").PerformClick());
             return page;
         }
 
         private static SystemExplorerProcNode ListedProcess(SubPanel_SystemExplorer page, int pid)
         {
-            TreeNode memory = Field<TreeView>(page, "systemExplorerView").Nodes["memory"];
+            TreeNode memory = Behind.Field<TreeView>(page, "systemExplorerView").Nodes["memory"];
             return memory.Nodes.OfType<SystemExplorerProcNode>().FirstOrDefault(n => n.ProcId == (uint)pid);
         }
 
@@ -464,12 +453,12 @@ namespace SpyCatcher.Tests
         /// </summary>
         private static void CreateSignature(SubPanel_SystemExplorer page, string name)
         {
-            Pending block = Click(Field<Button>(page, "fingerprintButton"));
+            Pending block = Click(Behind.Field<Button>(page, "fingerprintButton"));
             CreateFingerprintDlg dlg = WaitForForm<CreateFingerprintDlg>(block);
             Behind.OnUi(() =>
             {
-                Field<TextBox>(dlg, "signatureNameField").Text = name;
-                Field<Button>(dlg, "okButton").PerformClick();
+                Behind.Field<TextBox>(dlg, "signatureNameField").Text = name;
+                Behind.Field<Button>(dlg, "okButton").PerformClick();
             });
             block.Wait();
             Assert.Equal(DialogResult.OK, dlg.DialogResult);
@@ -492,7 +481,7 @@ namespace SpyCatcher.Tests
             string hosts = Path.Combine(Behind.NewFolder(), "hosts");
             File.WriteAllLines(hosts, lines);
             typeof(SubPanel_HostsFile).GetField("hostsFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, hosts);
-            Assert.Equal(hosts, Field<string>(page, "hostsFilePath"));
+            Assert.Equal(hosts, Behind.Field<string>(page, "hostsFilePath"));
             return hosts;
         }
 
@@ -503,8 +492,8 @@ namespace SpyCatcher.Tests
         {
             MainForm form = Behind.MainForm;
             Behind.OnUi(() => form.GotoPage_Advanced());
-            ClickTool(Field<Panel_Advanced>(form, "advancedPanel"), "hostsFile");
-            SubPanel_HostsFile page = Field<SubPanel_HostsFile>(form, "hostsFilePanel");
+            ClickTool(Behind.Field<Panel_Advanced>(form, "advancedPanel"), "hostsFile");
+            SubPanel_HostsFile page = Behind.Field<SubPanel_HostsFile>(form, "hostsFilePanel");
             Assert.True(Behind.OnUi(() => page.Visible));
             Behind.OnUi(() => page.SetupPanel());
             return page;
@@ -512,7 +501,7 @@ namespace SpyCatcher.Tests
 
         private static string[] Rows(SubPanel_HostsFile page)
         {
-            return Field<ListView>(page, "entriesListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            return Behind.Field<ListView>(page, "entriesListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
         /// <summary>
@@ -520,7 +509,7 @@ namespace SpyCatcher.Tests
         /// </summary>
         private static string[] Entry(SubPanel_HostsFile page, int index)
         {
-            ListViewItem item = Field<ListView>(page, "entriesListView").Items[index];
+            ListViewItem item = Behind.Field<ListView>(page, "entriesListView").Items[index];
             return new[] { item.Text, item.SubItems[1].Text };
         }
 
@@ -529,7 +518,7 @@ namespace SpyCatcher.Tests
         /// </summary>
         private static string[] Entries(SubPanel_LogViewer page, string tag)
         {
-            return Field<ListView>(page, "logEntryListView").Items.Cast<ListViewItem>()
+            return Behind.Field<ListView>(page, "logEntryListView").Items.Cast<ListViewItem>()
                 .Select(i => i.SubItems[1].Text)
                 .Where(t => t.EndsWith(" " + tag))
                 .Select(t => t.Substring(0, t.IndexOf(' ')))
