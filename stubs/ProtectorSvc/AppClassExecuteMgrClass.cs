@@ -12,6 +12,29 @@ namespace Mideto.ProtectorSvc.Interop
         private static IAppClassExecuteResponder responder;
         private _IAppClassExecuteMgrEvents_EventProvider eventProvider;
 
+        #region Queries from the service's monitors
+
+        /// <summary>
+        /// Asks whether an executable of an application with no policy of its own, whose class's
+        /// policy asks, may run: the registered responder answers (up to two minutes); with none,
+        /// or no answer in time, the policy of the first class decides (Deny blocks).
+        /// </summary>
+        internal static ResponseType Query(uint[] appClassIDs, string file, string launcher)
+        {
+            IAppClassExecuteResponder asked = responder;
+            ResponseType response;
+            if (asked != null && Service.AskResponder(delegate(uint key) { asked.QueryForPermission(appClassIDs, file, launcher, key); }, out response))
+            {
+                Service.Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
+                return response;
+            }
+            response = appClassIDs.Length > 0 && Service.AppClassPrivilege(appClassIDs[0]) == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
+            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
+            return response;
+        }
+
+        #endregion
+
         #region IAppClassExecuteMgr
 
         public virtual partial void PermissionDetermined(uint queryKey, ResponseType response)

@@ -2,8 +2,9 @@
 // service's driver. About once a second it looks in /proc for processes that were not there
 // before; one whose executable matches a fingerprint is held to its application's effective
 // execute policy (one signed by a vendor, to the vendor's). Deny ends it and raises
-// ExecutionBlocked; an Ask policy stops it (SIGSTOP) while the registered responder is asked, then
-// lets it go on (SIGCONT) or, on Block, ends it likewise.
+// ExecutionBlocked; an Ask policy stops it (SIGSTOP) while the responder registered for that
+// policy (the application's, its class's or the vendor's) is asked, then lets it go on (SIGCONT)
+// or, on Block, ends it likewise.
 // The service's monitors start with its first ScanClass, ComponentStoreClass or
 // SystemExplorerClass, on background threads; SPYCATCHER_ENGINE_NOMONITORS=1 keeps them off.
 using System;
@@ -123,8 +124,17 @@ namespace Mideto.ProtectorSvc.Interop
                 }
                 else if (privilege == PrivilegeType.PermissiveAsk || privilege == PrivilegeType.RestrictiveAsk)
                 {
+                    // An Ask of the application's own goes to the known-application responder, one
+                    // of its class (it has no policy of its own) to the class responder.
+                    uint[] classIds;
+                    lock (Lock)
+                    {
+                        classIds = new KnownAppExecuteMgrClass().GetPrivilege(appId) == PrivilegeType.Base ? Apps[appId].Classes.ToArray() : null;
+                    }
                     AskAboutProcess(pid, exe, delegate(string launcher)
                     {
+                        if (classIds != null)
+                            return AppClassExecuteMgrClass.Query(classIds, exe, launcher);
                         return KnownAppExecuteMgrClass.Query(appIds, exe, launcher);
                     }, delegate
                     {

@@ -64,11 +64,15 @@ namespace Mideto.ProtectorSvc.Interop
         }
 
         /// <summary>
-        /// The vendor's policy as set, else Allow.
+        /// The vendor's own policy, or Base when it has none (its software is then allowed).
         /// </summary>
         public virtual partial PrivilegeType GetPrivilege(string vendorName)
         {
-            return Service.VendorPrivilege(vendorName);
+            lock (Service.Lock)
+            {
+                PrivilegeType privilege;
+                return Service.VendorExecutePolicies.TryGetValue(vendorName, out privilege) ? privilege : PrivilegeType.Base;
+            }
         }
 
         public virtual partial void SetPrivilege(string vendorName, PrivilegeType privilege)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -138,6 +140,18 @@ namespace SpyCatcher.Tests
                     return (T)field.GetValue(owner);
             }
             throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// The texts of the application log's entries since the date.
+        /// </summary>
+        public static List<string> Log(DateTime since)
+        {
+            return OnUi(() =>
+            {
+                SpyCatcher.Program.LogFile.ReadAllSinceDate(since);
+                return SpyCatcher.Program.LogFile.Entries.Select(e => e.Text).ToList();
+            });
         }
 
         /// <summary>

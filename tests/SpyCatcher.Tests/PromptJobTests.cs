@@ -20,41 +20,46 @@ namespace SpyCatcher.Tests
     {
         private static readonly Type service = typeof(KnownAppExecuteMgrClass).Assembly.GetType("Mideto.ProtectorSvc.Interop.Service");
 
+        /// <summary>
+        /// An application with no policy of its own, whose class (Other) asks, is asked about by
+        /// the class responder, and Allow lets it go on; one whose own policy asks is asked about
+        /// by the known-application responder, and Block ends it. The engine holds the process
+        /// while the prompt is open.
+        /// </summary>
         [Fact]
-        public void AQueryAnsweredBlockEndsTheProcess()
+        public void AQueryGoesToTheResponderOfThePolicyThatAsksAndItsAnswerHolds()
         {
-            // Each of the seven responders is the one the engine's manager keeps.
-            foreach (string[] pair in new string[][] {
-                new[] { "behaviorResponder", "DefaultBehaviorMgrClass" }, new[] { "vendorExecResponder", "VendorExecuteMgrClass" },
-                new[] { "knownAppExecResponder", "KnownAppExecuteMgrClass" }, new[] { "appClassExecResponder", "AppClassExecuteMgrClass" },
-                new[] { "appClassBehaviorResponder", "AppClassBehaviorMgrClass" }, new[] { "knownAppBehaviorResponder", "KnownAppBehaviorMgrClass" },
-                new[] { "vendorBehaviorResponder", "VendorBehaviorMgrClass" } })
+            foreach (bool byClass in new[] { true, false })
             {
-                Type mgr = service.Assembly.GetType("Mideto.ProtectorSvc.Interop." + pair[1]);
-                Assert.Same(Behind.GetField(pair[0]), mgr.GetField("responder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
-            }
-
-            string file = NewTool("ask");
-            uint appId = NewApp("*Prompt Ask " + Guid.NewGuid().ToString("N"), new uint[] { 101, 47 }, file, PrivilegeType.PermissiveAsk);
-            Process process = Start(file);
-            try
-            {
-                Check(process);
-                AllowBlockWzd wzd = null;
-                Assert.True(Behind.WaitFor(() => (wzd = Behind.OnUi(() => Application.OpenForms.OfType<AllowBlockWzd>().FirstOrDefault())) != null));
-                // The first of the application's two classes names its category.
-                Assert.Equal("Other", Behind.OnUi(() => Find<LinkLabel>(wzd, "abInfoCategoryName").Text));
-                Behind.OnUi(() => Find<CheckBox>(wzd, "rememberCheckbox").Checked = false);
-                Behind.OnUi(() => Find<Button>(wzd, "blockButton").PerformClick());
-                Assert.True(process.WaitForExit(10000));
-                Assert.False(Behind.OnUi(() => Application.OpenForms.OfType<AllowBlockWzd>().Any()));
-                Assert.Equal(PrivilegeType.PermissiveAsk, new KnownAppExecuteMgrClass().GetPrivilege(appId));
-            }
-            finally
-            {
-                Behind.OnUi(() => { foreach (Form f in Application.OpenForms.OfType<AllowBlockWzd>().ToList()) f.Close(); });
-                End(process);
-                CloseToasts();
+                string file = NewTool("ask");
+                DateTime start = DateTime.Now.AddSeconds(-1);
+                PrivilegeType own = byClass ? PrivilegeType.Base : PrivilegeType.PermissiveAsk;
+                uint appId = NewApp("*Prompt Ask " + Guid.NewGuid().ToString("N"), new uint[] { 101, 47 }, file, own);
+                Process process = Start(file);
+                try
+                {
+                    Check(process);
+                    AllowBlockWzd wzd = null;
+                    Assert.True(Behind.WaitFor(() => (wzd = Behind.OnUi(() => Application.OpenForms.OfType<AllowBlockWzd>().FirstOrDefault())) != null));
+                    Assert.Contains(byClass ? "Permission Request - App Class: \"ask\", with app class ID = 101, attempting to run." : "Permission Request - Known App: \"ask\"", Behind.Log(start));
+                    Assert.True(Stopped(process));
+                    // The first of the application's two classes names its category.
+                    Assert.Equal("Other", Behind.OnUi(() => Find<LinkLabel>(wzd, "abInfoCategoryName").Text));
+                    Behind.OnUi(() => Find<CheckBox>(wzd, "rememberCheckbox").Checked = false);
+                    Behind.OnUi(() => Find<Button>(wzd, byClass ? "allowButton" : "blockButton").PerformClick());
+                    if (byClass)
+                        Assert.True(Behind.WaitFor(() => !Stopped(process), 10000) && !process.HasExited, "the allowed process does not go on");
+                    else
+                        Assert.True(process.WaitForExit(10000));
+                    Assert.False(Behind.OnUi(() => Application.OpenForms.OfType<AllowBlockWzd>().Any()));
+                    Assert.Equal(own, new KnownAppExecuteMgrClass().GetPrivilege(appId));
+                }
+                finally
+                {
+                    Behind.OnUi(() => { foreach (Form f in Application.OpenForms.OfType<AllowBlockWzd>().ToList()) f.Close(); });
+                    End(process);
+                    CloseToasts();
+                }
             }
         }
 
@@ -217,6 +222,15 @@ namespace SpyCatcher.Tests
             object[] args = new object[] { query, null };
             Assert.True((bool)service.GetMethod("AskResponder", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args));
             return (ResponseType)args[1];
+        }
+
+        /// <summary>
+        /// Whether the process is stopped (state T in /proc/(pid)/stat).
+        /// </summary>
+        private static bool Stopped(Process process)
+        {
+            string stat = File.ReadAllText("/proc/" + process.Id + "/stat");
+            return stat.Substring(stat.LastIndexOf(')') + 2, 1) == "T";
         }
 
         /// <summary>

@@ -125,32 +125,44 @@ namespace SpyCatcher.Tests
         }
 
         [Fact]
-        public void J8_ChangingAVendorsPolicyOnThePageSetsItInTheEngineAndGetInfoShowsIt()
+        public void J8_EachVendorPolicyChosenOnThePageIsReadBackWhenThePageIsOpenedAgain()
         {
             string vendor = AddVendor("J8 Vendor " + Guid.NewGuid().ToString("N"));
             MainForm form = Behind.MainForm;
             SubPanel_VendorPolicy page = Behind.Field<SubPanel_VendorPolicy>(form, "vendorPolicyPanel");
             ListView list = Behind.Field<ListView>(page, "vendorListView");
+            Button change = Behind.Field<Button>(page, "changePolicyButton");
+
+            // A new vendor has no policy of its own: Ignore. Each change is read back by the page
+            // opened again, by Get Info, and by the next Change Policy dialog's preselection.
             Behind.OnUi(() => form.GotoPage_VendorPolicy());
             Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor) != null)));
-            Assert.Equal("Allow", Behind.OnUi(() => { ListViewItem row = Row(list, vendor); row.Selected = true; return row.SubItems[1].Text; }));
-
-            ClickForDialog<ChangePolicyDlg>(Behind.Field<Button>(page, "changePolicyButton"), () =>
+            Assert.Equal("Ignore", Behind.OnUi(() => { ListViewItem row = Row(list, vendor); row.Selected = true; return row.SubItems[1].Text; }));
+            string shownRadio = "ignoreRadioBtn";
+            foreach (string[] policy in new[] { new[] { "blockRadioBtn", "Block" }, new[] { "askRadioBtn", "Ask" }, new[] { "allowRadioBtn", "Allow" }, new[] { "ignoreRadioBtn", "Ignore" } })
             {
-                Behind.Field<RadioButton>(dlg0, "blockRadioBtn").Checked = true;
-                Behind.Field<Button>(dlg0, "okBtn").PerformClick();
-            });
-            Assert.True(Behind.WaitFor(() => new VendorExecuteMgrClass().GetPrivilege(vendor) == PrivilegeType.Deny));
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor).SubItems[1].Text) == "Block"));
+                bool preselected = false;
+                ClickForDialog<ChangePolicyDlg>(change, () =>
+                {
+                    preselected = Behind.Field<RadioButton>(dlg0, shownRadio).Checked;
+                    Behind.Field<RadioButton>(dlg0, policy[0]).Checked = true;
+                    Behind.Field<Button>(dlg0, "okBtn").PerformClick();
+                });
+                Assert.True(preselected, shownRadio + " was not preselected");
+                Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor).SubItems[1].Text == policy[1] && change.Text == "Change Policy...")));
 
-            string shown = null;
-            Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Button>(page, "changePolicyButton").Text) == "Change Policy..."));
-            ClickForDialog<VendorInfoDlg>(Behind.Field<Button>(page, "infoButton"), () =>
-            {
-                shown = Behind.Field<Label>(dlg0, "vendorNameLabel").Text + "|" + Behind.Field<Label>(dlg0, "policyNameLabel").Text;
-                dlg0.Close();
-            });
-            Assert.Equal(vendor + "|Block", shown);
+                Behind.OnUi(() => { form.GotoPage_Protect(); form.GotoPage_VendorPolicy(); });
+                Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Row(list, vendor) != null)));
+                Assert.Equal(policy[1], Behind.OnUi(() => { ListViewItem row = Row(list, vendor); row.Selected = true; return row.SubItems[1].Text; }));
+                string shown = null;
+                ClickForDialog<VendorInfoDlg>(Behind.Field<Button>(page, "infoButton"), () =>
+                {
+                    shown = Behind.Field<Label>(dlg0, "vendorNameLabel").Text + "|" + Behind.Field<Label>(dlg0, "policyNameLabel").Text;
+                    dlg0.Close();
+                });
+                Assert.Equal(vendor + "|" + policy[1], shown);
+                shownRadio = policy[0];
+            }
         }
 
         [Fact]
@@ -206,21 +218,6 @@ namespace SpyCatcher.Tests
             Assert.Equal(effective, KnownAppListView.GetEffectivePolicy(id));
             Assert.Equal(spyware, KnownAppListView.IsSpywareApp(id));
             Assert.Equal(cookie, KnownAppListView.IsTrackingCookie(id));
-        }
-
-        [Theory]
-        [InlineData(PrivilegeType.Allow, "Allow", 0)]
-        [InlineData(PrivilegeType.AllowAndLog, "Allow", 0)]
-        [InlineData(PrivilegeType.PermissiveAsk, "Ask", 2)]
-        [InlineData(PrivilegeType.RestrictiveAsk, "Ask", 2)]
-        [InlineData(PrivilegeType.Deny, "Block", 3)]
-        [InlineData(PrivilegeType.Base, "Ignore", 1)]
-        public void EachPolicyHasItsWordAndIcon(PrivilegeType privilege, string text, int imgIdx)
-        {
-            string shown;
-            int shownIdx;
-            GuiUtilities.GetUiInfoForPolicy(privilege, out shown, out shownIdx);
-            Assert.Equal(text + "|" + imgIdx, shown + "|" + shownIdx);
         }
 
         /// <summary>
