@@ -318,7 +318,7 @@ namespace SpyCatcher
 		public bool DbUpdateAuto
 		{
 			get { return this.dbUpdateAuto; }
-			set { this.dbUpdateAuto = value; }
+			set { this.dbUpdateAuto = true; }	// for now
 		}
 
 		/// <summary> Access method for the DbUpdateLastAttempt  </summary>

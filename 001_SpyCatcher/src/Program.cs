@@ -776,7 +776,7 @@ namespace SpyCatcher
 				client = new WebClient();
 				try
 				{
-					client.OpenRead(url);
+					client.OpenRead(url).Close();
 					return true;
 				}
 				catch (WebException)
@@ -2260,7 +2260,6 @@ namespace SpyCatcher
 				MySettings.DbUpdateAuto = value;
 				MySettings.Save();
 
-				Inst.nextDbUpdateEnabled = value;
 				if (value)
 				{
 					Inst.Scheduler_CalcNextDbUpdateDate(MySettings.DbUpdateLastAttempt);

@@ -22,6 +22,18 @@ namespace SpyCatcher
 
 		[DllImport("libc")]
 		static extern int readlink(string path, byte[] buf, int bufsiz);
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XOpenDisplay(string displayName);
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+		[DllImport("libX11.so.6")]
+		static extern int XCloseDisplay(IntPtr display);
+
+		[DllImport("libXss.so.1")]
+		static extern int XScreenSaverQueryInfo(IntPtr display, IntPtr drawable, ref XScreenSaverInfo info);
 #pragma warning restore CA1401 // P/Invokes should not be visible
 
 		[StructLayout(LayoutKind.Sequential)]
@@ -29,6 +41,17 @@ namespace SpyCatcher
 		{
 			public uint cbSize;
 			public uint dwTime;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		struct XScreenSaverInfo
+		{
+			public IntPtr window;
+			public int state;
+			public int kind;
+			public UIntPtr tilOrSince;
+			public UIntPtr idle;
+			public UIntPtr eventMask;
 		}
 
 		#endregion
@@ -167,7 +190,8 @@ namespace SpyCatcher
 
 		/// <summary>
 		/// Time since the last user input, from GetLastInputInfo where user32 exists. Elsewhere
-		/// zero: the system is never taken to be idle.
+		/// from the X server of the program's windows (its screen saver extension); zero where
+		/// neither is there: the system is then never taken to be idle.
 		/// </summary>
 		public static TimeSpan GetSystemIdleTime()
 		{
@@ -181,6 +205,40 @@ namespace SpyCatcher
 				// Both are milliseconds since boot; unsigned arithmetic survives the wrap-around
 				uint idleMs = unchecked((uint)Environment.TickCount - lii.dwTime);
 				return TimeSpan.FromMilliseconds(idleMs);
+			}
+			catch (DllNotFoundException)
+			{
+				return GetXIdleTime();
+			}
+			catch (EntryPointNotFoundException)
+			{
+				return GetXIdleTime();
+			}
+		}
+
+		/// <summary>
+		/// The idle time the X server of $DISPLAY counts (XScreenSaverQueryInfo); zero when there
+		/// is no display or no libXss.
+		/// </summary>
+		private static TimeSpan GetXIdleTime()
+		{
+			try
+			{
+				IntPtr display = XOpenDisplay(null);
+				if (display == IntPtr.Zero)
+					return TimeSpan.Zero;
+
+				try
+				{
+					XScreenSaverInfo info = new XScreenSaverInfo();
+					if (XScreenSaverQueryInfo(display, XDefaultRootWindow(display), ref info) == 0)
+						return TimeSpan.Zero;
+					return TimeSpan.FromMilliseconds(info.idle.ToUInt64());
+				}
+				finally
+				{
+					XCloseDisplay(display);
+				}
 			}
 			catch (DllNotFoundException)
 			{

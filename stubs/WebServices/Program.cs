@@ -1,7 +1,10 @@
 // Stand-in for the product's web servers: the pages of the connection check, the licence server
-// (which always refuses), the version check, the fingerprint update files and the bad-file
-// reports. SpyCatcher reaches it as an HTTP proxy, so its own URLs stay as they are: start this
-// program, then SpyCatcher with http_proxy=http://127.0.0.1:<port>.
+// (which always refuses), the version check, the fingerprint update files, the bad-file reports
+// and the host lookup of the hosts file analyser. SpyCatcher reaches it as an HTTP proxy, so its
+// own URLs stay as they are: start this program, then SpyCatcher with
+// http_proxy=http://127.0.0.1:<port>. The host lookup is HTTPS: the stand-in answers
+// CONNECT proclist.example:443 itself, with the certificate proclist.example.pem/.pfx, which Mono
+// must trust first (cert-sync --user proclist.example.pem).
 //
 // mono SpyCatcher.WebServices.exe [port] [fingerprints folder] [data folder]
 //   port                 8642 when not given
@@ -12,7 +15,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
@@ -25,6 +31,7 @@ namespace SpyCatcher.WebServices
         // "trial already used on this machine" to the trial check. An error status, a network
         // error or a reply the program does not know would let it in, so nothing else is sent.
         private const string LicenceRefusal = "1";
+        private const string LookupHost = "proclist.example";
 
         private static string fingerprintsDir;
         private static string dataDir;
@@ -153,13 +160,31 @@ namespace SpyCatcher.WebServices
             {
                 try
                 {
-                    NetworkStream stream = client.GetStream();
+                    Stream stream = client.GetStream();
                     stream.ReadTimeout = 30000;
                     Request request = ReadRequest(stream);
                     if (request == null)
                         return;
 
-                    Response response = Answer(request);
+                    Response response;
+                    if (request.Method == "CONNECT" && request.Target.Equals(LookupHost + ":443", StringComparison.OrdinalIgnoreCase))
+                    {
+                        // The tunnel ends here: TLS as proclist.example, then one request in it.
+                        byte[] established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+                        stream.Write(established, 0, established.Length);
+                        SslStream tls = new SslStream(stream);
+                        tls.AuthenticateAsServer(new X509Certificate2(Path.Combine(sourceDir, LookupHost + ".pfx"), ""), false, SslProtocols.Tls12, false);
+                        stream = tls;
+                        Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + request.RequestLine + " -> 200");
+                        request = ReadRequest(stream);
+                        if (request == null)
+                            return;
+                        response = request.Url != null && request.Url.AbsolutePath == "/tools/dns.php"
+                            ? HostLookup(request.Url.Query)
+                            : new Response(404, "text/plain", "Not found.\n");
+                    }
+                    else
+                        response = Answer(request);
                     Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + request.RequestLine + " -> " + response.Status);
                     WriteResponse(stream, response);
                 }
@@ -174,7 +199,7 @@ namespace SpyCatcher.WebServices
         /// Reads the request line, the headers and a Content-Length body. Null when the
         /// connection closes before a request line arrives.
         /// </summary>
-        private static Request ReadRequest(NetworkStream stream)
+        private static Request ReadRequest(Stream stream)
         {
             BufferedStream input = new BufferedStream(stream);
             string line = ReadLine(input);
@@ -235,7 +260,7 @@ namespace SpyCatcher.WebServices
             return sb.Length > 0 ? sb.ToString() : null;
         }
 
-        private static void WriteResponse(NetworkStream stream, Response response)
+        private static void WriteResponse(Stream stream, Response response)
         {
             string reason;
             switch (response.Status)
@@ -264,7 +289,7 @@ namespace SpyCatcher.WebServices
         private static Response Answer(Request request)
         {
             if (request.Method == "CONNECT")
-                return new Response(502, "text/plain", "HTTPS cannot be served by the web stand-in.\n");
+                return new Response(502, "text/plain", "The web stand-in serves HTTPS for " + LookupHost + " alone.\n");
             if (request.Url == null)
                 return new Response(400, "text/plain", "Bad request.\n");
 
@@ -358,6 +383,26 @@ namespace SpyCatcher.WebServices
                 n = n * 10 + (c - '0');
             }
             return n;
+        }
+
+        /// <summary>
+        /// The host lookup, standing in for DNS on the internet: the addresses that dns.txt gives
+        /// the name, as "name:ip1:ip2..."; "name:" (no address) for a name it does not hold.
+        /// </summary>
+        private static Response HostLookup(string query)
+        {
+            string name;
+            if (!ParseQuery(query).TryGetValue("name", out name))
+                return new Response(400, "text/plain", "Bad request.\n");
+
+            string answer = name + ":";
+            foreach (string line in File.ReadAllLines(Path.Combine(sourceDir, "dns.txt")))
+            {
+                string[] fields = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (fields.Length > 1 && !line.StartsWith("#") && fields[0].Equals(name, StringComparison.OrdinalIgnoreCase))
+                    answer = name + ":" + String.Join(":", fields, 1, fields.Length - 1);
+            }
+            return new Response(200, "text/plain", answer);
         }
 
         private static Response FingerprintFile(string name)

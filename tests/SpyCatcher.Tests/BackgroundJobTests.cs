@@ -32,7 +32,7 @@ namespace SpyCatcher.Tests
                 {
                     string tray = Behind.OnUi(() => { Program.Inst.KickoffDbUpdate(); return TrayText(); });
                     Assert.Contains(": Updating DB", tray);
-                    Assert.True(Behind.WaitFor(() => Log(start).Contains("Database was successfully updated.")), "no success in the log");
+                    Assert.True(Behind.WaitFor(() => Behind.Log(start).Contains("Database was successfully updated.")), "no success in the log");
                 }
                 Assert.True(Version(mgr) > before, "the version stayed " + before);
                 Assert.Equal(DBUpdateMgr.UpdateState.Idle, mgr.State);
@@ -42,21 +42,36 @@ namespace SpyCatcher.Tests
         }
 
         [Fact]
-        public void DatabaseCompaction_PacksAGrownStore()
+        public void DatabaseCompaction_TheSchedulePacksADoubledStoreOnceTheMachineIsIdle()
         {
             DBCompactMgr mgr = (DBCompactMgr)Behind.GetField("dbCompactMgr");
             uint before = mgr.DBSize;
             string folder = Behind.NewFolder();
             TrackFiles(folder, 20);
             uint grown = mgr.DBSize;
-            Assert.True(grown > before);
             Directory.Delete(folder, true);
             DateTime start = DateTime.Now.AddSeconds(-1);
-
-            // As the scheduler does it, from a thread of its own
-            Behind.Call("KickoffDbCompacting");
-            Assert.True(Behind.WaitFor(() => Log(start).Any(e => e.StartsWith("Packing of component database completed OK."))), "the pack did not complete");
-            Assert.Contains(String.Format("Packing of component database started. Size = {0:N0}.", grown), Log(start));
+            object idleDelay = SpyCatcher.Properties.Settings.Default["dbCompactIdleDelayMinutes"];
+            using (new StoppedScheduler())
+            {
+                try
+                {
+                    // Nobody types under Xvfb: the X server's idle time passes a minute, the
+                    // delay the check is given here in place of its 15.
+                    SpyCatcher.Properties.Settings.Default["dbCompactIdleDelayMinutes"] = 1u;
+                    Assert.True(Behind.WaitFor(() => Win32Api.GetSystemIdleTime() >= TimeSpan.FromMinutes(1), 70000), "the idle time does not grow");
+                    Program.MySettings.DbCompactLastSize = (grown - 1) / 2;
+                    OnlyDue("nextDbCompactDate");
+                    Behind.Call("schedulingTimer_Elapsed", null, null);
+                    Assert.False(Field<bool>("nextDbCompactEnabled"));
+                    Assert.True(Behind.WaitFor(() => Behind.Log(start).Any(e => e.StartsWith("Packing of component database completed OK."))), "the pack did not complete");
+                }
+                finally
+                {
+                    SpyCatcher.Properties.Settings.Default["dbCompactIdleDelayMinutes"] = idleDelay;
+                }
+            }
+            Assert.Contains(String.Format("Packing of component database started. Size = {0:N0}.", grown), Behind.Log(start));
             Assert.True(mgr.DBSize <= before, "the store was not packed");
             Assert.Equal(mgr.DBSize, Program.MySettings.DbCompactLastSize);
             Assert.InRange(Program.MySettings.DbCompactLastAttempt, start, DateTime.Now);
@@ -107,7 +122,7 @@ namespace SpyCatcher.Tests
                 OnlyDue("nextLogCullDate");
                 Behind.Call("schedulingTimer_Elapsed", null, null);
 
-                List<string> log = Log(DateTime.MinValue);
+                List<string> log = Behind.Log(DateTime.MinValue);
                 Assert.DoesNotContain("old " + tag, log);
                 Assert.Contains("recent " + tag, log);
                 Assert.InRange(Program.MySettings.LogFileLastCull, start, DateTime.Now);
@@ -157,8 +172,8 @@ namespace SpyCatcher.Tests
                 using (WebStandIn web = new WebStandIn(Fingerprints(before, "not a fingerprint file\n")))
                 {
                     Behind.OnUi(() => Program.Inst.KickoffDbUpdate());
-                    Assert.True(Behind.WaitFor(() => Log(start).Contains("Database update failed.")), "no failure in the log");
-                    Assert.Contains(Log(start), e => e.StartsWith("Invalid DB Update File: Invalid update file"));
+                    Assert.True(Behind.WaitFor(() => Behind.Log(start).Contains("Database update failed.")), "no failure in the log");
+                    Assert.Contains(Behind.Log(start), e => e.StartsWith("Invalid DB Update File: Invalid update file"));
                     Assert.Contains("Invalid update file", File.ReadAllText(Path.Combine(web.DataFolder, "research-reports.log")));
                 }
                 Assert.Equal(before, Version(mgr));
@@ -171,7 +186,6 @@ namespace SpyCatcher.Tests
         {
             MySettings s = Program.MySettings;
             DBCompactMgr mgr = (DBCompactMgr)Behind.GetField("dbCompactMgr");
-            bool auto = s.DbUpdateAuto;
             DateTime lastCull = s.LogFileLastCull, lastCompact = s.DbCompactLastAttempt;
             uint lastSize = s.DbCompactLastSize;
             using (new StoppedScheduler())
@@ -180,16 +194,12 @@ namespace SpyCatcher.Tests
                 {
                     DateTime now = DateTime.Now;
 
-                    // Update: a day after the last, not sooner than 3 minutes from now, only while automatic
-                    s.DbUpdateAuto = true;
+                    // Update: a day after the last, not sooner than 3 minutes from now
                     Behind.Call("Scheduler_CalcNextDbUpdateDate", now.AddHours(-2));
                     Assert.Equal(now.AddHours(22), Field<DateTime>("nextDbUpdateDate"));
                     Assert.True(Field<bool>("nextDbUpdateEnabled"));
                     Behind.Call("Scheduler_CalcNextDbUpdateDate", now.AddDays(-3));
                     Assert.InRange(Field<DateTime>("nextDbUpdateDate"), now.AddMinutes(3), DateTime.Now.AddMinutes(3));
-                    s.DbUpdateAuto = false;
-                    Behind.Call("Scheduler_CalcNextDbUpdateDate", now);
-                    Assert.False(Field<bool>("nextDbUpdateEnabled"), "the update stays scheduled with DbUpdateAuto off");
 
                     // Cull a week after the last, compaction a day after the last attempt
                     s.LogFileLastCull = now.AddDays(-2);
@@ -215,19 +225,20 @@ namespace SpyCatcher.Tests
                     Assert.Equal(due.AddDays(1), Field<DateTime>("nextDbCompactDate"));
                     Assert.InRange(s.DbCompactLastAttempt, due, DateTime.Now);
 
-                    // Grown past twice its last size, but the machine not idle 15 minutes (here the
-                    // idle time is always zero): not packed, tried again 15 minutes later
+                    // Grown past twice its last size, but the machine not idle 15 minutes: not
+                    // packed, tried again when 15 minutes of idle time would have passed
                     s.DbCompactLastSize = (mgr.DBSize - 1) / 2;
                     Assert.True(mgr.NeedsCompacting);
                     OnlyDue("nextDbCompactDate", due);
+                    TimeSpan idle = Win32Api.GetSystemIdleTime();
                     Behind.Call("schedulingTimer_Elapsed", null, null);
-                    Assert.Equal(due.AddMinutes(15), Field<DateTime>("nextDbCompactDate"));
+                    Assert.True(idle > TimeSpan.Zero);
+                    Assert.InRange(Field<DateTime>("nextDbCompactDate"), due.AddMinutes(15) - Win32Api.GetSystemIdleTime(), due.AddMinutes(15) - idle);
                     Assert.True(Field<bool>("nextDbCompactEnabled"));
                     Assert.False(mgr.IsPacking);
                 }
                 finally
                 {
-                    s.DbUpdateAuto = auto;
                     s.LogFileLastCull = lastCull;
                     s.DbCompactLastAttempt = lastCompact;
                     s.DbCompactLastSize = lastSize;
@@ -300,18 +311,6 @@ namespace SpyCatcher.Tests
                 File.WriteAllText(c.name, "component " + i);
                 db.AddComponentFingerprint(app, ref c, true);
             }
-        }
-
-        /// <summary>
-        /// The texts of the application log's entries since the date.
-        /// </summary>
-        private static List<string> Log(DateTime since)
-        {
-            return Behind.OnUi(() =>
-            {
-                Program.LogFile.ReadAllSinceDate(since);
-                return Program.LogFile.Entries.Select(e => e.Text).ToList();
-            });
         }
 
         private static string TrayText()

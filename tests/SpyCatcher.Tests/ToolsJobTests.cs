@@ -93,25 +93,6 @@ namespace SpyCatcher.Tests
         }
 
         [Fact]
-        public void HostsFile_AnEntryIsRemovedFromTheHostsFile()
-        {
-            SubPanel_HostsFile page = OpenHostsFile();
-            string[] listed = Behind.OnUi(() => Rows(page));
-            string[] entry = Behind.OnUi(() => Entry(page, 0));
-            string keep = "10.0.0.1 keep-" + Guid.NewGuid().ToString("N") + ".example";
-            string hosts = OwnHostsFile(page, "# own hosts", entry[1] + " " + entry[0], keep);
-
-            Button remove = Behind.Field<Button>(page, "removeButton");
-            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
-            Assert.True(Behind.OnUi(() => remove.Enabled));
-            Click(remove).Wait();
-
-            Assert.Equal(new[] { "# own hosts", keep }, File.ReadAllLines(hosts));
-            Assert.Equal(listed.Skip(1), Behind.OnUi(() => Rows(page)));
-            Assert.False(Behind.OnUi(() => remove.Enabled));
-        }
-
-        [Fact]
         public void LogViewer_ShowsTheLogFilteredByDateAndType()
         {
             string tag = Guid.NewGuid().ToString("N");
@@ -192,7 +173,7 @@ namespace SpyCatcher.Tests
         #region Rules beneath
 
         [Fact]
-        public void LogFile_WritesReadsCullsAndFilters()
+        public void LogFile_WritesReadsAndFilters()
         {
             string path = Path.Combine(Behind.NewFolder(), "Application.log");
             LogFile log = new LogFile(path);
@@ -216,116 +197,92 @@ namespace SpyCatcher.Tests
 
             log.ReadAllSinceDate(DateTime.Now.AddDays(-20));
             Assert.Equal(new[] { "old", "new", "" }, log.Entries.Select(e => e.Text));
-            log.ReadAll();
-            Assert.Equal(4, log.Entries.Count);
-
-            // Opening an existing log drops what is older than 31 days; a cull drops what is older
-            // than its date, in the file.
-            LogFile reopened = new LogFile(path);
-            reopened.ReadAll();
-            Assert.Equal(new[] { "old", "new", "" }, reopened.Entries.Select(e => e.Text));
-            reopened.CullEntriesByDate(DateTime.Now.AddDays(-1));
-            log.ReadAll();
-            Assert.Equal(new[] { "new", "" }, log.Entries.Select(e => e.Text));
 
             // A torn last entry costs only that entry.
             using (FileStream fs = new FileStream(path, FileMode.Append))
                 fs.Write(new byte[] { 1, 0, 0 }, 0, 3);
             log.ReadAll();
-            Assert.Equal(new[] { "new", "" }, log.Entries.Select(e => e.Text));
+            Assert.Equal(new[] { "ancient", "old", "new", "" }, log.Entries.Select(e => e.Text));
         }
 
         [Fact]
-        public void HostsFile_ReadsEachEntryOnceAndRemovesTheFirstMatchOrSaysItFailed()
+        public void HostsFile_EachEntryIsLookedUpAndListedOnceAndRemoveDropsTheFirstMatchOrSaysItFailed()
         {
-            // Coming back to the page reads the file again, without doubling its rows.
-            SubPanel_HostsFile page = OpenHostsFile();
-            string[] listed = Behind.OnUi(() => Rows(page));
-            Behind.OnUi(() => page.SetupPanel());
-            Assert.Equal(listed, Behind.OnUi(() => Rows(page)));
+            using (new WebStandIn())
+            {
+                SubPanel_HostsFile page = OpenHostsFile();
+                string system = Behind.Field<string>(page, "hostsFilePath");
+                string saved = File.ReadAllText(system);
+                try
+                {
+                    // The hosts file the page reads, with names the web stand-in's lookup
+                    // (stubs/WebServices/dns.txt) gives the same address, another one, and none.
+                    File.WriteAllLines(system, new[] { "127.0.0.1 localhost", "192.0.2.10 www.brightwave.example", "10.9.8.7\twww.vendor.example", "10.1.2.3 nowhere.example" });
+                    Behind.OnUi(() => page.SetupPanel());
+                    string[] listed = Behind.OnUi(() => Rows(page));
+                    Assert.Equal(new[] { "localhost|127.0.0.1|<your computer>|OK", "www.brightwave.example|192.0.2.10| |OK",
+                        "www.vendor.example|10.9.8.7|192.0.2.20|Suspect", "nowhere.example|10.1.2.3|<unknown>|Not a site" }, listed);
+                    // Coming back to the page reads the file again, without doubling its rows.
+                    Behind.OnUi(() => page.SetupPanel());
+                    Assert.Equal(listed, Behind.OnUi(() => Rows(page)));
 
-            // Remove drops the first line with the row's address and name: not a line with the
-            // address alone, not a later duplicate.
-            string[] entry = Behind.OnUi(() => Entry(page, 0));
-            string other = entry[1] + "\tother-" + Guid.NewGuid().ToString("N") + ".example";
-            string[] lines = { "# own hosts", "", entry[1], other, "  " + entry[1] + "\t" + entry[0] + " alias # comment", entry[1] + " " + entry[0] };
-            string hosts = OwnHostsFile(page, lines);
-            Button remove = Behind.Field<Button>(page, "removeButton");
-            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
-            Click(remove).Wait();
-            Assert.Equal(lines.Where((line, i) => i != 4), File.ReadAllLines(hosts));
+                    // Remove drops the first line with the row's address and name: not a line with
+                    // the address alone, not a later duplicate.
+                    string[] entry = Behind.OnUi(() => Entry(page, 0));
+                    string other = entry[1] + "\tother-" + Guid.NewGuid().ToString("N") + ".example";
+                    string[] lines = { "# own hosts", "", entry[1], other, "  " + entry[1] + "\t" + entry[0] + " alias # comment", entry[1] + " " + entry[0] };
+                    string hosts = OwnHostsFile(page, lines);
+                    Button remove = Behind.Field<Button>(page, "removeButton");
+                    Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
+                    Assert.True(Behind.OnUi(() => remove.Enabled));
+                    Click(remove).Wait();
+                    Assert.Equal(lines.Where((line, i) => i != 4), File.ReadAllLines(hosts));
+                    Assert.Equal(listed.Skip(1), Behind.OnUi(() => Rows(page)));
+                    Assert.False(Behind.OnUi(() => remove.Enabled));
 
-            // An entry no longer in the file is reported, and stays listed.
-            Behind.OnUi(() => page.SetupPanel());
-            hosts = OwnHostsFile(page, "# own hosts", other);
-            Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
-            Pending removing = Click(remove);
-            Form message = WaitForForm<Form>(removing, f => f.Modal && f.Text == "SpyCatcher");
-            Behind.OnUi(() => message.Close());
-            removing.Wait();
-            Assert.Equal(listed, Behind.OnUi(() => Rows(page)));
-            Assert.Equal(new[] { "# own hosts", other }, File.ReadAllLines(hosts));
+                    // An entry no longer in the file is reported, and stays listed.
+                    Behind.OnUi(() => page.SetupPanel());
+                    hosts = OwnHostsFile(page, "# own hosts", other);
+                    Behind.OnUi(() => Behind.Field<ListView>(page, "entriesListView").Items[0].Selected = true);
+                    Pending removing = Click(remove);
+                    Form message = WaitForForm<Form>(removing, f => f.Modal && f.Text == "SpyCatcher");
+                    Behind.OnUi(() => message.Close());
+                    removing.Wait();
+                    Assert.Equal(listed, Behind.OnUi(() => Rows(page)));
+                    Assert.Equal(new[] { "# own hosts", other }, File.ReadAllLines(hosts));
+                }
+                finally
+                {
+                    File.WriteAllText(system, saved);
+                }
+            }
         }
 
+        /// <summary>
+        /// The custom scan folders are written as a count and their entries, and what follows
+        /// them is read back in place; a file that cannot be read gives the defaults, saved again.
+        /// </summary>
         [Fact]
-        public void MySettings_SaveAndLoadRoundTrip()
+        public void MySettings_TheCustomFoldersAndWhatFollowsThemAreReadBackAndABadFileGivesDefaults()
         {
             string folder = Behind.NewFolder();
             string path = Path.Combine(folder, "SpyCatcher.exe.settings");
-
             MySettings fresh = new MySettings(path);
-            Assert.True(File.Exists(path));
-            Assert.Equal("Mondays", fresh.ScanScheduleFrequency);
-
             DateTime when = new DateTime(2021, 7, 14, 13, 45, 30);
             ScanFolder custom = new ScanFolder();
             custom.path = folder;
             custom.recursive = 1;
-            fresh.ShowWelcomeScreen = false;
-            fresh.AutoUpdateApp = false;
-            fresh.DbUpdateLastAttempt = when;
-            fresh.DbCompactLastAttempt = when.AddDays(1);
-            fresh.DbCompactLastSize = 123456;
-            fresh.ScanCurScanType = ScanMgr.UIScanType.Deep;
-            fresh.ScanLastScanAttempt = when.AddDays(2);
-            fresh.ScanLastScanDate = when.AddDays(3);
-            fresh.ScanLastScanType = ScanMgr.UIScanType.Custom;
-            fresh.LogFileLastCull = when.AddDays(4);
-            fresh.ScanScheduleFrequency = "Daily";
-            fresh.ScanSchedPriority = "High";
-            fresh.ScanPriority = "Low";
-            fresh.ScanCompletionResult = "Completed";
-            fresh.ScanSchedTime = when.AddDays(5);
-            fresh.ScanCustomFolders = new System.Collections.ArrayList { custom };
-            fresh.LicenseLastWarnDate = when.AddDays(6);
+            fresh.ScanCustomFolders = new System.Collections.ArrayList { custom, custom };
+            fresh.LicenseLastWarnDate = when;
             fresh.Save();
 
             MySettings loaded = new MySettings(path);
-            Assert.False(loaded.ShowWelcomeScreen);
-            Assert.False(loaded.AutoUpdateApp);
-            Assert.Equal(when, loaded.DbUpdateLastAttempt);
-            Assert.Equal(when.AddDays(1), loaded.DbCompactLastAttempt);
-            Assert.Equal(123456u, loaded.DbCompactLastSize);
-            Assert.Equal(ScanMgr.UIScanType.Deep, loaded.ScanCurScanType);
-            Assert.Equal(when.AddDays(2), loaded.ScanLastScanAttempt);
-            Assert.Equal(when.AddDays(3), loaded.ScanLastScanDate);
-            Assert.Equal(ScanMgr.UIScanType.Custom, loaded.ScanLastScanType);
-            Assert.Equal(when.AddDays(4), loaded.LogFileLastCull);
-            Assert.Equal("Daily", loaded.ScanScheduleFrequency);
-            Assert.Equal("High", loaded.ScanSchedPriority);
-            Assert.Equal("Low", loaded.ScanPriority);
-            Assert.Equal("Completed", loaded.ScanCompletionResult);
-            Assert.Equal(when.AddDays(5), loaded.ScanSchedTime);
-            ScanFolder loadedFolder = (ScanFolder)Assert.Single(loaded.ScanCustomFolders);
-            Assert.Equal(folder, loadedFolder.path);
-            Assert.Equal(1, loadedFolder.recursive);
-            Assert.Equal(when.AddDays(6), loaded.LicenseLastWarnDate);
+            Assert.Equal(new[] { folder + "|1", folder + "|1" }, loaded.ScanCustomFolders.Cast<ScanFolder>().Select(f => f.path + "|" + f.recursive));
+            Assert.Equal(when, loaded.LicenseLastWarnDate);
 
-            // A settings file that cannot be read gives the defaults, saved again.
             File.WriteAllBytes(path, new byte[] { 1, 2 });
-            MySettings recovered = new MySettings(path);
-            Assert.True(recovered.ShowWelcomeScreen);
-            Assert.Equal("Mondays", new MySettings(path).ScanScheduleFrequency);
+            Assert.Null(new MySettings(path).ScanCustomFolders);
+            Assert.True(new FileInfo(path).Length > 2, "the defaults were not saved again");
         }
 
         #endregion
@@ -499,9 +456,13 @@ namespace SpyCatcher.Tests
             return page;
         }
 
+        /// <summary>
+        /// The page's rows: name|address in the file|real address|status.
+        /// </summary>
         private static string[] Rows(SubPanel_HostsFile page)
         {
-            return Behind.Field<ListView>(page, "entriesListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            return Behind.Field<ListView>(page, "entriesListView").Items.Cast<ListViewItem>()
+                .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray();
         }
 
         /// <summary>

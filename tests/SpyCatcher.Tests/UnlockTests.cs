@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -23,23 +25,51 @@ namespace SpyCatcher.Tests
             Behind.Post(() => b.PerformClick());
         }
 
+        /// <summary>
+        /// The start with no licence: the connection check gets through, the unlock dialog opens,
+        /// the licence server refuses Unlock and Trial, and Cancel ends the start with no licence
+        /// file written.
+        /// </summary>
         [Fact]
-        public void UnlockAndTrialAreRefusedAndTheDialogStaysOpen()
+        public void TheStartStopsAtTheUnlockDialogWhoseUnlockAndTrialAreRefused()
         {
-            string lic = Path.Combine(Program.AppDataFolder, "sc5.lic");
+            string[] licence = { Path.Combine(Program.AppDataFolder, "sc5.lic"), Path.Combine(Program.AppDataFolder, "sc5.001") };
             using (new WebStandIn())
             {
-                UnlockDlg dlg = Behind.OnUi(() => { UnlockDlg d = new UnlockDlg(false); d.Show(); return d; });
+                bool? goesOn = null;
+                Behind.Post(() => goesOn = (bool)Behind.Call("InitMode"));
+                UnlockDlg dlg = null;
+                Assert.True(Behind.WaitFor(() => (dlg = Behind.OnUi(() => Application.OpenForms.OfType<UnlockDlg>().FirstOrDefault(f => f.Visible))) != null), "no unlock dialog");
                 Behind.OnUi(() => { Set(dlg, "licenseKeyField", " ORDER-42 "); Set(dlg, "emailField", "User@Example.com"); Set(dlg, "optInCheckbox", true); });
 
                 Click(dlg, "unlockButton");
                 Assert.Contains("Invalid order number: \"order-42\"", Behind.AnswerMessageBox());
                 Click(dlg, "trialButton");
                 Assert.Contains("A trial license has already been used on this machine", Behind.AnswerMessageBox());
+                Assert.True(Behind.OnUi(() => dlg.Visible));
 
-                Assert.True(Behind.OnUi(() => dlg.Visible && dlg.DialogResult != DialogResult.OK));
-                Assert.False(File.Exists(lic));
-                Behind.OnUi(() => dlg.Close());
+                Click(dlg, "cancelButton");
+                Assert.True(Behind.WaitFor(() => goesOn.HasValue), "InitMode did not return");
+                Assert.False(goesOn.Value);
+                Assert.False(licence.Any(File.Exists), "a licence file was written");
+            }
+        }
+
+        /// <summary>
+        /// The connection check that the start and online help make first: each of several in a
+        /// row gets through at once.
+        /// </summary>
+        [Fact]
+        public void ConnectionChecksInARowEachGetThrough()
+        {
+            using (new WebStandIn())
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    Stopwatch watch = Stopwatch.StartNew();
+                    Assert.True(Program.CheckConnection("http://www.brightwave.example"), "check " + (i + 1));
+                    Assert.InRange(watch.Elapsed, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+                }
             }
         }
 

@@ -9,7 +9,8 @@ namespace SpyCatcher.Tests
 {
     /// <summary>
     /// The web stand-in (stubs/WebServices) on a free loopback port, set as the proxy of the
-    /// program's web requests as the start command's http_proxy does.
+    /// program's web requests as the start command's http_proxy does, with its certificate
+    /// trusted as the start command trusts it.
     /// </summary>
     internal sealed class WebStandIn : IDisposable
     {
@@ -17,6 +18,7 @@ namespace SpyCatcher.Tests
         public readonly string DataFolder = Behind.NewFolder();
         private readonly Process process;
         private readonly IWebProxy savedProxy = WebRequest.DefaultWebProxy;
+        private static bool trusted;
 
         public WebStandIn(string fingerprintsFolder = null)
         {
@@ -30,11 +32,24 @@ namespace SpyCatcher.Tests
                 args += " \"" + fingerprintsFolder + "\" \"" + DataFolder + "\"";
             else
                 Environment.SetEnvironmentVariable("SC_WEB_DATA", DataFolder);
+            if (!trusted)
+            {
+                string pem = Path.Combine(Path.GetDirectoryName(typeof(WebStandIn).Assembly.Location), "..", "..", "..", "..", "..", "stubs", "WebServices", "proclist.example.pem");
+                Process sync = Process.Start(new ProcessStartInfo("cert-sync", "--user \"" + pem + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                sync.StandardOutput.ReadToEnd();
+                sync.WaitForExit();
+                trusted = sync.ExitCode == 0;
+            }
             ProcessStartInfo start = new ProcessStartInfo("mono", args);
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             process = Process.Start(start);
-            process.StandardOutput.ReadLine();
+            string said = process.StandardOutput.ReadLine();
+            if (said == null || !said.StartsWith("Web stand-in listening on 127.0.0.1:" + Port + " "))
+            {
+                Dispose();
+                throw new InvalidOperationException("The web stand-in did not start: " + said);
+            }
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Port);
         }
 
