@@ -22,15 +22,8 @@ namespace Mideto.ProtectorSvc.Interop
         internal static ResponseType Query(uint[] appClassIDs, string file, string launcher)
         {
             IAppClassExecuteResponder asked = responder;
-            ResponseType response;
-            if (asked != null && Service.AskResponder(delegate(uint key) { asked.QueryForPermission(appClassIDs, file, launcher, key); }, out response))
-            {
-                Service.Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
-                return response;
-            }
-            response = appClassIDs.Length > 0 && Service.AppClassPrivilege(appClassIDs[0]) == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
-            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
-            return response;
+            return Service.QueryExecution(asked == null ? null : (Action<uint>)delegate(uint key) { asked.QueryForPermission(appClassIDs, file, launcher, key); }, file,
+                () => appClassIDs.Length > 0 ? Service.AppClassPrivilege(appClassIDs[0]) : PrivilegeType.Allow);
         }
 
         #endregion

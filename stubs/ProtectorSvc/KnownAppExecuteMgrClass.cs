@@ -21,15 +21,8 @@ namespace Mideto.ProtectorSvc.Interop
         internal static ResponseType Query(uint[] appIDs, string file, string launcher)
         {
             IKnownAppExecuteResponder asked = responder;
-            ResponseType response;
-            if (asked != null && Service.AskResponder(delegate(uint key) { asked.QueryForPermission(appIDs, file, launcher, key); }, out response))
-            {
-                Service.Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
-                return response;
-            }
-            response = appIDs.Length > 0 && Service.EffectiveAppPrivilege(appIDs[0]) == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
-            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
-            return response;
+            return Service.QueryExecution(asked == null ? null : (Action<uint>)delegate(uint key) { asked.QueryForPermission(appIDs, file, launcher, key); }, file,
+                () => appIDs.Length > 0 ? Service.EffectiveAppPrivilege(appIDs[0]) : PrivilegeType.Allow);
         }
 
         internal static void RaiseExecutionBlocked(string file, uint appID)

@@ -288,6 +288,24 @@ namespace Mideto.ProtectorSvc.Interop
         }
 
         /// <summary>
+        /// An execute query of the service's monitors: `ask` (null when no responder is registered)
+        /// puts it to the responder; with no answer in time, the policy that `policy` reads then
+        /// decides (Deny blocks).
+        /// </summary>
+        internal static ResponseType QueryExecution(Action<uint> ask, string file, Func<PrivilegeType> policy)
+        {
+            ResponseType response;
+            if (ask != null && AskResponder(ask, out response))
+            {
+                Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
+                return response;
+            }
+            response = policy() == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
+            Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
+            return response;
+        }
+
+        /// <summary>
         /// PermissionDetermined of every manager: answers the pending query with this key; a key
         /// no query waits for is ignored.
         /// </summary>

@@ -22,15 +22,8 @@ namespace Mideto.ProtectorSvc.Interop
         internal static ResponseType Query(CertificateInfo[] certificates, string file, string launcher)
         {
             IVendorExecuteResponder asked = responder;
-            ResponseType response;
-            if (asked != null && Service.AskResponder(delegate(uint key) { asked.QueryForPermission(certificates, file, launcher, key); }, out response))
-            {
-                Service.Log(LogEntryCategory.ExecutePrivilegeUserResponseCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (user).");
-                return response;
-            }
-            response = certificates.Length > 0 && Service.VendorPrivilege(certificates[0].vendorName) == PrivilegeType.Deny ? ResponseType.Block : ResponseType.Permit;
-            Service.Log(LogEntryCategory.ExecutePrivilegeGeneralCat, LogEntrySeverity.Sev_Notification, "Execution of " + file + ": " + response + " (policy).");
-            return response;
+            return Service.QueryExecution(asked == null ? null : (Action<uint>)delegate(uint key) { asked.QueryForPermission(certificates, file, launcher, key); }, file,
+                () => certificates.Length > 0 ? Service.VendorPrivilege(certificates[0].vendorName) : PrivilegeType.Allow);
         }
 
         internal static void RaiseExecutionBlocked(string file, string vendor)
