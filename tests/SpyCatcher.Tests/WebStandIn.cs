@@ -34,11 +34,13 @@ namespace SpyCatcher.Tests
                 Environment.SetEnvironmentVariable("SC_WEB_DATA", DataFolder);
             if (!trusted)
             {
-                string pem = Path.Combine(Path.GetDirectoryName(typeof(WebStandIn).Assembly.Location), "..", "..", "..", "..", "..", "stubs", "WebServices", "proclist.example.pem");
+                string pem = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "WebServices", "proclist.example.pem");
                 Process sync = Process.Start(new ProcessStartInfo("cert-sync", "--user \"" + pem + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-                sync.StandardOutput.ReadToEnd();
+                string output = sync.StandardOutput.ReadToEnd();
                 sync.WaitForExit();
-                trusted = sync.ExitCode == 0;
+                if (sync.ExitCode != 0)
+                    throw new InvalidOperationException("cert-sync did not trust " + pem + ": " + output);
+                trusted = true;
             }
             ProcessStartInfo start = new ProcessStartInfo("mono", args);
             start.UseShellExecute = false;
