@@ -42,7 +42,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IAppClassBehaviorMgrEvents_SinkHelper tmp = (_IAppClassBehaviorMgrEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -90,7 +90,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IAppClassBehaviorMgrEvents_SinkHelper tmp = (_IAppClassBehaviorMgrEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];

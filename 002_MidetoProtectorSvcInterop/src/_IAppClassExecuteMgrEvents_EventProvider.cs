@@ -59,7 +59,7 @@ namespace Mideto.ProtectorSvc.Interop
                 {
                     // This is the count of sinks for all three events, read before RemoveAt. So 1
                     // means this provider holds no other sink.
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IAppClassExecuteMgrEvents_SinkHelper helper = (_IAppClassExecuteMgrEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -121,7 +121,7 @@ namespace Mideto.ProtectorSvc.Interop
                 {
                     // The same last-sink rule applies: a count of 1 counts sinks of every event
                     // here, not only of CookieBlocked.
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IAppClassExecuteMgrEvents_SinkHelper helper = (_IAppClassExecuteMgrEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -176,7 +176,7 @@ namespace Mideto.ProtectorSvc.Interop
                 {
                     // Removing an ExecutionBlocked handler while others of any event remain keeps
                     // the connection point held.
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IAppClassExecuteMgrEvents_SinkHelper helper = (_IAppClassExecuteMgrEvents_SinkHelper) this.m_aEventSinkHelpers[i];

@@ -65,7 +65,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -135,7 +135,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -193,7 +193,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -252,7 +252,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -311,7 +311,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -370,7 +370,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -429,7 +429,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -488,7 +488,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -547,7 +547,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -604,7 +604,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 
@@ -662,7 +662,7 @@ namespace Mideto.ProtectorSvc.Interop
       {
          lock (this)
          {
-            int count = m_aEventSinkHelpers.Count;
+            int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
             int index = 0;
 

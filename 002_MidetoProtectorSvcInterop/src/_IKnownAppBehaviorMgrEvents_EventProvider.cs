@@ -63,7 +63,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IKnownAppBehaviorMgrEvents_SinkHelper eventSink = (_IKnownAppBehaviorMgrEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -119,7 +119,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IKnownAppBehaviorMgrEvents_SinkHelper eventSink = (_IKnownAppBehaviorMgrEvents_SinkHelper) this.m_aEventSinkHelpers[index];

@@ -44,7 +44,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppExecuteMgrEvents_SinkHelper tmp = (_IKnownAppExecuteMgrEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -88,7 +88,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppExecuteMgrEvents_SinkHelper tmp = (_IKnownAppExecuteMgrEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -134,7 +134,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppExecuteMgrEvents_SinkHelper tmp = (_IKnownAppExecuteMgrEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];

@@ -46,7 +46,7 @@ namespace Mideto.ProtectorSvc.Interop
 			{
 				// The count is taken before any removal; the last-subscriber check below compares
 				// against it.
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppStoreEvents_SinkHelper tmp = (_IKnownAppStoreEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -94,7 +94,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppStoreEvents_SinkHelper tmp = (_IKnownAppStoreEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -136,7 +136,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppStoreEvents_SinkHelper tmp = (_IKnownAppStoreEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];
@@ -178,7 +178,7 @@ namespace Mideto.ProtectorSvc.Interop
 		{
 			lock (this)
 			{
-				int intEventSinkCounter = m_aEventSinkHelpers.Count;
+				int intEventSinkCounter = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int intEventSinkIndex = 0; intEventSinkIndex < intEventSinkCounter; intEventSinkIndex++)
 				{
 					_IKnownAppStoreEvents_SinkHelper tmp = (_IKnownAppStoreEvents_SinkHelper) m_aEventSinkHelpers[intEventSinkIndex];

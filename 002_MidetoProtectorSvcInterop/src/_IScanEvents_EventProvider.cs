@@ -74,7 +74,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -134,7 +134,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -189,7 +189,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -240,7 +240,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -293,7 +293,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -344,7 +344,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -395,7 +395,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -449,7 +449,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -501,7 +501,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];
@@ -552,7 +552,7 @@ namespace Mideto.ProtectorSvc.Interop
             Monitor.Enter(this);
             try
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int index = 0; index < count; ++index)
                 {
                     _IScanEvents_SinkHelper eventSink = (_IScanEvents_SinkHelper) this.m_aEventSinkHelpers[index];

@@ -59,7 +59,7 @@ namespace Mideto.ProtectorSvc.Interop
                 {
                     // Count is read before RemoveAt, so a value of 1 means the removed sink was
                     // the last one for either event.
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IVendorExecuteMgrEvents_SinkHelper helper = (_IVendorExecuteMgrEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -119,7 +119,7 @@ namespace Mideto.ProtectorSvc.Interop
                 Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IVendorExecuteMgrEvents_SinkHelper helper = (_IVendorExecuteMgrEvents_SinkHelper) this.m_aEventSinkHelpers[i];

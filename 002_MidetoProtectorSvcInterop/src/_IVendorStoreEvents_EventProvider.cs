@@ -55,7 +55,7 @@ namespace Mideto.ProtectorSvc.Interop
                 {
                     // Taken before removal: a count of 1 means no other sink, for either event,
                     // remains after this one.
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IVendorStoreEvents_SinkHelper helper = (_IVendorStoreEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -114,7 +114,7 @@ namespace Mideto.ProtectorSvc.Interop
                 Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
                         _IVendorStoreEvents_SinkHelper helper = (_IVendorStoreEvents_SinkHelper) this.m_aEventSinkHelpers[i];

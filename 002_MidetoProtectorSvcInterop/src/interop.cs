@@ -111,7 +111,7 @@ namespace Mideto.ProtectorSvc.Interop
                 Int32 ctr;
                 // The count is read once. The loop exits by break right after RemoveAt, so the
                 // shortened list is never indexed past its end.
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -201,7 +201,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -269,7 +269,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -335,7 +335,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -401,7 +401,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -467,7 +467,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IFingerprintDatabaseEvents_SinkHelper tmpSink = (_IFingerprintDatabaseEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -607,7 +607,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IEngineEvents_SinkHelper tmpSink = (_IEngineEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -752,7 +752,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IDefaultBehaviorMgrEvents_SinkHelper tmpSink = (_IDefaultBehaviorMgrEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -825,7 +825,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IDefaultBehaviorMgrEvents_SinkHelper tmpSink = (_IDefaultBehaviorMgrEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -964,7 +964,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IVendorBehaviorMgrEvents_SinkHelper tmpSink = (_IVendorBehaviorMgrEvents_SinkHelper)m_aEventSinkHelpers[ctr];
@@ -1034,7 +1034,7 @@ namespace Mideto.ProtectorSvc.Interop
             try
             {
                 Int32 ctr;
-                Int32 count = m_aEventSinkHelpers.Count;
+                Int32 count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
                 for (ctr = 0; ctr < count; ctr++)
                 {
                     _IVendorBehaviorMgrEvents_SinkHelper tmpSink = (_IVendorBehaviorMgrEvents_SinkHelper)m_aEventSinkHelpers[ctr];
