@@ -62,6 +62,11 @@ namespace Mideto.ProtectorSvc.Interop {
 			set { BadVerdictTranslation = value; }
 		}
 
+		bool IAppClassBehaviorMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+		bool IAppClassBehaviorMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+		PrivilegeType IAppClassBehaviorMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+		PrivilegeType IAppClassBehaviorMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
+
 		/// <summary>
 		/// Rules here are keyed by both application class and action. Check this before
 		/// SetPrivilege, since a locked rule may be refused by the service.

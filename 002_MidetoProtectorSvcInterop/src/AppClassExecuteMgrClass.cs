@@ -58,6 +58,11 @@ namespace Mideto.ProtectorSvc.Interop {
 			set { BadVerdictTranslation = value; }
 		}
 
+		bool IAppClassExecuteMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+		bool IAppClassExecuteMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+		PrivilegeType IAppClassExecuteMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+		PrivilegeType IAppClassExecuteMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
+
 		/// <summary>
 		/// Without an action argument, one rule covers every action for the application class.
 		/// </summary>

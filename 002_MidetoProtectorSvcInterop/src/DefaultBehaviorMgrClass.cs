@@ -56,6 +56,11 @@ namespace Mideto.ProtectorSvc.Interop {
 			set { BadVerdictTranslation = value; }
 		}
 
+		bool IDefaultBehaviorMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+		bool IDefaultBehaviorMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+		PrivilegeType IDefaultBehaviorMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+		PrivilegeType IDefaultBehaviorMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
+
 		[DispId(11)]
 		public virtual partial bool CanChangePrivilege([In] ActionType action);
 

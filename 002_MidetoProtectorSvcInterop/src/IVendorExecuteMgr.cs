@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 namespace Mideto.ProtectorSvc.Interop {
     /// <summary>
-    /// Redeclares the IPrivilegeMgr members with new so their DispIds 1 and 2 stay fixed ahead of
+    /// Redeclares the IPrivilegeMgr members with new so their DispIds 1 to 6 stay fixed ahead of
     /// the vendor members.
     /// </summary>
     [TypeLibType(4160)]
@@ -21,8 +21,16 @@ namespace Mideto.ProtectorSvc.Interop {
         [DispId(2)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         new string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        [DispId(3)]
+        new bool AutoHideQuarantinedFiles { [DispId(3)] get; [param: In] [DispId(3)] set; }
+        [DispId(4)]
+        new bool AutoHideQuarantinedRegistryEntries { [DispId(4)] get; [param: In] [DispId(4)] set; }
+        [DispId(5)]
+        new PrivilegeType SuspectVerdictTranslation { [DispId(5)] get; [param: In] [DispId(5)] set; }
+        [DispId(6)]
+        new PrivilegeType BadVerdictTranslation { [DispId(6)] get; [param: In] [DispId(6)] set; }
         /// <summary>
-        /// Vendor members start at DispId 11, leaving 3 to 10 unassigned.
+        /// Vendor members start at DispId 11, leaving 7 to 10 unassigned.
         /// </summary>
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall)]

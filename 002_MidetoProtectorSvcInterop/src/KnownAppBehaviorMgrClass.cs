@@ -94,6 +94,11 @@ namespace Mideto.ProtectorSvc.Interop {
             get { return BadVerdictTranslation; }
         }
 
+        bool IKnownAppBehaviorMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+        bool IKnownAppBehaviorMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+        PrivilegeType IKnownAppBehaviorMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+        PrivilegeType IKnownAppBehaviorMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
+
         public virtual partial event _IKnownAppBehaviorMgrEvents_ActionBlockedEventHandler ActionBlocked;
 
         public virtual partial event _IKnownAppBehaviorMgrEvents_PrivilegeChangedEventHandler PrivilegeChanged;

@@ -74,6 +74,11 @@ namespace Mideto.ProtectorSvc.Interop {
             set { BadVerdictTranslation = value; }
         }
 
+        bool IKnownAppExecuteMgr.AutoHideQuarantinedFiles { get { return AutoHideQuarantinedFiles; } [param: In] set { AutoHideQuarantinedFiles = value; } }
+        bool IKnownAppExecuteMgr.AutoHideQuarantinedRegistryEntries { get { return AutoHideQuarantinedRegistryEntries; } [param: In] set { AutoHideQuarantinedRegistryEntries = value; } }
+        PrivilegeType IKnownAppExecuteMgr.SuspectVerdictTranslation { get { return SuspectVerdictTranslation; } [param: In] set { SuspectVerdictTranslation = value; } }
+        PrivilegeType IKnownAppExecuteMgr.BadVerdictTranslation { get { return BadVerdictTranslation; } [param: In] set { BadVerdictTranslation = value; } }
+
         public virtual partial event _IKnownAppExecuteMgrEvents_ExecutionBlockedEventHandler ExecutionBlocked;
 
         public virtual partial event _IKnownAppExecuteMgrEvents_CookieBlockedEventHandler CookieBlocked;

@@ -148,6 +148,18 @@ namespace Mideto.ProtectorSvc.Interop {
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         string[] GetUnwantedModulesInMemory([System.Runtime.InteropServices.InAttribute()] bool remediate = true, [System.Runtime.InteropServices.InAttribute()] bool considerAppsOnly = true);
 
+        [System.Runtime.InteropServices.DispIdAttribute(3)]
+        bool AutoHideQuarantinedFiles { [System.Runtime.InteropServices.DispIdAttribute(3)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(3)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        bool AutoHideQuarantinedRegistryEntries { [System.Runtime.InteropServices.DispIdAttribute(4)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(4)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        PrivilegeType SuspectVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(5)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(5)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(6)]
+        PrivilegeType BadVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(6)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(6)] set; }
+        
         [System.Runtime.InteropServices.DispIdAttribute(11)]
         bool CanChangePrivilege([System.Runtime.InteropServices.InAttribute()] ActionType action);
         
@@ -221,6 +233,18 @@ namespace Mideto.ProtectorSvc.Interop {
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         string[] GetUnwantedModulesInMemory([System.Runtime.InteropServices.InAttribute()] bool remediate = true, [System.Runtime.InteropServices.InAttribute()] bool considerAppsOnly = true);
 
+        [System.Runtime.InteropServices.DispIdAttribute(3)]
+        bool AutoHideQuarantinedFiles { [System.Runtime.InteropServices.DispIdAttribute(3)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(3)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        bool AutoHideQuarantinedRegistryEntries { [System.Runtime.InteropServices.DispIdAttribute(4)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(4)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        PrivilegeType SuspectVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(5)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(5)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(6)]
+        PrivilegeType BadVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(6)] get; [param: System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DispIdAttribute(6)] set; }
+        
         /// <summary>
         /// The appID values here are the uint ids that GetAppIDs returns for a component and that
         /// GetAppIDsWithSetPolicy lists.

@@ -45,8 +45,20 @@ namespace Mideto.ProtectorSvc.Interop {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string[] GetUnwantedModulesInMemory([System.Runtime.InteropServices.In()] bool remediate=true, [System.Runtime.InteropServices.In()] bool considerAppsOnly=true);
         
+        [System.Runtime.InteropServices.DispIdAttribute(3)]
+        bool AutoHideQuarantinedFiles { [System.Runtime.InteropServices.DispIdAttribute(3)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(3)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        bool AutoHideQuarantinedRegistryEntries { [System.Runtime.InteropServices.DispIdAttribute(4)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(4)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        PrivilegeType SuspectVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(5)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(5)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(6)]
+        PrivilegeType BadVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(6)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(6)] set; }
+        
         /// <summary>
-        /// DispIds 11 to 15 sit apart from 1 and 2; each member's DispId must stay as declared,
+        /// DispIds 11 to 15 sit apart from 1 to 6; each member's DispId must stay as declared,
         /// because callers binding late resolve members by these numbers.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(11)]
@@ -112,6 +124,18 @@ namespace Mideto.ProtectorSvc.Interop {
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string[] GetUnwantedModulesInMemory([System.Runtime.InteropServices.In()] bool remediate=true, [System.Runtime.InteropServices.In()] bool considerAppsOnly=true);
+        
+        [System.Runtime.InteropServices.DispIdAttribute(3)]
+        bool AutoHideQuarantinedFiles { [System.Runtime.InteropServices.DispIdAttribute(3)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(3)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        bool AutoHideQuarantinedRegistryEntries { [System.Runtime.InteropServices.DispIdAttribute(4)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(4)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        PrivilegeType SuspectVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(5)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(5)] set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(6)]
+        PrivilegeType BadVerdictTranslation { [System.Runtime.InteropServices.DispIdAttribute(6)] get; [param: System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.DispIdAttribute(6)] set; }
         
         [System.Runtime.InteropServices.DispIdAttribute(11)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]

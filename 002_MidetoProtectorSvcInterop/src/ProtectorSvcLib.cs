@@ -93,6 +93,18 @@ namespace Mideto.ProtectorSvc.Interop {
         [DispId(2)]
         string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
         
+        [DispId(3)]
+        bool AutoHideQuarantinedFiles { [DispId(3)] get; [param: In] [DispId(3)] set; }
+        
+        [DispId(4)]
+        bool AutoHideQuarantinedRegistryEntries { [DispId(4)] get; [param: In] [DispId(4)] set; }
+        
+        [DispId(5)]
+        PrivilegeType SuspectVerdictTranslation { [DispId(5)] get; [param: In] [DispId(5)] set; }
+        
+        [DispId(6)]
+        PrivilegeType BadVerdictTranslation { [DispId(6)] get; [param: In] [DispId(6)] set; }
+        
         /// <summary>
         /// Determines whether a given application can have its privilege changed.
         /// </summary>
@@ -954,6 +966,18 @@ namespace Mideto.ProtectorSvc.Interop {
         /// </returns>
         [DispId(2)]
         string[] GetUnwantedModulesInMemory([In] bool remediate = true, [In] bool considerAppsOnly = true);
+        
+        [DispId(3)]
+        bool AutoHideQuarantinedFiles { [DispId(3)] get; [param: In] [DispId(3)] set; }
+        
+        [DispId(4)]
+        bool AutoHideQuarantinedRegistryEntries { [DispId(4)] get; [param: In] [DispId(4)] set; }
+        
+        [DispId(5)]
+        PrivilegeType SuspectVerdictTranslation { [DispId(5)] get; [param: In] [DispId(5)] set; }
+        
+        [DispId(6)]
+        PrivilegeType BadVerdictTranslation { [DispId(6)] get; [param: In] [DispId(6)] set; }
         
         /// <summary>
         /// Gets a list of vendor names available for policy management
