@@ -127,7 +127,7 @@ namespace SpyCatcher
             }
             catch (Exception) { }
 
-            AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, launchingExe, appId);
+            using AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, launchingExe, appId);
             // The setter chosen here decides vendorIsCertified. Only a certified vendor enables
             // the "same for this vendor" option and a vendor-wide policy.
             if (vendorIsCertified)
@@ -156,7 +156,7 @@ namespace SpyCatcher
             }
             catch (Exception) { }
 
-            AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, launcherExe);
+            using AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, launcherExe);
             // The four-argument constructor leaves BlockType at its default KnownApp, so the
             // vendor type has to be set here, before ShowDialog triggers Load.
             dlg.BlockType = AllowBlockType.KnownVendor;
@@ -198,7 +198,7 @@ namespace SpyCatcher
 
             // No app id is passed, so remembering this answer always goes through fingerprint
             // creation first.
-            AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, responsibleModule, hostExe, action, parameters, values);
+            using AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, responsibleModule, hostExe, action, parameters, values);
             if (vendorIsCertified)
                 dlg.CertifiedVendor = vendor;
             else
@@ -249,7 +249,7 @@ namespace SpyCatcher
             }
             catch (Exception) { }
 
-            AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, hostExe, appId, action, parameters, values);
+            using AllowBlockWzd dlg = new AllowBlockWzd(mgr, queryKey, filename, hostExe, appId, action, parameters, values);
             if (vendorIsCertified)
                 dlg.CertifiedVendor = vendor;
             else
@@ -1065,7 +1065,7 @@ namespace SpyCatcher
             // 
             // allowButton
             // 
-            this.allowButton.AccessibleName = "Block It";
+            this.allowButton.AccessibleName = "Allow It";
             this.allowButton.BackColor = System.Drawing.Color.Green;
             this.allowButton.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.allowButton.ForeColor = System.Drawing.Color.White;

@@ -808,7 +808,7 @@ namespace SpyCatcher
 
 		private void relatedTracesBtn_Click(object sender, System.EventArgs e)
 		{
-			RelatedTracesDlg dlg = new RelatedTracesDlg(Path.GetFileNameWithoutExtension(fullPath), relatedComponents);
+			using RelatedTracesDlg dlg = new RelatedTracesDlg(Path.GetFileNameWithoutExtension(fullPath), relatedComponents);
 			dlg.ShowDialog(this);
 		}
 

@@ -276,8 +276,10 @@ namespace SpyCatcher
             {
                 web.DownloadFileAsync(new Uri(RemotePath), localFiles[curFileIndex]);
             }
-            catch (WebException)
+            catch (WebException err)
             {
+                CleanupUpdate();
+                OnUpdateFailed(0, err.Message);
             }
         }
 
@@ -287,6 +289,21 @@ namespace SpyCatcher
                 return; /* this is all just cleanup.  If we're not in the
                             correct state, we're in some kind of error condition,
                             so skip this. */
+
+            // A failed or cancelled download ends the update; its files are deleted unused.
+            if (e.Error != null)
+            {
+                CleanupUpdate();
+                OnUpdateFailed(0, e.Error.Message);
+                return;
+            }
+            if (e.Cancelled)
+            {
+                Program.LogFile.Log("Database Update Canceled.");
+                CleanupUpdate();
+                OnUpdateAborted();
+                return;
+            }
 
             Interlocked.Increment(ref curFileIndex);
             // Files are fetched one at a time: each completion requests the next until the list is
@@ -321,7 +338,8 @@ namespace SpyCatcher
 
                     // The last "N.full" match wins. An index containing "5.full ... 9.full" yields
                     // 9.full.
-                    filesWeWant.Add(m[m.Count - 1].ToString()); //get the last one, since there might be more than one 'full' option.
+                    if (m.Count > 0)
+                        filesWeWant.Add(m[m.Count - 1].ToString()); //get the last one, since there might be more than one 'full' option.
                 }
                 else
                 {
@@ -334,7 +352,7 @@ namespace SpyCatcher
                     for (idx = version + 1; ; )
                     {
                         tok = String.Format("{0}.upd", idx++);
-                        if (!indexText.Contains(tok))
+                        if (!Regex.IsMatch(indexText, @"\b" + Regex.Escape(tok) + @"\b"))
                             break;
 
                         filesWeWant.Add(tok);

@@ -201,7 +201,7 @@ namespace SpyCatcher
                 appInfo = appStore.GetAppInfo(appId);
 
                 // The second argument is true only for IDs from 0xFF000000 up to uint.MaxValue.
-                AppInfoDlg dlg = new AppInfoDlg(appInfo, appId >= 0xFF000000u);
+                using AppInfoDlg dlg = new AppInfoDlg(appInfo, appId >= 0xFF000000u);
                 dlg.ShowDialog(this);
             }
             catch (Exception ex)

@@ -92,12 +92,12 @@ namespace SpyCatcher {
             if(!showPolicy) {
                 Columns.RemoveAt(3);
             }
-            try {
-                foreach( uint appId in appList ) {
+            foreach( uint appId in appList ) {
+                try {
                     AddAppToListView(appId);
                 }
+                catch(Exception ex) {ex=null;}
             }
-            catch(Exception ex) {ex=null;}
         }
 
         public void FillWithApps( uint[] appIds )

@@ -77,15 +77,15 @@ namespace SpyCatcher
 
         private void ReadEntries()
         {
-            lock (logEntries)
+            // The path is locked before the entry list, in the order CullEntriesByDate takes them.
+            lock (path)
             {
-                logEntries.Clear();
-
                 FileStream fs = null;
                 LogEntry e = null;
 
-                lock (path)
+                lock (logEntries)
                 {
+                    logEntries.Clear();
                     try
                     {
                         fs = new FileStream(path, FileMode.Open, FileAccess.Read);

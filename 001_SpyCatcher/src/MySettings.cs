@@ -188,18 +188,22 @@ namespace SpyCatcher
 
 		private void Load(uint fileVersion, BinaryReader br)
 		{
+			bool loaded;
 			switch (fileVersion)
 			{
 				case 0:
-					this.LoadVersion_0(br);
+					loaded = this.LoadVersion_0(br);
 					break;
 				case 1:
-					this.LoadVersion_1(br);
+					loaded = this.LoadVersion_1(br);
 					break;
 				default:
-					this.LoadVersion_0(br);
+					loaded = this.LoadVersion_0(br);
 					break;
 			}
+			// A file cut short or holding a bad value fails the load, so the caller saves again.
+			if (!loaded)
+				throw new Exception("The settings file is damaged.");
 		}  // End of Load(uint, BinaryReader)
 
 

@@ -77,7 +77,7 @@ namespace SpyCatcher {
         {
             try
             {
-                ScanScheduleDlg scDlg = new ScanScheduleDlg();
+                using ScanScheduleDlg scDlg = new ScanScheduleDlg();
                 if (scDlg.ShowDialog(this) == DialogResult.OK)
                 {
                     Program.Scheduler_CalcNextScanDate();
@@ -94,7 +94,7 @@ namespace SpyCatcher {
         {
             try
             {
-                ScanOptionsDlg scanOptions = new ScanOptionsDlg();
+                using ScanOptionsDlg scanOptions = new ScanOptionsDlg();
                 if (scanOptions.ShowDialog(this) != DialogResult.OK)
                 {
                     return;

@@ -1587,6 +1587,7 @@ namespace SpyCatcher
 						if (scan.StateOfScan == ScanState.Active)
 						{	// Give user some time to make up their mind what they want to do
 							nextDbCompactDate += TimeSpan.FromMinutes(5d);
+							return;
 						}
 
 						nextDbCompactEnabled = false;
@@ -2153,13 +2154,13 @@ namespace SpyCatcher
 		}
 		private void engine_OnError(int errorCode, String description)
 		{
-			LogFile.LogEngineError(errorCode, description);
-
 			if (InvokeRequired)
 			{
 				BeginInvoke(new EngineOnErrorDelegate(engine_OnError), new object[] { errorCode, description });
 				return;
 			}
+
+			LogFile.LogEngineError(errorCode, description);
 
 			String msg = String.Format("Error {0} from Protector Engine.  ", errorCode);
 			ActiveUserMessageBox.Show(msg + description, "SpyCatcher");

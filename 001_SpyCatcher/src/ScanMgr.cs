@@ -18,7 +18,7 @@ namespace SpyCatcher
                 return GetDeepScanFolders();
             }
 
-            StringCollection validPaths = new StringCollection();
+            ArrayList validFolders = new ArrayList();
             // Holds the lock on the shared settings collection while enumerating it, so the
             // existence checks run inside the lock.
             lock (Program.MySettings.ScanCustomFolders)
@@ -29,18 +29,17 @@ namespace SpyCatcher
                     // dropped.
                     if (Directory.Exists(folder.path))
                     {
-                        validPaths.Add(folder.path);
+                        validFolders.Add(folder);
                     }
                 }
             }
 
             int i=0;
-            Mideto.ProtectorSvc.Interop.ScanFolder[] folders = new Mideto.ProtectorSvc.Interop.ScanFolder[validPaths.Count];               
-            foreach (string path in validPaths)
+            Mideto.ProtectorSvc.Interop.ScanFolder[] folders = new Mideto.ProtectorSvc.Interop.ScanFolder[validFolders.Count];               
+            foreach (Mideto.ProtectorSvc.Interop.ScanFolder folder in validFolders)
             {
-                folders[i].path = path;
-                // Custom folders are not scanned recursively, unlike deep-scan drives.
-                folders[i++].recursive = 0;
+                // Each custom folder keeps the user's choice of scanning its subfolders.
+                folders[i++] = folder;
             }
             
             return folders;            

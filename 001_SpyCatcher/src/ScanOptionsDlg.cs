@@ -99,7 +99,7 @@ namespace SpyCatcher
                 if (scanOpt_Custom.Checked)
                 {
                     // Show settings dialog, and get user selections ...
-                    CustomScanDlg dlg = new CustomScanDlg();
+                    using CustomScanDlg dlg = new CustomScanDlg();
                     // Cancelling the custom dialog leaves this one open, but ScanPriority has
                     // already been saved above.
                     if (dlg.ShowDialog(this) == DialogResult.Cancel)

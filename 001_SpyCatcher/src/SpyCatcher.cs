@@ -545,11 +545,11 @@ namespace SpyCatcher
                 Marshal.StructureToPtr(c, m.LParam, true);
                 m.Result = (IntPtr)0;
             }
-            // The caption starts borderThickness in from the corner, leaving the outer frame edge
-            // to the base hit test.
+            // The caption starts and ends borderThickness in from the frame's edges, leaving them
+            // to the base hit test, and ends where the client area begins.
             captionRect = new System.Drawing.Rectangle
                 (borderThickness, borderThickness,
-                useWidth - borderThickness, topLeftImg.Height);
+                useWidth - 2 * borderThickness, topLeftImg.Height - borderThickness);
             // Button offsets are measured from the right edge of the window. A 400 px window with
             // closeBoxOffset.X of -30 puts the close box at x = 370.
             closeBoxRect = new System.Drawing.Rectangle
@@ -1028,6 +1028,7 @@ namespace SpyCatcher
                 (x2, 0, x3 - x2 + 1, topMidImg.Height);
             g.DrawImage(topMidImg, tBounds, 0, 0,
             topMidImg.Width, topMidImg.Height, GraphicsUnit.Pixel, iAttrs);
+            iAttrs.Dispose();
 
             g.DrawImage(topRightImg, x3, 0);
 

@@ -187,7 +187,7 @@ namespace SpyCatcher
             this.Controls.Add(this.changeActionButton);
             this.Controls.Add(this.staticHeaderText);
             this.Name = "SubPanel_ApplicationPolicy";
-            this.Size = new System.Drawing.Size(517, 452);
+            this.Size = new System.Drawing.Size(517, 510);
             this.VisibleChanged += new System.EventHandler(this.SubPanel_ApplicationPolicy_VisibleChanged);
             this.Controls.SetChildIndex(this.staticHeaderText, 0);
             this.Controls.SetChildIndex(this.changeActionButton, 0);

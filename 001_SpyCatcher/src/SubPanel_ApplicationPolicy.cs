@@ -217,7 +217,7 @@ namespace SpyCatcher
             {
                 uint appID = knownAppListView.SelectedAppId;
 
-                FingerprintInfoDlg fingerprintInfoDlg = new FingerprintInfoDlg(appID);
+                using FingerprintInfoDlg fingerprintInfoDlg = new FingerprintInfoDlg(appID);
                 fingerprintInfoDlg.ShowDialog(this.ParentForm);
             }
             catch (Exception ex)
@@ -249,7 +249,7 @@ namespace SpyCatcher
                 PrivilegeType prevPrivilege =
                     KnownAppListView.GetEffectivePolicy(appID);
 
-                ChangePolicyDlg changePolicyDlg = new ChangePolicyDlg(appID);
+                using ChangePolicyDlg changePolicyDlg = new ChangePolicyDlg(appID);
 
                 changePolicyDlg.SubjectName = knownAppListView.SelectedItems[0].Text;
                 // Preselect the current policy so that an OK with no change is detected below.
@@ -331,7 +331,7 @@ namespace SpyCatcher
             // not present.
             if (KnownAppListView.AppTracesExist(appID))
             {
-                DeleteTracesDlg traceDlg = new DeleteTracesDlg(appID);
+                using DeleteTracesDlg traceDlg = new DeleteTracesDlg(appID);
 
                 if (traceDlg.ShowDialog(this.Parent) == DialogResult.OK)
                 {

@@ -48,6 +48,12 @@ namespace SpyCatcher
         private void changePolicyThread_RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)
         {
             behaviorPolicyMenu.Enabled = true;
+            // A failed change is shown, and the menu goes back to the policy still in effect.
+            if (e.Result is string)
+            {
+                MessageBox.Show(ParentForm, (string)e.Result, "SpyCatcher");
+                DisplayDetailsForSelection();
+            }
         }
 
         private class ChangePolicyParams
@@ -66,8 +72,9 @@ namespace SpyCatcher
 
                 GuiUtilities.DefaultBehavior_SetPolicyFully(args.action, args.privilege);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                e.Result = "Error changing behavior policy: " + ex.Message;
             }
         }
 
@@ -198,7 +205,8 @@ namespace SpyCatcher
                 lvi.SubItems[1].Text = description;
                 lvi.ImageIndex = imgIdx;
 
-                behaviorIcon.Image = GuiUtilities.PolicyIconList.Images[lvi.ImageIndex];
+                if (lvi.Selected)
+                    behaviorIcon.Image = GuiUtilities.PolicyIconList.Images[lvi.ImageIndex];
             }
         }
 

@@ -295,6 +295,10 @@ namespace SpyCatcher
             {
                 return false;
             }
+            finally
+            {
+                client.Dispose();
+            }
 
             string[] parts = contents.Split(':');
 

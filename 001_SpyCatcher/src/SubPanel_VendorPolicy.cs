@@ -200,7 +200,8 @@ namespace SpyCatcher
         void changePolicyThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             changePolicyButton.Text = changePolicyText;
-            changePolicyButton.Enabled = true;
+            // Enabled again only for a selected vendor whose policy may be changed.
+            vendorListView_SelectedIndexChanged(this, EventArgs.Empty);
 
             if (e.Result != null)
             {
@@ -321,7 +322,7 @@ namespace SpyCatcher
             // no work.
             PrivilegeType privilege = vendorExecMgr.GetPrivilege(vendorListView.SelectedItems[0].Text);
 
-            ChangePolicyDlg dlg = new ChangePolicyDlg(vendorListView.SelectedItems[0].Text);
+            using ChangePolicyDlg dlg = new ChangePolicyDlg(vendorListView.SelectedItems[0].Text);
             dlg.SubjectName = vendorListView.SelectedItems[0].Text;
             dlg.SelectedPolicy = privilege;
             if (dlg.ShowDialog(ParentForm) == DialogResult.OK)
@@ -357,7 +358,7 @@ namespace SpyCatcher
                 return;
 
             string vendorName = vendorListView.SelectedItems[0].Text;
-            VendorInfoDlg dlg = new VendorInfoDlg(vendorName);
+            using VendorInfoDlg dlg = new VendorInfoDlg(vendorName);
             dlg.ShowDialog(ParentForm);
         }
 

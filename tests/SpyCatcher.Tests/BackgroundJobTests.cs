@@ -178,6 +178,39 @@ namespace SpyCatcher.Tests
                 }
                 Assert.Equal(before, Version(mgr));
                 Assert.Equal(DBUpdateMgr.UpdateState.Idle, mgr.State);
+
+                // A file the index offers and the server lacks fails the download, and the
+                // engine is given nothing to report
+                start = DateTime.Now;
+                string served = Fingerprints(before, null);
+                File.Delete(Path.Combine(served, before == 0 ? "1.full" : (before + 1) + ".upd"));
+                using (WebStandIn web = new WebStandIn(served))
+                {
+                    Behind.OnUi(() => Program.Inst.KickoffDbUpdate());
+                    Assert.True(Behind.WaitFor(() => Behind.Log(start).Contains("Database update failed.")), "no failure in the log");
+                    Assert.DoesNotContain(Behind.Log(start), e => e.StartsWith("Invalid DB Update File"));
+                    Assert.False(File.Exists(Path.Combine(web.DataFolder, "research-reports.log")), "a file never served was reported");
+                }
+                Assert.Equal(before, Version(mgr));
+                Assert.Equal(DBUpdateMgr.UpdateState.Idle, mgr.State);
+            }
+        }
+
+        [Fact]
+        public void DatabaseUpdate_TheIndexGivesTheLastFullFileOrTheUpdatesThatFollowTheVersion()
+        {
+            using (new StoppedScheduler())
+            {
+                DBUpdateMgr mgr = UpdateMgr();
+                MethodInfo build = typeof(DBUpdateMgr).GetMethod("BuildFileListFromIndex", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<string, uint, string> wanted = (index, version) =>
+                {
+                    build.Invoke(mgr, new object[] { index, version });
+                    return String.Join(" ", Behind.Field<ArrayList>(mgr, "filesWeWant").Cast<string>());
+                };
+                Assert.Equal("9.full", wanted("5.full\n9.full\n10.upd\n", 0));
+                Assert.Equal("", wanted("2.upd\n3.upd\n", 0));
+                Assert.Equal("8.upd 9.upd", wanted("8.upd\n9.upd\n11.upd\n", 7));
             }
         }
 

@@ -150,8 +150,9 @@ namespace SpyCatcher.Tests
             Assert.Equal(1, Behind.OnUi(() => { int n = 0; foreach (Form f in Application.OpenForms) if (f is ScanResultsDlg) n++; return n; }));
             Assert.True(Behind.WaitFor(() => Behind.OnUi(() => Behind.Field<Label>(panel, "scanProgressAppsFound").Text == "1" && Behind.Field<Label>(panel, "lastScanTypeField").Text == "Custom")));
             Assert.Equal("Completed", Behind.OnUi(() => Behind.Field<Label>(panel, "scanCompletionResult").Text));
-            // The folders the dialog saved, as ScanMgr reads them back
-            Assert.Equal(scanned, ScanMgr.GetCustomScanFolders()[0].path);
+            // The folders the dialog saved, with their subfolders, as ScanMgr reads them back
+            ScanFolder saved = Assert.Single(ScanMgr.GetCustomScanFolders());
+            Assert.Equal(scanned + "|1", saved.path + "|" + saved.recursive);
             CloseResults();
         }
 

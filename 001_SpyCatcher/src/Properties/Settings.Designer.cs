@@ -42,7 +42,7 @@ namespace SpyCatcher.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("<?xml version=\"1.0\" encoding=\"utf-16\"?>\r\n<ArrayOfString xmlns:xsi=\"http://www.w3.o" +
             "rg/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">" +
-            "\r\n  <string>%appdata%</string>\r\n  <string>%commonappdata</string>\r\n  <string>%l" +
+            "\r\n  <string>%appdata%</string>\r\n  <string>%commonappdata%</string>\r\n  <string>%l" +
             "ocalappdata%</string>\r\n  <string>%programfilescommon%</string>\r\n  <string>%sta" +
             "rtprograms%</string>\r\n  <string>%allstartprograms%</string>\r\n  <string>%deskto" +
             "p%</string>\r\n  <string>%commondesktop%</string>\r\n  <string>%recent%</string>\r\n " +
