@@ -1,6 +1,5 @@
 using System.IO;
 using System.Collections;
-using System.Collections.Specialized;
 using System.Windows.Forms;
 
 namespace SpyCatcher
